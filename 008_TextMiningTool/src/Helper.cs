@@ -1,0 +1,50 @@
+using System;
+using System.Reflection;
+
+namespace TextMiningTool
+{
+    /// <summary>
+    /// Helper class
+    /// </summary>
+    public static class Helper
+    {
+        private const int FILE_PREFIX_LENGTH = 8;
+
+        /// <summary>
+        /// Gets the path to application executable
+        /// </summary>
+        /// <returns></returns>
+        public static String GetApplicationPath()
+        {
+            String currentDir = Assembly.GetCallingAssembly().CodeBase;
+
+            String directioryName = GetDirectoryName(currentDir);
+
+            directioryName = directioryName.Substring(FILE_PREFIX_LENGTH, directioryName.Length - FILE_PREFIX_LENGTH);
+
+            return directioryName;
+        }
+
+        /// <summary>
+        /// Removes from the full path file name
+        /// </summary>
+        /// <param name="fileName">Name of the file.</param>
+        public static String GetDirectoryName(String fileName)
+        {
+            if (String.IsNullOrEmpty(fileName))
+            {
+                throw new ArgumentException(null, "fileName");
+            }
+
+            // Both separators are checked because CodeBase uses '/' and Windows paths use '\'.
+            Int32 dividerPosition = fileName.LastIndexOf("/");
+            Int32 slashPosition = fileName.LastIndexOf(@"\");
+            dividerPosition = (slashPosition > dividerPosition) ? slashPosition : dividerPosition;
+
+            // A name without any separator gives -1 here, and Substring throws.
+            String directoryName = fileName.Substring(0, dividerPosition);
+
+            return directoryName;
+        }
+    }
+}
