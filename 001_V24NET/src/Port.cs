@@ -8,14 +8,6 @@ using System.IO;
 				
 namespace V24NET
 {
-	public delegate void OnRead(string Data);
-	public delegate void OnWritten(int bytes_written);
-	public delegate void OnDSR(bool dsr_status);
-	public delegate void OnCTS(bool cts_status);
-	public delegate void OnRI(bool ri_status);
-	public delegate void OnDCD(bool dcd_status);
-	public delegate void OnForceClose(int win32err);
-
 	public class Port : IDisposable
 	{
 		[ DllImport("coredll.dll",SetLastError=true,EntryPoint="FindWindow") ]
@@ -93,8 +85,8 @@ namespace V24NET
 		private System.Object m_read_lock = new Object();
 		//serial port settings
 		private int m_baud_rate = 9600;
-		private Parity m_parity = Parity.PAR_NONE;
-		private StopBits m_stop_bits = StopBits.STOPBITS_10;
+		private Parity m_parity = Parity.No;
+		private StopBits m_stop_bits = StopBits.One;
 		private int m_com_port = 1;
 		private Int32 m_timeout = 0;
 		private int m_byte_size = 8;
@@ -821,7 +813,7 @@ namespace V24NET
 				return "-0000FF";
 			}
 			else
-				buffer1=buffer.Substring(4,buffer.Length-7);
+				buffer1=buffer.Substring(4,buffer.Length-8);
 
 			m_check = 0;
 			// The sum runs from the first length digit through the block counter. This matches
@@ -1131,7 +1123,7 @@ namespace V24NET
 			uint flags = 0;
 			flags |= 0x0001; // fBinary (required for CE)
 
-			if ((uint)m_parity != Win32.PAR_NONE)
+			if (m_parity != Parity.No)
 				flags |= 0x0002; // fParity
 			dcb.Parity = (byte)m_parity;
 
@@ -1669,7 +1661,7 @@ namespace V24NET
 		//port list methods
 		private static byte [] m_port_list_xp()
 		{
-			RegKey LocalMachine =  new RegKey(unchecked((uint)Win32.HKEY_LOCAL_MACHINE));
+			RegKey LocalMachine =  new RegKey((uint)RootKeys.LocalMachine);
 			RegKey root = LocalMachine.OpenSubKey("Hardware\\DeviceMap\\SerialComm", true);
 			if (root == null) 
 			{
@@ -1707,7 +1699,7 @@ namespace V24NET
 
 		private static byte [] m_port_list_ce()
 		{
-			RegKey LocalMachine =  new RegKey(unchecked((uint)Win32.HKEY_LOCAL_MACHINE));
+			RegKey LocalMachine =  new RegKey((uint)RootKeys.LocalMachine);
 			RegKey root = LocalMachine.OpenSubKey("Drivers\\Active", true);
 			if (root == null) 
 			{
