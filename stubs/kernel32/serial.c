@@ -226,13 +226,14 @@ int ReadFile(intptr_t handle, unsigned char *buffer, int count, int *read_count,
 	if (fd < 0)
 		return serial_fail(6);
 	/* waits for the first byte at most ReadTotalTimeoutConstant ms, then takes what is there */
+	/* (a signal of the runtime's, EINTR, ends the wait early with nothing read) */
 	struct pollfd p = {fd, POLLIN, 0};
 	int r = poll(&p, 1, (int)serial_tmo[fd].ReadTotalTimeoutConstant);
-	if (r < 0)
+	if (r < 0 && errno != EINTR)
 		return serial_fail(serial_error(errno));
 	if (r > 0) {
 		ssize_t n = read(fd, buffer, count);
-		if (n < 0 && errno != EAGAIN)
+		if (n < 0 && errno != EAGAIN && errno != EINTR)
 			return serial_fail(serial_error(errno));
 		if (n == 0 && (p.revents & POLLHUP))
 			return serial_fail(31);
@@ -251,9 +252,10 @@ int WriteFile(intptr_t handle, const unsigned char *buffer, int count, int *writ
 		return serial_fail(6);
 	while (*written < count) {
 		ssize_t n = write(fd, buffer + *written, count - *written);
-		if (n < 0)
+		if (n < 0 && errno != EINTR)
 			return serial_fail(serial_error(errno));
-		*written += (int)n;
+		if (n > 0)
+			*written += (int)n;
 	}
 	if (overlapped)
 		overlapped->InternalHigh = *written;
