@@ -20,7 +20,7 @@ namespace V24NET.Tests
 		{
 			Directory.CreateDirectory(Folder);
 			Environment.SetEnvironmentVariable("V24NET_COM_DIR", Folder);
-			AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Folder, true);
+			AppDomain.CurrentDomain.DomainUnload += (s, e) => Directory.Delete(Folder, true);
 		}
 
 		public SerialPair(bool start = true)
