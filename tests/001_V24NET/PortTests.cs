@@ -19,8 +19,7 @@ namespace V24NET.Tests
 			{
 				port.Enabled = true;
 				Assert.True(port.Enabled);
-				string stty = Process.Start(new ProcessStartInfo("stty", "-a -F " + SerialPair.Path(pair.A)) { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd();
-				var settings = stty.Split(new[] { ' ', '\n' });
+				var settings = SerialPair.Settings(pair.A);
 				// a pty keeps 8 bits without parity, but takes the parity check
 				foreach (string setting in new[] { "19200", "inpck", "cstopb", "crtscts", "ixon", "ixoff" })
 					Assert.Contains(setting, settings);
@@ -94,13 +93,13 @@ namespace V24NET.Tests
 					var messages = new System.Collections.Concurrent.BlockingCollection<string>();
 					b.OnRead += data => { Assert.Same(ui, Thread.CurrentThread); messages.Add(data ?? "(null)"); };
 					b.Enabled = true;
+					var watch = Stopwatch.StartNew();
 					a.Write("ping");
 					Assert.True(messages.TryTake(out string first, 2000));
 					Assert.Equal("ping", first);
-					var watch = Stopwatch.StartNew();
 					Assert.True(messages.TryTake(out string second, 3000));
 					Assert.Equal("(null)", second);
-					Assert.InRange(watch.ElapsedMilliseconds, 200, 2000);
+					Assert.InRange(watch.ElapsedMilliseconds, 400, 3000);
 				}
 			}
 			finally

@@ -39,6 +39,13 @@ namespace V24NET.Tests
 
 		public static string Path(int com) => System.IO.Path.Combine(Folder, "COM" + com);
 
+		// the tty settings of a device, as stty shows them
+		public static string[] Settings(int com)
+		{
+			var stty = Process.Start(new ProcessStartInfo("stty", "-a -F " + Path(com)) { UseShellExecute = false, RedirectStandardOutput = true });
+			return stty.StandardOutput.ReadToEnd().Split(' ', '\n');
+		}
+
 		public Port Open(int com, int timeout = 1000)
 		{
 			var port = new Port { ComPort = com, BaudRate = 115200, Timeout = timeout };

@@ -48,6 +48,7 @@ namespace ZalsaLin.Tests
 				{
 					connector.Start(pair.B, 101);
 					Assert.Equal("\u0015", terminal.Read(1, 3000));
+					Assert.Contains("115200", SerialPair.Settings(pair.B));
 					terminal.Purge();
 					Assert.Equal(0, terminal.WriteTanFile(scans));
 					WaitFor(101, 2);
