@@ -1,4 +1,3 @@
-using Helper;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using Scan.My;
