@@ -183,8 +183,17 @@ namespace Scan
 			goflag = false;
 			if (buf != IntPtr.Zero)
 			{
-				Marshal.Copy(buf, mainBuf, 0, 图片宽度 * 图片高度 * 3);
-				Bitmap frame = new Bitmap(图片宽度, 图片高度, 图片宽度 * 3, PixelFormat.Format24bppRgb, buf);
+				int rowLength = 图片宽度 * 3;
+				Marshal.Copy(buf, mainBuf, 0, rowLength * 图片高度);
+				// The rows are copied into the bitmap: Mono's GDI+ reads a 24-bit bitmap made over
+				// foreign memory as 32-bit pixels.
+				Bitmap frame = new Bitmap(图片宽度, 图片高度, PixelFormat.Format24bppRgb);
+				BitmapData data = frame.LockBits(new Rectangle(0, 0, 图片宽度, 图片高度), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+				for (int y = 0; y < 图片高度; y++)
+				{
+					Marshal.Copy(mainBuf, y * rowLength, data.Scan0 + y * data.Stride, rowLength);
+				}
+				frame.UnlockBits(data);
 				Bitmap shown = frame;
 				if (RoateCount != 0)
 				{
