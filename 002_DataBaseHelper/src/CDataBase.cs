@@ -50,7 +50,7 @@ namespace DataBaseHelper
         public ArticleList():base("article_list")
         {
             // The index matches queries by user with the newest articles first.
-            createIndex(@"myid_id",@"myid asc,id desc");
+            createIndex(@"myid_id",@"myid asc,id desc").submit();
 
             // New articles default to this title until one is set.
             this["title"]= "未命名";
@@ -162,9 +162,10 @@ namespace DataBaseHelper
             // "70".
             this["totalintegral"] = Convert.ToString(Convert.ToInt32(this["totalintegral"]) - integral);
 
-            // A fresh UserList sets only totalintegral, so the update writes that column alone and
-            // not the other values held by this instance.
+            // A fresh UserList sets only totalintegral and its own myid, so the update writes those
+            // columns alone and not the other values held by this instance.
             UserList ul = new UserList();
+            ul.keyvalue("myid", this["myid"]);
             ul.keyvalue("totalintegral",this["totalintegral"]);
             ul.update().where("myid=" + this["myid"]).submit();
 
@@ -180,6 +181,7 @@ namespace DataBaseHelper
             this["totalintegral"] =Convert.ToString(Convert.ToInt32(this["totalintegral"])+integral);
 
             UserList ul = new UserList();
+            ul.keyvalue("myid", this["myid"]);
             ul.keyvalue("totalintegral", this["totalintegral"]);
             ul.update().where("myid=" + this["myid"]).submit();
         }
@@ -191,7 +193,7 @@ namespace DataBaseHelper
     {
         public LinkTaskList() : base("link_task_list")
         {
-            createIndex("myid", "myid").submit();
+            createIndex(tablename + "myid", "myid").submit();
         }
 
         public override SqlHelper createtable()
