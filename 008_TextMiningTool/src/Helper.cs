@@ -20,7 +20,7 @@ namespace TextMiningTool
 
             String directioryName = GetDirectoryName(currentDir);
 
-            directioryName = directioryName.Substring(FILE_PREFIX_LENGTH, directioryName.Length - FILE_PREFIX_LENGTH);
+            directioryName = new Uri(directioryName).LocalPath;
 
             return directioryName;
         }
