@@ -505,7 +505,12 @@ namespace Scan
 
 		public void 主头数据处理(object sender, EventArgs e)
 		{
-			this.主头处理(this.bufo, 0);
+			// Frames are dropped while Timer2切换 runs, after the main camera was switched.
+			if (!Timer2切换.Enabled)
+			{
+				对焦帧();
+				this.主头处理(this.bufo, 0);
+			}
 		}
 		public void 纸张检测()
 		{

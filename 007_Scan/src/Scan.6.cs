@@ -496,10 +496,9 @@ namespace Scan
                 if (ptr != IntPtr.Zero)
                 {
                     IntPtr vptr;
-                    // S_bm wraps the camera memory directly as 24-bit RGB with a stride of
-                    // width*3. It is valid only during this callback, so anything kept afterwards
-                    // is copied into secIMG or secBuf first.
-                    S_bm = new Bitmap(mySecCam.width, mySecCam.height, mySecCam.width * 3, PixelFormat.Format24bppRgb, ptr);
+                    // S_bm is a copy of the camera memory as 24-bit RGB.
+                    if (S_bm != null) S_bm.Dispose();
+                    S_bm = 帧位图(ptr, mySecCam.width, mySecCam.height);
                     // isJoinTakePhoto is a one-shot request for a merged shot. It is cleared once
                     // this frame has been captured, so the next request has to set it again.
                     if (isJoinTakePhoto) //合并拍摄时

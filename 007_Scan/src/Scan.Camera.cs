@@ -36,6 +36,8 @@ namespace Scan
 			图片宽度 = w;
 			图片高度 = h;
 			mainBuf = new byte[checked(w * h * 3 + 1)];
+			CMP_SRC = new byte[checked(w * h * 3)];
+			CMP_BUF = new byte[checked(w * h * 3)];
 			goflag = true;
 			int result = CAMAPI_OpenCamera(0, id, videoMode, w, h, 主头回调);
 			if (result != 0)

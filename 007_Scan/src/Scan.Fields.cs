@@ -58,6 +58,9 @@ namespace Scan
 			RadioButton多图.CheckedChanged += RadioButton多图_CheckedChanged;
 			ComboBox文件类型.SelectedIndexChanged += ComboBox文件类型_SelectedIndexChanged;
 			ComboBox颜色格式.SelectedIndexChanged += ComboBox颜色格式_SelectedIndexChanged;
+			ComboBox主摄像头.SelectedIndexChanged += ComboBox主摄像头_SelectedIndexChanged;
+			ComboBox主头分辨率.SelectedIndexChanged += ComboBox主头分辨率_SelectedIndexChanged;
+			TimerFocus.Start();
 		}
 
 		protected override void Dispose(bool disposing)

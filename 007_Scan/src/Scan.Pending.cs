@@ -8,23 +8,6 @@ namespace Scan
 	// crop, focus, multi-page PDF); until then they do nothing.
 	public partial class Scan
 	{
-		public int OpenCamera2(int id, int videoMode, int w, int h)
-		{
-			return -1;
-		}
-
-		public void CloseCamera2()
-		{
-		}
-
-		public void ManualFocus()
-		{
-		}
-
-		public void ManualFocusB()
-		{
-		}
-
 		public int GetDirectionFromBMP(byte[] bmpFile)
 		{
 			return 0;
@@ -58,10 +41,6 @@ namespace Scan
 		{
 		}
 
-		public void 副头拍照()
-		{
-		}
-
 		public void SecCamTakePhoto()
 		{
 		}
@@ -70,27 +49,7 @@ namespace Scan
 		{
 		}
 
-		private void ComboBox副头分辨率_SelectedIndexChanged(object sender, EventArgs e)
-		{
-		}
-
-		private void ComboBox副摄像头_SelectedIndexChanged(object sender, EventArgs e)
-		{
-		}
-
 		private void Timer图像合并_Tick(object sender, EventArgs e)
-		{
-		}
-
-		private void Timer2切换_Tick(object sender, EventArgs e)
-		{
-		}
-
-		private void Timer3切换_Tick(object sender, EventArgs e)
-		{
-		}
-
-		private void TrackBar图像质量_Scroll(object sender, EventArgs e)
 		{
 		}
 	}

@@ -2,7 +2,8 @@
    Setting CAMAPI_CAMERAS: folders separated by ':'; each existing folder is one attached camera.
    Its frames are the folder's 24-bit BMP files in name order, each shown CAMAPI_SECONDS seconds
    (default 3), scaled (nearest) to the opened size and handed to the callback as top-down BGR rows
-   (stride w*3) about ten times a second from a thread of this file. Every camera is chipset 0c45:6366. */
+   (stride w*3) about ten times a second from a thread of this file. Every camera is chipset 0c45:6366.
+   Focus (control 6) set to auto comes to rest at the lens's sharp position, its default. */
 #include <dirent.h>
 #include <pthread.h>
 #include <stdio.h>
@@ -283,7 +284,9 @@ static int set(const int range[][5], int n, int *vals, int *flgs, int prop, int 
 	int CAM_ProSet##X(int p, int v, int f) { Slot *s = slotOf(slot); return set(proRange, 10, s->proVal, s->proFlags, p, v, f); } \
 	int CAM_CtlGet##X(int p, int *mn, int *mx, int *st, int *df, int *v, int *f) \
 	{ Slot *s = slotOf(slot); return get(ctlRange, 7, s->ctlVal, s->ctlFlags, p, mn, mx, st, df, v, f); } \
-	int CAM_CtlSet##X(int p, int v, int f) { Slot *s = slotOf(slot); return set(ctlRange, 7, s->ctlVal, s->ctlFlags, p, v, f); } \
+	int CAM_CtlSet##X(int p, int v, int f) \
+	{ Slot *s = slotOf(slot); int r = set(ctlRange, 7, s->ctlVal, s->ctlFlags, p, v, f); \
+	  if (r == 0 && p == 6 && f == 1) s->ctlVal[6] = ctlRange[6][3]; return r; } \
 	void CAM_showDLG##X(void) { fprintf(stderr, "camapi: the property dialog of camera " #X " was asked for\n"); }
 PROPS(A, 0)
 PROPS(B, 1)

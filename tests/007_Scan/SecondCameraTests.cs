@@ -1,0 +1,185 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using ScanForm = global::Scan.Scan;
+
+namespace Tests.Scan
+{
+	/// <summary>Scan's second camera, the main camera's settings, focus and the output settings.</summary>
+	[Collection("Scan")]
+	public class SecondCameraTests : IDisposable
+	{
+		private const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-cam2-" + Guid.NewGuid().ToString("N"));
+		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
+
+		public SecondCameraTests()
+		{
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+			File.Delete(ini);
+			// camera 0 (main): a light page on a dark ground; camera 1 (second): one colour
+			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", Camera("main", Color.FromArgb(90, 60, 30), true) + ":" + Camera("second", Color.FromArgb(200, 30, 90), false));
+			ScanForm.CAM_CtlSetA(6, 100, 0);
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", null);
+			Directory.Delete(folder, true);
+			File.Delete(ini);
+		}
+
+		private string Camera(string name, Color ground, bool page)
+		{
+			string camera = Path.Combine(folder, name);
+			Directory.CreateDirectory(camera);
+			using (Bitmap frame = new Bitmap(64, 48, PixelFormat.Format24bppRgb))
+			{
+				using (Graphics g = Graphics.FromImage(frame))
+				{
+					g.Clear(ground);
+					if (page)
+					{
+						g.FillRectangle(Brushes.White, 16, 12, 32, 24);
+					}
+				}
+				frame.Save(Path.Combine(camera, "frame.bmp"), ImageFormat.Bmp);
+			}
+			return camera;
+		}
+
+		private static object Field(object o, string name) => o.GetType().GetField(name, All).GetValue(o);
+
+		private static void Call(ScanForm form, string handler) => form.GetType().GetMethod(handler, All).Invoke(form, new object[] { null, EventArgs.Empty });
+
+		private static T Control<T>(ScanForm form, string name) => (T)form.GetType().GetProperty(name, All).GetValue(form);
+
+		private static object Config(ScanForm form, string name)
+		{
+			object config = Field(form, "Config");
+			return config.GetType().GetField(name).GetValue(config);
+		}
+
+		private static int[] Property(bool control, int prop)
+		{
+			int min = 0, max = 0, step = 0, def = 0, val = 0, flags = 0;
+			if (control)
+			{
+				ScanForm.CAM_CtlGetA(prop, ref min, ref max, ref step, ref def, ref val, ref flags);
+			}
+			else
+			{
+				ScanForm.CAM_ProGetA(prop, ref min, ref max, ref step, ref def, ref val, ref flags);
+			}
+			return new[] { val, flags };
+		}
+
+		/// <summary>Runs the form; each step is tried every 100 ms until it returns true, then the next one.
+		/// The form is closed after the last step, or after 30 s; returns the number of steps done.</summary>
+		private static int Run(ScanForm form, params Func<bool>[] steps)
+		{
+			int done = 0;
+			DateTime end = DateTime.Now.AddSeconds(30);
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += (s, e) =>
+			{
+				while (done < steps.Length && steps[done]())
+				{
+					done++;
+				}
+				if (done == steps.Length || DateTime.Now > end)
+				{
+					timer.Stop();
+					form.Close();
+				}
+			};
+			timer.Start();
+			Application.Run(form);
+			timer.Dispose();
+			return done;
+		}
+
+		private static bool MainFrameShown(ScanForm form)
+		{
+			byte[] frame = (byte[])Field(form, "mainBuf");
+			return (bool)Field(form, "isOpenMainCam") && frame != null && frame[0] == 30 && frame[2] == 90;
+		}
+
+		[Fact]
+		public void SecondCameraShowsInPanel10AndFollowsItsResolution()
+		{
+			var form = new ScanForm();
+			Bitmap shown = null;
+			int steps = Run(form,
+				() => MainFrameShown(form),
+				() => (Control<CheckBox>(form, "CheckBox打开副摄像头").Checked = true),
+				() =>
+				{
+					shown = (Bitmap)Field(form, "S_bm");
+					return shown != null && shown.Width == 640 && shown.GetPixel(5, 5).ToArgb() == Color.FromArgb(200, 30, 90).ToArgb();
+				},
+				() => Field(form, "Panel10") is Panel panel && panel.Visible,
+				() => (Control<ComboBox>(form, "ComboBox副头分辨率").SelectedIndex = 1) == 1,
+				() => Field(form, "S_bm") is Bitmap bigger && bigger.Width == 1280,
+				() => !(Control<CheckBox>(form, "CheckBox打开副摄像头").Checked = false),
+				() => !(bool)Field(form, "isOpenSecCam") && (IntPtr)Field(form, "bufo2") == IntPtr.Zero);
+			Assert.Equal(8, steps);
+		}
+
+		[Fact]
+		public void MainCameraSettingsReachTheCamera()
+		{
+			var form = new ScanForm();
+			int steps = Run(form,
+				() => MainFrameShown(form),
+				() =>
+				{
+					Control<TrackBar>(form, "TrackBar亮度").Value = 20;
+					Call(form, "TrackBar亮度_Scroll");
+					Control<CheckBox>(form, "CheckBox自动曝光").Checked = false;
+					Control<TrackBar>(form, "TrackBar曝光").Value = -9;
+					Call(form, "TrackBar曝光_Scroll");
+					return true;
+				},
+				() => ((byte[])Field(form, "mainBuf"))[0] == 50,
+				() =>
+				{
+					Assert.Equal(new[] { 20, 0 }, Property(false, 0));
+					Assert.Equal(new[] { -9, 0 }, Property(true, 4));
+					Assert.Equal(20, Config(form, "亮度值"));
+					Assert.Equal(-9, Config(form, "曝光值"));
+					Control<CheckBox>(form, "CheckBox自动曝光").Checked = true;
+					Assert.Equal(1, Property(true, 4)[1]);
+					Call(form, "Button默认_Click");
+					Assert.Equal(0, Property(false, 0)[0]);
+					ComboBox resolution = (ComboBox)Field(form, "ComboBox主头分辨率");
+					resolution.SelectedIndex = resolution.Items.IndexOf("640*480");
+					return true;
+				},
+				() => MainFrameShown(form) && (int)Field(form, "ImgWidth") == 640 && ((byte[])Field(form, "mainBuf")).Length == 640 * 480 * 3 + 1);
+			Assert.Equal(5, steps);
+			Assert.Equal("640*480", Config(form, "ResolutionStr"));
+		}
+
+		[Fact]
+		public void FocusesOnTheButtonAndWhenAPageLiesStill()
+		{
+			var form = new ScanForm();
+			int steps = Run(form,
+				() => MainFrameShown(form),
+				() =>
+				{
+					Call(form, "ToolStripButtonFocus_Click");
+					Assert.Equal(new[] { 512, 0 }, Property(true, 6));
+					ScanForm.CAM_CtlSetA(6, 100, 0);
+					return true;
+				},
+				() => Property(true, 6)[0] == 512);
+			Assert.Equal(3, steps);
+		}
+	}
+}
