@@ -278,7 +278,7 @@ namespace Scan
                     CAM_CtlGetA(id2, ref min, ref max, ref num5, ref def2, ref val2, ref flag2);
                     this.TrackBar曝光.Minimum = this.曝光最小值;
                     this.TrackBar曝光.Maximum = this.曝光最大值;
-                    checked { this.Config.曝光值 = num4 + 2; }
+                    checked { this.Config.曝光值 = this.曝光最小值 + 2; }
                     if (this.Config.曝光值 < this.曝光最小值 | this.Config.曝光值 > this.曝光最大值)
                     {
                         this.Config.曝光值 = this.曝光默认值;

@@ -133,11 +133,14 @@ namespace Tests.Scan
 		[Fact]
 		public void MainCameraSettingsReachTheCamera()
 		{
+			// exposure 100: none was chosen yet; the camera starts at its minimum + 2
+			File.WriteAllText(ini, "[SET]\nAutoExposure=False\nexposure=100\n");
 			var form = new ScanForm();
 			int steps = Run(form,
 				() => MainFrameShown(form),
 				() =>
 				{
+					Assert.Equal(-11, Config(form, "曝光值"));
 					Control<TrackBar>(form, "TrackBar亮度").Value = 20;
 					Call(form, "TrackBar亮度_Scroll");
 					Control<CheckBox>(form, "CheckBox自动曝光").Checked = false;
