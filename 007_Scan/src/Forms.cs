@@ -19,11 +19,6 @@ namespace Scan
 		internal string PasswordStr = "";
 	}
 
-	public class InputFileName : Form
-	{
-		internal string FileNameStr = "";
-	}
-
 	public class IDCardFrm : Form
 	{
 	}
@@ -32,15 +27,6 @@ namespace Scan
 	{
 		internal PictureBox PictureBox1 = new PictureBox();
 		internal Label Label1 = new Label();
-	}
-
-	public class WaterMark : Form
-	{
-	}
-
-	public class qr : Form
-	{
-		internal TextBox TextBox1 = new TextBox();
 	}
 
 	/// <summary>The shell's file-properties dialog; isOpen tells whether the main camera is open.</summary>

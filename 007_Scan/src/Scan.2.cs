@@ -407,15 +407,15 @@ namespace Scan {
             // CloseMainWindow sends the request and does not wait for it.
             foreach (System.Diagnostics.Process process in System.Diagnostics.Process.GetProcesses())
             {
-                if (Operators.CompareString(process.ProcessName, "SyvolioScan_Window_2010", false) == 0)
+                if (Operators.CompareString(进程名(process), "SyvolioScan_Window_2010", false) == 0)
                 {
                     instanceCount = checked(instanceCount + 1);
                 }
-                if (Operators.CompareString(process.ProcessName, "SyvolioView_2012", false) == 0)
+                if (Operators.CompareString(进程名(process), "SyvolioView_2012", false) == 0)
                 {
                     process.CloseMainWindow();
                 }
-                if (Operators.CompareString(process.ProcessName, "SyvolioShow", false) == 0)
+                if (Operators.CompareString(进程名(process), "SyvolioShow", false) == 0)
                 {
                     process.CloseMainWindow();
                 }
@@ -428,7 +428,7 @@ namespace Scan {
                 for (var index = 0; index < processes.Length; index++)
                 {
                     System.Diagnostics.Process running = processes[index];
-                    if (Operators.CompareString(running.ProcessName, "SyvolioScan_Window_2010", false) == 0)
+                    if (Operators.CompareString(进程名(running), "SyvolioScan_Window_2010", false) == 0)
                     {
                         running.Kill();
                         break;

@@ -212,6 +212,13 @@ namespace Scan
 					shown.Dispose();
 				}
 				frame.Dispose();
+				// A photo asked for (isGetBmp) is taken from this frame; a merged one waits for the
+				// second camera's picture (isJoinTakePhoto, cleared by 副头处理).
+				if (isGetBmp && !isJoinTakePhoto)
+				{
+					isGetBmp = false;
+					主头拍照保存();
+				}
 			}
 			goflag = true;
 		}

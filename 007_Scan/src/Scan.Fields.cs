@@ -58,6 +58,9 @@ namespace Scan
 			RadioButton多图.CheckedChanged += RadioButton多图_CheckedChanged;
 			ComboBox文件类型.SelectedIndexChanged += ComboBox文件类型_SelectedIndexChanged;
 			ComboBox颜色格式.SelectedIndexChanged += ComboBox颜色格式_SelectedIndexChanged;
+			Button主头拍照.Click += MainPhotoHandler;
+			Button12.Click += MainPhotoHandler;
+			CheckBox自动纠偏.CheckedChanged += CheckBox自动纠偏_CheckedChanged;
 		}
 
 		protected override void Dispose(bool disposing)
@@ -120,10 +123,10 @@ namespace Scan
 		private StatusBarPanel _sbProgress;
 
 		// State
-		private configObject Config;
+		internal configObject Config;
 		private mainCam myMainCam;
 		private secondCam mySecCam;
-		private Mywatermark mWaterMark;
+		internal Mywatermark mWaterMark;
 		private bool isOpenMainCam, isOpenSecCam, isExistCam, goflag, goflag2, isComboboxchange1, iscomboboxchang2, isAutoFocusThrRun;
 		private int allCamCount, 翻转角度, rora;
 		private IntPtr bufo, bufo2;

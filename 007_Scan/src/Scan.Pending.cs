@@ -25,11 +25,6 @@ namespace Scan
 		{
 		}
 
-		public int GetDirectionFromBMP(byte[] bmpFile)
-		{
-			return 0;
-		}
-
 		public void RealitySize()
 		{
 		}
@@ -51,10 +46,6 @@ namespace Scan
 		}
 
 		private void 处理鼠标移动(MouseEventArgs e)
-		{
-		}
-
-		public void 拍照()
 		{
 		}
 
