@@ -498,7 +498,9 @@ namespace Scan
                     IntPtr vptr;
                     // S_bm is a copy of the camera memory as 24-bit RGB.
                     if (S_bm != null) S_bm.Dispose();
-                    S_bm = 帧位图(ptr, mySecCam.width, mySecCam.height);
+                    byte[] frame = new byte[mySecCam.width * mySecCam.height * 3];
+                    System.Runtime.InteropServices.Marshal.Copy(ptr, frame, 0, frame.Length);
+                    S_bm = 帧图(frame, mySecCam.width, mySecCam.height);
                     // isJoinTakePhoto is a one-shot request for a merged shot. It is cleared once
                     // this frame has been captured, so the next request has to set it again.
                     if (isJoinTakePhoto) //合并拍摄时

@@ -61,6 +61,9 @@ namespace Scan
 			ComboBox主摄像头.SelectedIndexChanged += ComboBox主摄像头_SelectedIndexChanged;
 			ComboBox主头分辨率.SelectedIndexChanged += ComboBox主头分辨率_SelectedIndexChanged;
 			TimerFocus.Start();
+			Button主头拍照.Click += MainPhotoHandler;
+			Button12.Click += MainPhotoHandler;
+			CheckBox自动纠偏.CheckedChanged += CheckBox自动纠偏_CheckedChanged;
 		}
 
 		protected override void Dispose(bool disposing)
@@ -123,10 +126,10 @@ namespace Scan
 		private StatusBarPanel _sbProgress;
 
 		// State
-		private configObject Config;
+		internal configObject Config;
 		private mainCam myMainCam;
 		private secondCam mySecCam;
-		private Mywatermark mWaterMark;
+		internal Mywatermark mWaterMark;
 		private bool isOpenMainCam, isOpenSecCam, isExistCam, goflag, goflag2, isComboboxchange1, iscomboboxchang2, isAutoFocusThrRun;
 		private int allCamCount, 翻转角度, rora;
 		private IntPtr bufo, bufo2;

@@ -8,11 +8,6 @@ namespace Scan
 	// crop, focus, multi-page PDF); until then they do nothing.
 	public partial class Scan
 	{
-		public int GetDirectionFromBMP(byte[] bmpFile)
-		{
-			return 0;
-		}
-
 		public void RealitySize()
 		{
 		}
@@ -34,14 +29,6 @@ namespace Scan
 		}
 
 		private void 处理鼠标移动(MouseEventArgs e)
-		{
-		}
-
-		public void 拍照()
-		{
-		}
-
-		public void SecCamTakePhoto()
 		{
 		}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualBasic.CompilerServices;
@@ -39,22 +38,6 @@ namespace Scan
 				Marshal.FreeHGlobal(bufo2);
 				bufo2 = IntPtr.Zero;
 			}
-		}
-
-		/// <summary>A copy of a w x h frame of BGR rows (w*3 bytes each): Mono's GDI+ reads a 24-bit
-		/// bitmap made over foreign memory as 32-bit pixels.</summary>
-		private static Bitmap 帧位图(IntPtr frame, int w, int h)
-		{
-			Bitmap bitmap = new Bitmap(w, h, PixelFormat.Format24bppRgb);
-			BitmapData data = bitmap.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
-			byte[] row = new byte[w * 3];
-			for (int y = 0; y < h; y++)
-			{
-				Marshal.Copy(frame + y * w * 3, row, 0, row.Length);
-				Marshal.Copy(row, 0, data.Scan0 + y * data.Stride, row.Length);
-			}
-			bitmap.UnlockBits(data);
-			return bitmap;
 		}
 
 		/// <summary>Reopens the second camera with mySecCam's device and size; its frames are dropped while Timer3切换 runs.</summary>
@@ -159,6 +142,20 @@ namespace Scan
 		{
 			Config.图像质量 = TrackBar图像质量.Value;
 			Label图像质量.Text = Conversions.ToString(TrackBar图像质量.Value);
+		}
+
+		/// <summary>The worker that 副头处理 starts for the second camera's photo: secIMG goes through the
+		/// save chain on the form's thread, with the screen's DPI as the default.</summary>
+		public void SecCamTakePhoto()
+		{
+			BeginInvoke(new MethodInvoker(() =>
+			{
+				Graphics screen = CreateGraphics();
+				h_dpi = screen.DpiX;
+				v_dpi = screen.DpiY;
+				screen.Dispose();
+				保存照片(secIMG);
+			}));
 		}
 
 		/// <summary>Asks 副头处理 for the second camera's next frame as a photo.</summary>

@@ -16,11 +16,14 @@ namespace Tests.Scan
 		private const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-cam2-" + Guid.NewGuid().ToString("N"));
 		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
+		private readonly string saved;
 
 		public SecondCameraTests()
 		{
 			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
-			File.Delete(ini);
+			File.WriteAllText(ini, "[SET]\nResolutionStr=1280*960\n");
+			saved = Path.Combine(folder, "saved");
+			Directory.CreateDirectory(saved);
 			// camera 0 (main): a light page on a dark ground; camera 1 (second): one colour
 			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", Camera("main", Color.FromArgb(90, 60, 30), true) + ":" + Camera("second", Color.FromArgb(200, 30, 90), false));
 			ScanForm.CAM_CtlSetA(6, 100, 0);
@@ -56,7 +59,7 @@ namespace Tests.Scan
 
 		private static void Call(ScanForm form, string handler) => form.GetType().GetMethod(handler, All).Invoke(form, new object[] { null, EventArgs.Empty });
 
-		private static T Control<T>(ScanForm form, string name) => (T)form.GetType().GetProperty(name, All).GetValue(form);
+		private static T Control<T>(ScanForm form, string name) => (T)(form.GetType().GetProperty(name, All)?.GetValue(form) ?? Field(form, name));
 
 		private static object Config(ScanForm form, string name)
 		{
@@ -103,38 +106,80 @@ namespace Tests.Scan
 			return done;
 		}
 
-		private static bool MainFrameShown(ScanForm form)
+		/// <summary>Whether the main camera's frame is there; the photos go into the test's folder.</summary>
+		private bool MainFrameShown(ScanForm form)
 		{
 			byte[] frame = (byte[])Field(form, "mainBuf");
+			Control<TextBox>(form, "TextBox文件目录").Text = saved;
 			return (bool)Field(form, "isOpenMainCam") && frame != null && frame[0] == 30 && frame[2] == 90;
 		}
 
+		/// <summary>The photo saved in the test's folder (null until there is one), with the number of its pixels of the second camera's colour.</summary>
+		private Bitmap Photo(out int second)
+		{
+			second = 0;
+			string[] files = Directory.GetFiles(saved);
+			if (files.Length == 0)
+			{
+				return null;
+			}
+			Bitmap photo;
+			using (FileStream stream = File.OpenRead(files[0]))
+			{
+				photo = new Bitmap(stream);
+			}
+			for (int y = 0; y < photo.Height; y += 4)
+			{
+				for (int x = 0; x < photo.Width; x += 4)
+				{
+					second += photo.GetPixel(x, y).ToArgb() == Color.FromArgb(200, 30, 90).ToArgb() ? 16 : 0;
+				}
+			}
+			File.Delete(files[0]);
+			return photo;
+		}
+
 		[Fact]
-		public void SecondCameraShowsInPanel10AndFollowsItsResolution()
+		public void SecondCameraShowsTakesPhotosAndJoinsTheMainPhoto()
 		{
 			var form = new ScanForm();
-			Bitmap shown = null;
+			Bitmap own = null, joined = null;
+			int second = 0, inJoined = 0;
 			int steps = Run(form,
 				() => MainFrameShown(form),
 				() => (Control<CheckBox>(form, "CheckBox打开副摄像头").Checked = true),
+				() => Field(form, "S_bm") is Bitmap shown && shown.Width == 640 && shown.GetPixel(5, 5).ToArgb() == Color.FromArgb(200, 30, 90).ToArgb(),
+				() => Control<Panel>(form, "Panel10").Visible,
 				() =>
 				{
-					shown = (Bitmap)Field(form, "S_bm");
-					return shown != null && shown.Width == 640 && shown.GetPixel(5, 5).ToArgb() == Color.FromArgb(200, 30, 90).ToArgb();
+					Call(form, "Button副头拍照_Click");
+					return true;
 				},
-				() => Field(form, "Panel10") is Panel panel && panel.Visible,
+				() => (own = Photo(out second)) != null,
+				() =>
+				{
+					Control<CheckBox>(form, "CheckBox与主画合并").Checked = true;
+					Call(form, "MainPhotoHandler");
+					return true;
+				},
+				() => (joined = Photo(out inJoined)) != null,
 				() => (Control<ComboBox>(form, "ComboBox副头分辨率").SelectedIndex = 1) == 1,
 				() => Field(form, "S_bm") is Bitmap bigger && bigger.Width == 1280,
 				() => !(Control<CheckBox>(form, "CheckBox打开副摄像头").Checked = false),
 				() => !(bool)Field(form, "isOpenSecCam") && (IntPtr)Field(form, "bufo2") == IntPtr.Zero);
-			Assert.Equal(8, steps);
+			Assert.Equal(12, steps);
+			Assert.Equal(new Size(640, 480), own.Size);
+			Assert.Equal(640 * 480, second);
+			// the main photo with the second camera's picture in it, where Panel10 lies
+			Assert.Equal(new Size(1280, 960), joined.Size);
+			Assert.InRange(inJoined, 1, 1280 * 960 / 2);
 		}
 
 		[Fact]
 		public void MainCameraSettingsReachTheCamera()
 		{
 			// exposure 100: none was chosen yet; the camera starts at its minimum + 2
-			File.WriteAllText(ini, "[SET]\nAutoExposure=False\nexposure=100\n");
+			File.AppendAllText(ini, "AutoExposure=False\nexposure=100\n");
 			var form = new ScanForm();
 			int steps = Run(form,
 				() => MainFrameShown(form),
@@ -159,13 +204,48 @@ namespace Tests.Scan
 					Assert.Equal(1, Property(true, 4)[1]);
 					Call(form, "Button默认_Click");
 					Assert.Equal(0, Property(false, 0)[0]);
-					ComboBox resolution = (ComboBox)Field(form, "ComboBox主头分辨率");
+					ComboBox resolution = Control<ComboBox>(form, "ComboBox主头分辨率");
 					resolution.SelectedIndex = resolution.Items.IndexOf("640*480");
 					return true;
 				},
 				() => MainFrameShown(form) && (int)Field(form, "ImgWidth") == 640 && ((byte[])Field(form, "mainBuf")).Length == 640 * 480 * 3 + 1);
 			Assert.Equal(5, steps);
 			Assert.Equal("640*480", Config(form, "ResolutionStr"));
+		}
+
+		[Fact]
+		public void OutputSettingsGoIntoConfigAndTheNextPhoto()
+		{
+			var form = new ScanForm();
+			int steps = Run(form,
+				() => MainFrameShown(form),
+				() =>
+				{
+					Control<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 1;
+					Control<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 1;
+					Control<TrackBar>(form, "TrackBar图像质量").Value = 10;
+					Call(form, "TrackBar图像质量_Scroll");
+					Call(form, "MainPhotoHandler");
+					return true;
+				},
+				() => Directory.GetFiles(saved).Length > 0);
+			Assert.Equal(3, steps);
+			Assert.Equal(1, Config(form, "文件格式Index"));
+			Assert.Equal(1, Config(form, "颜色格式Index"));
+			Assert.Equal(10, Config(form, "图像质量"));
+			string jpeg = Directory.GetFiles(saved)[0];
+			Assert.EndsWith(".jpg", jpeg);
+			// quality 10 scales the quantisation table's first value (16 at quality 50) by five; its entries take 16 bits then
+			byte[] bytes = File.ReadAllBytes(jpeg);
+			int table = 0;
+			while (!(bytes[table] == 0xFF && bytes[table + 1] == 0xDB))
+			{
+				table++;
+			}
+			Assert.Equal(80, bytes[table + 5] * 256 + bytes[table + 6]);
+			Bitmap photo = Photo(out _);
+			Color grey = photo.GetPixel(2, 2);
+			Assert.True(grey.R == grey.G && grey.G == grey.B, grey.ToString());
 		}
 
 		[Fact]
