@@ -539,6 +539,7 @@ namespace Scan
 					CAM1_img.Dispose();
 					return;
 				}
+				// The saves hand the path to GDI+, which under Mono takes no backslash for a separator.
 				string text10 = "";
 				switch (ComboBox文件类型.SelectedIndex)
 				{
@@ -564,7 +565,7 @@ namespace Scan
 					}
 					if (Operators.CompareString(e2, "", false) != 0 || imageCodecInfo != null)
 					{
-						bitmap4.Save(e2, imageCodecInfo, encoderParameters);
+						bitmap4.Save(e2.Replace('\\', Path.DirectorySeparatorChar), imageCodecInfo, encoderParameters);
 					}
 					break;
 				}
@@ -572,13 +573,13 @@ namespace Scan
 					text10 = ".bmp";
 					empty += text10;
 					text2 = TextBox文件目录.Text + "\\" + empty;
-					bitmap4.Save(text2, ImageFormat.Bmp);
+					bitmap4.Save(text2.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Bmp);
 					break;
 				case 2:
 					text10 = ".tif";
 					empty += text10;
 					text2 = TextBox文件目录.Text + "\\" + empty;
-					bitmap4.Save(text2, ImageFormat.Tiff);
+					bitmap4.Save(text2.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Tiff);
 					break;
 				case 3:
 					text10 = ".pdf";
@@ -591,13 +592,13 @@ namespace Scan
 					text10 = ".png";
 					empty += text10;
 					text2 = TextBox文件目录.Text + "\\" + empty;
-					bitmap4.Save(text2, ImageFormat.Png);
+					bitmap4.Save(text2.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Png);
 					break;
 				case 5:
 					text10 = ".gif";
 					empty += text10;
 					text2 = TextBox文件目录.Text + "\\" + empty;
-					bitmap4.Save(text2, ImageFormat.Gif);
+					bitmap4.Save(text2.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Gif);
 					break;
 				}
 				if (CheckBoxQR.Checked)

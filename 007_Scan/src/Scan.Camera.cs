@@ -160,21 +160,11 @@ namespace Scan
 		/// <summary>Fits the picture, turned by RoateCount, into Panel11 and centres it.</summary>
 		public void SuitableSize()
 		{
-			int w = ImgWidth;
-			int h = ImgHeight;
-			if (RoateCount == 1 | RoateCount == 3)
+			Size size = 显示尺寸();
+			if (size.Width > 0 & size.Height > 0)
 			{
-				w = ImgHeight;
-				h = ImgWidth;
+				缩放到((int)Math.Floor(Math.Min(Panel11.ClientSize.Width * 100.0 / size.Width, Panel11.ClientSize.Height * 100.0 / size.Height)));
 			}
-			if (w <= 0 | h <= 0)
-			{
-				return;
-			}
-			放大倍数 = Math.Max(1, (int)Math.Floor(Math.Min(Panel11.ClientSize.Width * 100.0 / w, Panel11.ClientSize.Height * 100.0 / h)));
-			图片起始X = -(int)Math.Round((Panel11.ClientSize.Width - w * 放大倍数 / 100.0) / 2.0);
-			图片起始Y = -(int)Math.Round((Panel11.ClientSize.Height - h * 放大倍数 / 100.0) / 2.0);
-			Panel11.Invalidate();
 		}
 
 		/// <summary>The main camera's frame (bufo, 图片宽度 x 图片高度 BGR): kept in mainBuf and shown in Panel11.</summary>
@@ -200,12 +190,29 @@ namespace Scan
 					shown = new Bitmap(frame);
 					shown.RotateFlip(RoateCount == 1 ? RotateFlipType.Rotate90FlipNone : RoateCount == 2 ? RotateFlipType.Rotate180FlipNone : RotateFlipType.Rotate270FlipNone);
 				}
+				if (isGetBmp && isCut)
+				{
+					// In crop mode a shot takes the selection of the frame as shown.
+					isGetBmp = false;
+					GetBmp = new Bitmap(shown);
+					// The display's resolution, which the save chain gives the picture (a new bitmap
+					// has 96 dpi under Windows, 0 under Mono).
+					Graphics screen = CreateGraphics();
+					h_dpi = screen.DpiX;
+					v_dpi = screen.DpiY;
+					screen.Dispose();
+					BeginInvoke(new EventHandler(AreaPhotoHandler));
+				}
 				// 图片起始X/Y below 0 place the picture that far into the panel; from 0 up they are
 				// the picture's first shown pixel.
 				int left = 图片起始X < 0 ? -图片起始X : -(int)Math.Round(图片起始X * 放大倍数 / 100.0);
 				int top = 图片起始Y < 0 ? -图片起始Y : -(int)Math.Round(图片起始Y * 放大倍数 / 100.0);
 				Graphics graphics = Panel11.CreateGraphics();
 				graphics.DrawImage(shown, left, top, (int)Math.Round(shown.Width * 放大倍数 / 100.0), (int)Math.Round(shown.Height * 放大倍数 / 100.0));
+				if (isCut)
+				{
+					画裁剪框(graphics);
+				}
 				graphics.Dispose();
 				if (shown != frame)
 				{

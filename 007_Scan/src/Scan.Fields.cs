@@ -58,6 +58,7 @@ namespace Scan
 			RadioButton多图.CheckedChanged += RadioButton多图_CheckedChanged;
 			ComboBox文件类型.SelectedIndexChanged += ComboBox文件类型_SelectedIndexChanged;
 			ComboBox颜色格式.SelectedIndexChanged += ComboBox颜色格式_SelectedIndexChanged;
+			Panel11.MouseDown += Panel11_MouseDown;
 		}
 
 		protected override void Dispose(bool disposing)

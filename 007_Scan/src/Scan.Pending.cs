@@ -30,30 +30,6 @@ namespace Scan
 			return 0;
 		}
 
-		public void RealitySize()
-		{
-		}
-
-		public void ZoomIn()
-		{
-		}
-
-		public void ZoomOut()
-		{
-		}
-
-		public void RoatR()
-		{
-		}
-
-		public void RoatL()
-		{
-		}
-
-		private void 处理鼠标移动(MouseEventArgs e)
-		{
-		}
-
 		public void 拍照()
 		{
 		}
