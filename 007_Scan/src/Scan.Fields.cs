@@ -64,6 +64,7 @@ namespace Scan
 			Button主头拍照.Click += MainPhotoHandler;
 			Button12.Click += MainPhotoHandler;
 			CheckBox自动纠偏.CheckedChanged += CheckBox自动纠偏_CheckedChanged;
+			Panel11.MouseDown += Panel11_MouseDown;
 		}
 
 		protected override void Dispose(bool disposing)
