@@ -14,11 +14,6 @@ namespace Scan
 	{
 	}
 
-	public class InputPassword : Form
-	{
-		internal string PasswordStr = "";
-	}
-
 	public class InputFileName : Form
 	{
 		internal string FileNameStr = "";

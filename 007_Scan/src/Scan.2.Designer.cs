@@ -849,7 +849,7 @@ namespace Scan
 		
 		private void  导出PDF函数(string savePdfPath, Bitmap xbm)
 		{
-			string tempPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\tempxx.jpg";
+			string tempPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "tempxx.jpg");
 			System.Drawing.Imaging.EncoderParameters encoderParameters = new System.Drawing.Imaging.EncoderParameters();
 			checked
 			{

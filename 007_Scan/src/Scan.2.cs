@@ -42,7 +42,7 @@ namespace Scan {
                             // overwritten for each non-jpg page and deleted right after
                             // pdf_addPage, so pdf_addPage must have finished reading it before
                             // Delete runs.
-                            string tempPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\tempxx.jpg";
+                            string tempPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "tempxx.jpg");
                             System.IO.FileStream stream = new System.IO.FileStream(listPaths[index], System.IO.FileMode.Open, System.IO.FileAccess.Read);
                             System.Drawing.Bitmap source = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(stream, false);
                             stream.Flush();
@@ -208,7 +208,7 @@ namespace Scan {
         private void ButtonTIF_Click(object sender, System.EventArgs e)
         {
             System.Windows.Forms.ListViewItem item;
-            string tiffPath = TextBox文件目录.Text + "\\";
+            string tiffPath = TextBox文件目录.Text + System.IO.Path.DirectorySeparatorChar;
             tifPathList.Clear();
             string extension = "";
             System.Collections.IEnumerator enumerator = ListView1.SelectedItems.GetEnumerator();
@@ -254,8 +254,8 @@ namespace Scan {
             ListView1.SelectedItems.Clear();
         }
         /// <summary>
-        /// GDI+ builds a multi-frame TIFF in this order: save the first frame with MultiFrame,
-        /// append each further page with SaveAdd, then call SaveAdd with Flush to close the file.
+        /// The multi-frame TIFF is built in this order: save the first frame with MultiFrame, then
+        /// append each further page with SaveAddPage (Mono's GDI+ has no SaveAdd).
         /// Any exception makes the method return false. An empty list writes nothing and returns
         /// true.
         /// </summary>
@@ -290,12 +290,8 @@ namespace Scan {
                         encoderParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)System.Drawing.Imaging.EncoderValue.MultiFrame);
                         encoderParams.Param[1] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)System.Drawing.Imaging.EncoderValue.FrameDimensionPage);
                         System.Drawing.Bitmap page = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(pathList[pageIndex]);
-                        firstPage.SaveAdd(page, encoderParams);
+                        SaveAddPage(location, page);
                     }
-                    // Only Param[0] is replaced here. Flush must come last, after every page has
-                    // been added.
-                    encoderParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)System.Drawing.Imaging.EncoderValue.Flush);
-                    firstPage.SaveAdd(encoderParams);
                 }
                 return true;
             }

@@ -1,6 +1,10 @@
 // Stand-in for PDFBox's encryption members (Java PDF library), as 007_Scan's PdfEncrypt calls them:
-// PDDocument.setEncryptionDictionary, encrypt and save, and PDStandardEncryption. They keep what they
-// are given; writing the encrypted file comes with 007's PDF job.
+// PDDocument.setEncryptionDictionary, encrypt and save, and PDStandardEncryption. save writes the
+// loaded document through PDFsharp, encrypted with the passwords given to encrypt, printing
+// permitted as setCanPrint says.
+using System.IO;
+using PdfSharp.Pdf.IO;
+
 namespace org.pdfbox.pdmodel
 {
     public partial class PDDocument
@@ -21,6 +25,14 @@ namespace org.pdfbox.pdmodel
 
         public void save(string fileName)
         {
+            PdfSharp.Pdf.PdfDocument pdf = PdfReader.Open(new MemoryStream(Bytes), PdfDocumentOpenMode.Modify);
+            if (OwnerPassword != null || UserPassword != null)
+            {
+                pdf.SecuritySettings.OwnerPassword = OwnerPassword;
+                pdf.SecuritySettings.UserPassword = UserPassword;
+                pdf.SecuritySettings.PermitPrint = Encryption == null || Encryption.CanPrint;
+            }
+            pdf.Save(fileName);
         }
     }
 }

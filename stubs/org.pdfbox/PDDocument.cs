@@ -8,13 +8,15 @@ namespace org.pdfbox.pdmodel
     public partial class PDDocument
     {
         internal PdfDocument Document;
+        internal byte[] Bytes;
 
         /// <summary>
         /// Reads the whole file, so no file handle stays open.
         /// </summary>
         public static PDDocument load(String fileName)
         {
-            return new PDDocument { Document = PdfDocument.Open(File.ReadAllBytes(fileName)) };
+            byte[] bytes = File.ReadAllBytes(fileName);
+            return new PDDocument { Document = PdfDocument.Open(bytes), Bytes = bytes };
         }
     }
 }

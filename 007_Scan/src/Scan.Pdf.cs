@@ -1,0 +1,46 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
+using BitMiracle.LibTiff.Classic;
+
+namespace Scan
+{
+	// Issue 11: PDF and TIFF output.
+	public partial class Scan
+	{
+		/// <summary>
+		/// What Image.SaveAdd does for SaveMultipage, which Mono's GDI+ doesn't implement: appends
+		/// page as a new frame (LZW, 24-bit RGB) of the TIFF at location, through LibTiff.NET.
+		/// </summary>
+		private void SaveAddPage(string location, Bitmap page)
+		{
+			using (Tiff tiff = Tiff.Open(location, "a"))
+			using (Bitmap rgb = page.Clone(new Rectangle(0, 0, page.Width, page.Height), PixelFormat.Format24bppRgb))
+			{
+				BitmapData data = rgb.LockBits(new Rectangle(0, 0, rgb.Width, rgb.Height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+				tiff.SetField(TiffTag.IMAGEWIDTH, rgb.Width);
+				tiff.SetField(TiffTag.IMAGELENGTH, rgb.Height);
+				tiff.SetField(TiffTag.SAMPLESPERPIXEL, 3);
+				tiff.SetField(TiffTag.BITSPERSAMPLE, 8);
+				tiff.SetField(TiffTag.PHOTOMETRIC, Photometric.RGB);
+				tiff.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
+				tiff.SetField(TiffTag.COMPRESSION, Compression.LZW);
+				tiff.SetField(TiffTag.SUBFILETYPE, FileType.PAGE);
+				byte[] row = new byte[rgb.Width * 3];
+				for (int y = 0; y < rgb.Height; y++)
+				{
+					Marshal.Copy(data.Scan0 + y * data.Stride, row, 0, row.Length);
+					for (int x = 0; x < row.Length; x += 3)
+					{
+						byte blue = row[x];
+						row[x] = row[x + 2];
+						row[x + 2] = blue;
+					}
+					tiff.WriteScanline(row, y);
+				}
+				tiff.WriteDirectory();
+				rgb.UnlockBits(data);
+			}
+		}
+	}
+}
