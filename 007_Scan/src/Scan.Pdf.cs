@@ -1,13 +1,51 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using System.Runtime.InteropServices;
+using System.Text;
 using BitMiracle.LibTiff.Classic;
+using Microsoft.VisualBasic.CompilerServices;
 
 namespace Scan
 {
 	// Issue 11: PDF and TIFF output.
 	public partial class Scan
 	{
+		/// <summary>
+		/// Multi-page PDF while shooting (CheckBox多页PDF): the first shot starts the PDF named like
+		/// the shot, each shot becomes a page (a JPEG of the set quality), Label12 counts them;
+		/// unchecking the box ends the PDF.
+		/// </summary>
+		public void multiPDFpPro(string name, Bitmap bmp)
+		{
+			if (!multiPDFCombine)
+			{
+				return;
+			}
+			if (thePdfCount == 0)
+			{
+				multiPDFpath = TextBox文件目录.Text + "\\" + name + ".pdf";
+				pdf_start(Encoding.GetEncoding("gb2312").GetBytes(multiPDFpath));
+			}
+			string tempPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "tempxx.jpg");
+			EncoderParameters encoderParameters = new EncoderParameters(1);
+			encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
+			ImageCodecInfo jpegCodec = null;
+			foreach (ImageCodecInfo codec in ImageCodecInfo.GetImageEncoders())
+			{
+				if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
+				{
+					jpegCodec = codec;
+				}
+			}
+			bmp.Save(tempPath, jpegCodec, encoderParameters);
+			pdf_addPage(Encoding.GetEncoding("gb2312").GetBytes(tempPath));
+			File.Delete(tempPath);
+			thePdfCount = checked(thePdfCount + 1);
+			Label12.Text = "页数: " + Conversions.ToString(thePdfCount);
+		}
+
 		/// <summary>
 		/// What Image.SaveAdd does for SaveMultipage, which Mono's GDI+ doesn't implement: appends
 		/// page as a new frame (LZW, 24-bit RGB) of the TIFF at location, through LibTiff.NET.

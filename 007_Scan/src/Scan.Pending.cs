@@ -66,10 +66,6 @@ namespace Scan
 		{
 		}
 
-		public void multiPDFpPro(string name, Bitmap bmp)
-		{
-		}
-
 		private void ComboBox副头分辨率_SelectedIndexChanged(object sender, EventArgs e)
 		{
 		}
