@@ -58,6 +58,9 @@ namespace Scan
 			RadioButton多图.CheckedChanged += RadioButton多图_CheckedChanged;
 			ComboBox文件类型.SelectedIndexChanged += ComboBox文件类型_SelectedIndexChanged;
 			ComboBox颜色格式.SelectedIndexChanged += ComboBox颜色格式_SelectedIndexChanged;
+			Button主头拍照.Click += MainPhotoHandler;
+			Button12.Click += MainPhotoHandler;
+			CheckBox自动纠偏.CheckedChanged += CheckBox自动纠偏_CheckedChanged;
 		}
 
 		protected override void Dispose(bool disposing)
@@ -120,10 +123,10 @@ namespace Scan
 		private StatusBarPanel _sbProgress;
 
 		// State
-		private configObject Config;
+		internal configObject Config;
 		private mainCam myMainCam;
 		private secondCam mySecCam;
-		private Mywatermark mWaterMark;
+		internal Mywatermark mWaterMark;
 		private bool isOpenMainCam, isOpenSecCam, isExistCam, goflag, goflag2, isComboboxchange1, iscomboboxchang2, isAutoFocusThrRun;
 		private int allCamCount, 翻转角度, rora;
 		private IntPtr bufo, bufo2;
@@ -132,7 +135,7 @@ namespace Scan
 		private int ImgWidth, ImgHeight, 图片宽度, 图片高度, 图片起始X, 图片起始Y, 放大倍数 = 100, RoateCount;
 		private Bitmap CAM1_img, GetBmp, S_bm, secIMG, bm_缓存;
 		private int 亮度默认值, 曝光默认值, 曝光最小值, 曝光最大值;
-		private float h_dpi = 96, v_dpi = 96; // the 默认 DPI: that of a new bitmap
+		private float h_dpi = 96, v_dpi = 96; // the 默认 DPI until a photo reads the screen's
 		private bool isGetBmp, isGetSecBmp, isJoinTakePhoto, JoinInMainCam, isCopy, isCopytoprint, isSFZshoot, isWiseShoot, startWiseShoot, isljb, isSteady2;
 		private int wisecount, xcValue, RangeValue, SteadyCount2, FocuCount, CcFocuCount;
 		private string BarCodeStr = "", BarString = "";
