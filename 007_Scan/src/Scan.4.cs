@@ -380,6 +380,7 @@ namespace Scan
 				{
 					// File type index: 0 bmp, 1 jpg, 2 tif, 3 pdf, 4 png, 5 gif. Any other index
 					// writes no file, but a thumbnail is still listed.
+					// The saves hand the path to GDI+, which under Mono takes no backslash for a separator.
 					if (this.ComboBox文件类型.SelectedIndex == 1)
 					{
 						str2 = ".jpg";
@@ -399,7 +400,7 @@ namespace Scan
 						}
 						if (!(Operators.CompareString(filePath, "", false) == 0) | !(imageCodecInfo == null))
 						{
-							bitmap.Save(filePath, imageCodecInfo, encoderParameters);
+							bitmap.Save(filePath.Replace('\\', Path.DirectorySeparatorChar), imageCodecInfo, encoderParameters);
 						}
 					}
 					else if (this.ComboBox文件类型.SelectedIndex == 0)
@@ -410,14 +411,14 @@ namespace Scan
 						// BMP always takes h_dpi and v_dpi here, replacing any resolution set
 						// above.
 						bitmap.SetResolution((float)this.h_dpi, (float)this.v_dpi);
-						bitmap.Save(filePath, ImageFormat.Bmp);
+						bitmap.Save(filePath.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Bmp);
 					}
 					else if (this.ComboBox文件类型.SelectedIndex == 2)
 					{
 						str2 = ".tif";
 						text += str2;
 						filePath = this.TextBox文件目录.Text + "\\" + text;
-						bitmap.Save(filePath, ImageFormat.Tiff);
+						bitmap.Save(filePath.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Tiff);
 					}
 					else if (this.ComboBox文件类型.SelectedIndex == 3)
 					{
@@ -433,14 +434,14 @@ namespace Scan
 						str2 = ".png";
 						text += str2;
 						filePath = this.TextBox文件目录.Text + "\\" + text;
-						bitmap.Save(filePath, ImageFormat.Png);
+						bitmap.Save(filePath.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Png);
 					}
 					else if (this.ComboBox文件类型.SelectedIndex == 5)
 					{
 						str2 = ".gif";
 						text += str2;
 						filePath = this.TextBox文件目录.Text + "\\" + text;
-						bitmap.Save(filePath, ImageFormat.Gif);
+						bitmap.Save(filePath.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Gif);
 					}
 					if (this.CheckBoxQR.Checked)
 					{

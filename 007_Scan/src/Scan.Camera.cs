@@ -176,6 +176,12 @@ namespace Scan
 			if (buf != IntPtr.Zero)
 			{
 				int rowLength = 图片宽度 * 3;
+				// Smart shooting's check compares the newest frame with the one kept after its last check.
+				if (isWiseShoot && startWiseShoot)
+				{
+					vsBuf = (byte[])mainBuf.Clone();
+					startWiseShoot = false;
+				}
 				Marshal.Copy(buf, mainBuf, 0, rowLength * 图片高度);
 				// The rows are copied into the bitmap: Mono's GDI+ reads a 24-bit bitmap made over
 				// foreign memory as 32-bit pixels.

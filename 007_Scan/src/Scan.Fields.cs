@@ -65,6 +65,9 @@ namespace Scan
 			Button12.Click += MainPhotoHandler;
 			CheckBox自动纠偏.CheckedChanged += CheckBox自动纠偏_CheckedChanged;
 			Panel11.MouseDown += Panel11_MouseDown;
+			Button定时连拍.Click += Button定时连拍_Click;
+			Timer连拍.Tick += Timer连拍_Tick;
+			CheckBox2.CheckedChanged += 身份证模式_CheckedChanged;
 		}
 
 		protected override void Dispose(bool disposing)

@@ -103,7 +103,11 @@ namespace Scan
 				{
 					bitmap = ConfigWaterMark(bitmap);
 				}
-				if (CheckBox图像合并.Checked)
+				if (isSFZshoot)
+				{
+					身份证拍照(bitmap);
+				}
+				else if (CheckBox图像合并.Checked)
 				{
 					合并拍照(bitmap);
 					bitmap.Dispose();

@@ -1,0 +1,290 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests.Scan
+{
+	/// <summary>The automatic modes: smart and timed continuous shooting, merged shots, ID-card mode, with pages from the camera stand-in.</summary>
+	[Collection("Scan")]
+	public class AutoShootTests : IDisposable
+	{
+		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-auto-" + Guid.NewGuid().ToString("N"));
+		private readonly string saved;
+		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
+
+		public AutoShootTests()
+		{
+			saved = Path.Combine(folder, "saved");
+			Directory.CreateDirectory(saved);
+			Directory.CreateDirectory(Path.Combine(folder, "cam"));
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", null);
+			Directory.Delete(folder, true);
+			File.Delete(ini);
+		}
+
+		private static T Field<T>(object o, string name)
+		{
+			BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+			return (T)(o.GetType().GetField(name, flags) ?? o.GetType().GetField("_" + name, flags)).GetValue(o);
+		}
+
+		/// <summary>The camera's 640 x 480 page: a white card (x, y, w, h) on a dark desk with a navy block at bx in it.</summary>
+		private void Page(Rectangle card, int bx)
+		{
+			using (Bitmap page = new Bitmap(640, 480, PixelFormat.Format24bppRgb))
+			{
+				using (Graphics g = Graphics.FromImage(page))
+				{
+					g.Clear(Color.FromArgb(40, 40, 40));
+					g.FillRectangle(Brushes.White, card);
+					g.FillRectangle(Brushes.Navy, card.X + bx, card.Y + 30, 60, card.Height - 60);
+				}
+				page.Save(Path.Combine(folder, "cam", "page.bmp"), ImageFormat.Bmp);
+			}
+		}
+
+		/// <summary>Whether the camera's frame shows the block of Page at frame pixel (x, y).</summary>
+		private static bool Shows(global::Scan.Scan form, int x, int y)
+		{
+			byte[] frame = Field<byte[]>(form, "mainBuf");
+			return frame[(y * 640 + x) * 3 + 2] == 0 && frame[(y * 640 + x) * 3] == 128;
+		}
+
+		private int Saved => Directory.GetFiles(saved).Length;
+
+		private static void F12(global::Scan.Scan form)
+		{
+			typeof(Form).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(Keys.F12) });
+		}
+
+		/// <summary>
+		/// Starts the form (640*480 frames, pictures named 页_0001... saved as BMP in the test's folder); once the
+		/// camera shows the page, each step runs on a tick until it says it is done; then the other windows and the
+		/// form are closed. False when the steps weren't all done in 30 s.
+		/// </summary>
+		private bool Run(params Func<global::Scan.Scan, bool>[] steps)
+		{
+			File.WriteAllText(ini, "[SET]\nResolutionStr=640*480\nNameType=1\nNameRule=页\nNameSuffix=0001\nFileIndex=0\n");
+			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", Path.Combine(folder, "cam"));
+			var form = new global::Scan.Scan();
+			int step = -1;
+			DateTime end = DateTime.Now.AddSeconds(30);
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += (s, e) =>
+			{
+				if (step < 0 && Field<bool>(form, "isOpenMainCam") && Field<byte[]>(form, "mainBuf")[0] != 0)
+				{
+					Field<TextBox>(form, "TextBox文件目录").Text = saved;
+					step = 0;
+				}
+				else if (step >= 0 && step < steps.Length && steps[step](form))
+				{
+					step++;
+				}
+				if (step == steps.Length || DateTime.Now > end)
+				{
+					timer.Stop();
+					foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+					{
+						open.Close();
+					}
+					form.Close();
+				}
+			};
+			timer.Start();
+			Application.Run(form);
+			timer.Dispose();
+			return step == steps.Length;
+		}
+
+		private Bitmap Load(string file)
+		{
+			using (FileStream stream = File.OpenRead(Path.Combine(saved, file)))
+			{
+				return new Bitmap(stream);
+			}
+		}
+
+		[Fact]
+		public void SmartShootingTakesEachNewPageOnceItLiesStill()
+		{
+			Page(new Rectangle(100, 80, 440, 320), 40);
+			global::Scan.WiseShoot wise = null;
+			bool unlocked = false;
+			Assert.True(Run(
+				form =>
+				{
+					Field<Button>(form, "Button连拍").PerformClick();
+					wise = Application.OpenForms.OfType<global::Scan.WiseShoot>().Single();
+					return !Field<Button>(form, "Button主头拍照").Enabled;
+				},
+				form =>
+				{
+					if (Saved == 1)
+					{
+						Page(new Rectangle(100, 80, 440, 320), 340);
+					}
+					return Saved == 1;
+				},
+				form =>
+				{
+					if (Saved == 2)
+					{
+						wise.Close();
+						unlocked = Field<Button>(form, "Button主头拍照").Enabled && !Field<Timer>(form, "Timer智能连拍").Enabled;
+					}
+					return Saved == 2;
+				}));
+			Assert.Equal(2, Field<int>(wise, "count"));
+			Assert.Equal("2", Field<Label>(wise, "Label2").Text);
+			Assert.True(unlocked);
+			Assert.Equal(2, Saved);
+			using (Bitmap second = Load("页_0002.bmp"))
+			{
+				Assert.Equal(Color.Navy.ToArgb(), second.GetPixel(470, 240).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), second.GetPixel(170, 240).ToArgb());
+			}
+		}
+
+		[Fact]
+		public void TimedShootingShootsAtEachIntervalUntilClosed()
+		{
+			Page(new Rectangle(100, 80, 440, 320), 40);
+			int shots = 0;
+			DateTime closed = DateTime.MaxValue;
+			Assert.True(Run(
+				form =>
+				{
+					Field<Button>(form, "Button定时连拍").PerformClick();
+					global::Scan.TimingShot timing = Application.OpenForms.OfType<global::Scan.TimingShot>().Single();
+					Field<NumericUpDown>(timing, "NumericUpDown间隔").Value = 1;
+					Field<Button>(timing, "Button开始").PerformClick();
+					return true;
+				},
+				form =>
+				{
+					if (Saved >= 2)
+					{
+						Application.OpenForms.OfType<global::Scan.TimingShot>().Single().Close();
+						shots = Saved;
+						closed = DateTime.Now;
+					}
+					return Saved >= 2;
+				},
+				form => DateTime.Now > closed.AddSeconds(1.5) && Field<Button>(form, "Button定时连拍").Enabled));
+			Assert.Equal(2, shots);
+			Assert.Equal(2, Saved);
+		}
+
+		[Fact]
+		public void MergesTwoShotsSideBySide()
+		{
+			Page(new Rectangle(100, 80, 440, 320), 40);
+			Assert.True(Run(
+				form =>
+				{
+					Field<CheckBox>(form, "CheckBox图像合并").Checked = true;
+					Field<CheckBox>(form, "CheckBoxTwo").Checked = true;
+					Field<CheckBox>(form, "CheckBox水平").Checked = true;
+					F12(form);
+					return true;
+				},
+				form =>
+				{
+					bool first = Field<Label>(Application.OpenForms.OfType<global::Scan.ImagesJoin>().Single(), "Label1").Text == "1";
+					if (first)
+					{
+						Page(new Rectangle(100, 80, 440, 320), 340);
+					}
+					return first;
+				},
+				form =>
+				{
+					if (Shows(form, 470, 240))
+					{
+						F12(form);
+					}
+					return Shows(form, 470, 240);
+				},
+				form => File.Exists(Path.Combine(saved, "页_0001.bmp"))));
+			Assert.Equal(1, Saved);
+			using (Bitmap merged = Load("页_0001.bmp"))
+			{
+				Assert.Equal(new Size(1280, 480), merged.Size);
+				Assert.Equal(Color.Navy.ToArgb(), merged.GetPixel(170, 240).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), merged.GetPixel(470, 240).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), merged.GetPixel(640 + 170, 240).ToArgb());
+				Assert.Equal(Color.Navy.ToArgb(), merged.GetPixel(640 + 470, 240).ToArgb());
+			}
+		}
+
+		[Fact]
+		public void IdCardModePutsBothSidesOnOneImageWithTheGap()
+		{
+			Page(new Rectangle(170, 145, 300, 190), 20);
+			string working = Path.Combine(Path.GetDirectoryName(typeof(global::Scan.Scan).Assembly.Location), "SFZ_out.jpg");
+			bool blocked = false, released = false;
+			float dpi = 0;
+			Assert.True(Run(
+				form =>
+				{
+					Field<TextBox>(form, "TextBoxDistance").Text = "2";
+					Field<CheckBox>(form, "CheckBox2").Checked = true;
+					F12(form);
+					return true;
+				},
+				form =>
+				{
+					bool first = Field<PictureBox>(Application.OpenForms.OfType<global::Scan.IDCardFrm>().Single(), "PictureBox1").Image != null;
+					if (first)
+					{
+						Page(new Rectangle(170, 145, 300, 190), 220);
+					}
+					return first;
+				},
+				form =>
+				{
+					if (Shows(form, 420, 240))
+					{
+						F12(form);
+					}
+					return Shows(form, 420, 240);
+				},
+				form =>
+				{
+					if (Saved == 1 && File.Exists(working))
+					{
+						F12(form);
+						blocked = !Field<bool>(form, "isGetBmp");
+						dpi = Field<float>(form, "v_dpi");
+						Field<Button>(Application.OpenForms.OfType<global::Scan.IDCardFrm>().Single(), "Button继续").PerformClick();
+						released = !File.Exists(working);
+					}
+					return Saved == 1 && File.Exists(working) == false;
+				}));
+			Assert.True(blocked);
+			Assert.True(released);
+			Assert.Equal(1, Saved);
+			int gap = (int)Math.Round(2 * dpi / 2.54);
+			using (Bitmap card = Load("页_0001.bmp"))
+			{
+				Assert.InRange(card.Width, 296, 304);
+				Assert.InRange(card.Height, 380 + gap - 6, 380 + gap + 6);
+				Assert.Equal(Color.Navy.ToArgb(), card.GetPixel(50, 95).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), card.GetPixel(250, 95).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), card.GetPixel(50, 190 + gap / 2).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), card.GetPixel(50, card.Height - 95).ToArgb());
+				Assert.Equal(Color.Navy.ToArgb(), card.GetPixel(250, card.Height - 95).ToArgb());
+			}
+		}
+	}
+}
