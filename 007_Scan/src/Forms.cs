@@ -42,14 +42,4 @@ namespace Scan
 	{
 		internal TextBox TextBox1 = new TextBox();
 	}
-
-	/// <summary>The shell's file-properties dialog; isOpen tells whether the main camera is open.</summary>
-	internal static class FilePropertie
-	{
-		internal static bool isOpen;
-
-		internal static void ShowPropertie(IntPtr owner, string path)
-		{
-		}
-	}
 }

@@ -215,10 +215,10 @@ namespace Scan
 			else if (registryKey.ValueCount > 0)
 			{
 				object value = RuntimeHelpers.GetObjectValue(registryKey.GetValue("savepath"));
-				// This takes the drive root, such as "D:\\", from the stored path, so a saved path
-				// on a removed drive falls back to savefolder. A stored value without a backslash
+				// This takes the drive root, such as "D:\\" or "/", from the stored path, so a saved
+				// path on a removed drive falls back to savefolder. A stored value without a separator
 				// gives num = -1 and an empty root, which matches no drive.
-				int num = value.ToString().IndexOf("\\");
+				int num = value.ToString().IndexOfAny(new char[] { '\\', '/' });
 				string text = value.ToString().Substring(0, checked(num + 1));
 				bool flag = false;
 				string[] logicalDrives = Directory.GetLogicalDrives();

@@ -792,7 +792,7 @@ namespace Scan
 		/// <summary>
 		/// For each selected item this removes the thumbnail at the item's index, then the item,
 		/// then the file. Delete errors are ignored, so the entry disappears even if the file
-		/// stays.
+		/// stays. The items left then point again at their own thumbnails.
 		/// </summary>
 		private void 删除ToolStripMenuItem1_Click(object sender, EventArgs e)
 		{
@@ -829,6 +829,10 @@ namespace Scan
 						{
 							(enumerator2 as IDisposable).Dispose();
 						}
+					}
+					foreach (ListViewItem rest in this.ListView1.Items)
+					{
+						rest.ImageIndex = rest.Index;
 					}
 				}
 			}
@@ -913,8 +917,8 @@ namespace Scan
 			{
 				if (this.ListView1.SelectedItems.Count >= 1)
 				{
-					// The index comes from the first selected item. Old name and folder come from
-					// the last one enumerated, and label editing starts on the first.
+					// Index, old name and folder come from the first selected item, on which label
+					// editing starts.
 					this.mIndex = this.ListView1.SelectedItems[0].Index;
 					IEnumerator enumerator2 = null;
 					try
@@ -925,10 +929,11 @@ namespace Scan
 							ListViewItem listViewItem = (ListViewItem)enumerator2.Current;
 							this.oldFilenName = listViewItem.Text;
 							string name = listViewItem.Name;
-							int num = name.LastIndexOf("\\");
-							// The folder keeps its trailing backslash: C:\scan\a.jpg gives
-							// C:\scan\. A path without a backslash gives an empty folder.
+							int num = name.LastIndexOfAny(new char[] { '\\', '/' });
+							// The folder keeps its trailing separator: C:\scan\a.jpg gives
+							// C:\scan\. A path without a separator gives an empty folder.
 							this.renameFolder = Strings.Left(name, num + 1);
+							break;
 						}
 					}
 					finally

@@ -875,7 +875,7 @@ namespace Scan
         /// </summary>
         private void 清除ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem item in ListView1.Items)
+            foreach (ListViewItem item in new System.Collections.ArrayList(ListView1.Items))
             {
                 ImageList1.Images.RemoveAt(item.Index); ListView1.Items.Remove(item);
                 try

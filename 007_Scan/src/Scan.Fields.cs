@@ -132,7 +132,7 @@ namespace Scan
 		private int ImgWidth, ImgHeight, 图片宽度, 图片高度, 图片起始X, 图片起始Y, 放大倍数 = 100, RoateCount;
 		private Bitmap CAM1_img, GetBmp, S_bm, secIMG, bm_缓存;
 		private int 亮度默认值, 曝光默认值, 曝光最小值, 曝光最大值;
-		private float h_dpi, v_dpi;
+		private float h_dpi = 96, v_dpi = 96;
 		private bool isGetBmp, isGetSecBmp, isJoinTakePhoto, JoinInMainCam, isCopy, isCopytoprint, isSFZshoot, isWiseShoot, startWiseShoot, isljb, isSteady2;
 		private int wisecount, xcValue, RangeValue, SteadyCount2, FocuCount, CcFocuCount;
 		private string BarCodeStr = "", BarString = "";
