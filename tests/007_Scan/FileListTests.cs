@@ -391,6 +391,10 @@ namespace Tests.Scan
 			Environment.SetEnvironmentVariable("CUPS_SERVER", null);
 			cupsd.Kill();
 			cupsd.WaitForExit();
+			// Mono keeps the printers it found for the whole process: this one is gone now.
+			Type printers = typeof(PrinterSettings).Assembly.GetType("System.Drawing.Printing.PrintingServicesUnix");
+			((System.Collections.Hashtable)printers.GetField("installed_printers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+			printers.GetField("default_printer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "");
 			Assert.Null(failure);
 			Assert.True(printRed > 0);
 			Assert.Equal(printRed, previewRed);
