@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -129,48 +130,89 @@ namespace Scan
 		}
 
 		/// <summary>
-		/// The pages on the frame (biankuang), each turned upright by its skew and cut out of it; with
-		/// 多图 the page found is covered with the desk's grey and the next one is looked for.
+		/// The page on the frame (biankuang), turned upright by its skew and cut out of it; with 多图
+		/// each page, lying apart from the others between columns (then rows) with no paper, is cut
+		/// from a frame that shows only it.
 		/// </summary>
 		private void 纠偏裁剪(byte[] buf, int w, int h, List<Bitmap> pages)
 		{
-			int[] bords = new int[5];
-			while (pages.Count < 20 && CheckPaper(buf, w, h) == 0 && biankuang(buf, w, h, get_average(buf, w, h), 30, bords) == 1)
+			if (!Config.是否多图裁剪)
 			{
-				double a = bords[4] * Math.PI / 180.0;
-				double c = Math.Cos(a);
-				double s = Math.Abs(Math.Sin(a));
-				int bw = bords[1] - bords[0] + 1;
-				int bh = bords[3] - bords[2] + 1;
-				// The page of pw x ph turned by a fills a box of bw = pw cos + ph sin, bh = pw sin + ph cos.
-				int pw = (int)Math.Round((bw * c - bh * s) / (c * c - s * s));
-				int ph = (int)Math.Round((bh * c - bw * s) / (c * c - s * s));
-				if (pw < 8 || ph < 8)
+				裁剪一页(buf, w, h, pages);
+				return;
+			}
+			int desk = buf[0] * 29 + buf[1] * 150 + buf[2] * 77 >> 8;
+			Func<int, int, bool> paper = (x, y) => (buf[(y * w + x) * 3] * 29 + buf[(y * w + x) * 3 + 1] * 150 + buf[(y * w + x) * 3 + 2] * 77 >> 8) > desk + 30;
+			foreach (int[] band in 分段(w, x => Enumerable.Range(0, h).Any(y => paper(x, y))))
+			{
+				foreach (int[] part in 分段(h, y => Enumerable.Range(band[0], band[1] - band[0]).Any(x => paper(x, y))))
 				{
-					pw = bw;
-					ph = bh;
-				}
-				Bitmap frame = 帧图(buf, w, h);
-				Bitmap page = new Bitmap(pw, ph, PixelFormat.Format24bppRgb);
-				Graphics graphics = Graphics.FromImage(page);
-				graphics.TranslateTransform(pw / 2f, ph / 2f);
-				graphics.RotateTransform(-bords[4]);
-				graphics.DrawImage(frame, -(bords[0] + bords[1] + 1) / 2f, -(bords[2] + bords[3] + 1) / 2f);
-				graphics.Dispose();
-				frame.Dispose();
-				pages.Add(page);
-				if (!Config.是否多图裁剪)
-				{
-					break;
-				}
-				for (int y = bords[2]; y <= bords[3]; y++)
-				{
-					for (int i = (y * w + bords[0]) * 3; i < (y * w + bords[1] + 1) * 3; i++)
+					byte[] one = new byte[buf.Length];
+					for (int i = 0; i < w * h * 3; i++)
 					{
-						buf[i] = buf[i % 3];
+						int x = i / 3 % w;
+						int y = i / 3 / w;
+						one[i] = (x >= band[0] && x < band[1] && y >= part[0] && y < part[1]) ? buf[i] : buf[i % 3];
 					}
+					裁剪一页(one, w, h, pages);
 				}
 			}
+		}
+
+		/// <summary>The runs [start, end) of 0..n-1 where has is true.</summary>
+		private static List<int[]> 分段(int n, Func<int, bool> has)
+		{
+			List<int[]> runs = new List<int[]>();
+			for (int i = 0; i < n; i++)
+			{
+				if (has(i))
+				{
+					int start = i;
+					while (i < n && has(i))
+					{
+						i++;
+					}
+					runs.Add(new[] { start, i });
+				}
+			}
+			return runs;
+		}
+
+		/// <summary>The page on the frame (when one covers a twentieth of it), turned upright and cut out.</summary>
+		private void 裁剪一页(byte[] buf, int w, int h, List<Bitmap> pages)
+		{
+			int[] bords = new int[5];
+			if (CheckPaper(buf, w, h) != 0 || biankuang(buf, w, h, get_average(buf, w, h), 30, bords) != 1)
+			{
+				return;
+			}
+			double a = bords[4] * Math.PI / 180.0;
+			double c = Math.Cos(a);
+			double s = Math.Abs(Math.Sin(a));
+			int bw = bords[1] - bords[0] + 1;
+			int bh = bords[3] - bords[2] + 1;
+			// The page of pw x ph turned by a fills a box of bw = pw cos + ph sin, bh = pw sin + ph cos.
+			int pw = (int)Math.Round((bw * c - bh * s) / (c * c - s * s));
+			int ph = (int)Math.Round((bh * c - bw * s) / (c * c - s * s));
+			if (pw < 8 || ph < 8)
+			{
+				pw = bw;
+				ph = bh;
+			}
+			Bitmap frame = 帧图(buf, w, h);
+			Bitmap page = new Bitmap(pw, ph, PixelFormat.Format24bppRgb);
+			Graphics graphics = Graphics.FromImage(page);
+			graphics.TranslateTransform(pw / 2f, ph / 2f);
+			graphics.RotateTransform(-bords[4]);
+			graphics.DrawImage(frame, -(bords[0] + bords[1] + 1) / 2f, -(bords[2] + bords[3] + 1) / 2f, w, h);
+			graphics.Dispose();
+			frame.Dispose();
+			// Mono's GDI+ fails turning (RotateFlip: CheckDirection) a 24-bit bitmap that it has drawn
+			// on, so the page's pixels go into a new one.
+			byte[] pixels = new byte[pw * ph * 3 + 1];
+			GetData_fast(page, pixels);
+			page.Dispose();
+			pages.Add(帧图(pixels, pw, ph));
 		}
 
 		/// <summary>In place: the dark edge around the page (the desk) becomes white, from each side in

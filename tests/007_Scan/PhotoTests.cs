@@ -7,6 +7,8 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using ZXing;
+using ZXing.Common;
 
 namespace Tests.Scan
 {
@@ -71,7 +73,7 @@ namespace Tests.Scan
 			Timer timer = new Timer { Interval = 100 };
 			timer.Tick += (s, e) =>
 			{
-				if (step < 0 && (bool)Field(form, "isOpenMainCam") && ((byte[])Field(form, "mainBuf"))[640 * 480 * 3 - 1] != 0)
+				if (step < 0 && (bool)Field(form, "isOpenMainCam") && Array.Exists((byte[])Field(form, "mainBuf"), b => b != 0))
 				{
 					Control<TextBox>(form, "TextBox文件目录").Text = saved;
 					step = 0;
@@ -111,6 +113,12 @@ namespace Tests.Scan
 			};
 		}
 
+		/// <summary>A click on the button, as a user's reaches it (also on a tab page not shown).</summary>
+		private static void Click(object form, string button)
+		{
+			typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Control<Button>(form, button), new object[] { EventArgs.Empty });
+		}
+
 		private static void Key(global::Scan.Scan form, Keys key)
 		{
 			typeof(Form).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(key) });
@@ -124,12 +132,33 @@ namespace Tests.Scan
 			}
 		}
 
+		/// <summary>Draws a barcode or QR code of text (ZXing's matrix) at x, y.</summary>
+		private static void Code(Graphics g, BarcodeFormat format, string text, int x, int y, int w, int h)
+		{
+			BitMatrix matrix = new MultiFormatWriter().encode(text, format, w, h);
+			for (int i = 0; i < matrix.Width; i++)
+			{
+				for (int j = 0; j < matrix.Height; j++)
+				{
+					if (matrix[i, j])
+					{
+						g.FillRectangle(Brushes.Black, x + i, y + j, 1, 1);
+					}
+				}
+			}
+		}
+
+		private static int Grey(Color c)
+		{
+			return (c.R * 77 + c.G * 150 + c.B * 29) >> 8;
+		}
+
 		[Fact]
 		public void SavesThePhotoAsTheSettingsSay()
 		{
 			Frame(g => g.FillRectangle(Brushes.Red, 0, 0, 320, 480));
 			bool done = Run("NameType=1\nNameRule=页\nNameSuffix=0001\nFileIndex=1\nColorIndex=1\naddSound=1",
-				Shot(form => Control<Button>(form, "Button主头拍照").PerformClick(), "页_0001.jpg"),
+				Shot(form => Click(form, "Button主头拍照"), "页_0001.jpg"),
 				Shot(form =>
 				{
 					Control<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 2;
@@ -141,7 +170,7 @@ namespace Tests.Scan
 					Control<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 0;
 					Control<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 0;
 					Control<RadioButton>(form, "RadioButton4").Checked = true;
-					Control<Button>(form, "Button12").PerformClick();
+					Click(form, "Button12");
 					return true;
 				},
 				form =>
@@ -174,6 +203,179 @@ namespace Tests.Scan
 				Assert.Equal(Color.Red.ToArgb(), colour.GetPixel(100, 100).ToArgb());
 				Assert.Equal(Color.FromArgb(40, 40, 40).ToArgb(), colour.GetPixel(500, 100).ToArgb());
 			}
+		}
+
+		[Fact]
+		public void CutsOutTheSkewedPagesOneByOneOrTogether()
+		{
+			Frame(g =>
+			{
+				g.TranslateTransform(170, 240);
+				g.RotateTransform(6);
+				g.FillRectangle(Brushes.White, -100, -75, 200, 150);
+				g.ResetTransform();
+				g.FillRectangle(Brushes.White, 400, 140, 150, 200);
+			});
+			Assert.True(Run("NameType=1\nNameRule=p\nNameSuffix=0001\niscorrect=True\nismorecut=True",
+				Shot(form => Click(form, "Button主头拍照"), "p_0002.bmp"),
+				Shot(form =>
+				{
+					Control<RadioButton>(form, "RadioButton单图").Checked = true;
+					Click(form, "Button主头拍照");
+				}, "p_0003.bmp")));
+			foreach (var page in new[] { Tuple.Create("p_0001.bmp", 200, 150), Tuple.Create("p_0002.bmp", 150, 200) })
+			{
+				using (Bitmap cut = Load(page.Item1))
+				{
+					Assert.InRange(cut.Width, page.Item2 - 5, page.Item2 + 5);
+					Assert.InRange(cut.Height, page.Item3 - 5, page.Item3 + 5);
+					foreach (Point corner in new[] { new Point(3, 3), new Point(cut.Width - 4, 3), new Point(3, cut.Height - 4), new Point(cut.Width - 4, cut.Height - 4) })
+					{
+						Assert.True(Grey(cut.GetPixel(corner.X, corner.Y)) > 200, page.Item1 + " " + corner);
+					}
+				}
+			}
+			using (Bitmap both = Load("p_0003.bmp"))
+			{
+				Assert.True(both.Width > 450 && both.Height >= 200, both.Size.ToString());
+			}
+		}
+
+		[Fact]
+		public void WhitensThePapersColourAndTheBlackEdge()
+		{
+			Frame(g =>
+			{
+				g.FillRectangle(new SolidBrush(Color.FromArgb(230, 220, 180)), 100, 80, 440, 320);
+				g.FillRectangle(Brushes.Black, 200, 200, 240, 30);
+			});
+			Assert.True(Run("NameType=1\nNameRule=p\nNameSuffix=0001\nFileIndex=4\nDelBackCol=True\nisBlackEdgeToWhite=1",
+				Shot(form => Click(form, "Button主头拍照"), "p_0001.png")));
+			using (Bitmap photo = Load("p_0001.png"))
+			{
+				foreach (Point white in new[] { new Point(5, 5), new Point(634, 474), new Point(150, 100) })
+				{
+					Color c = photo.GetPixel(white.X, white.Y);
+					Assert.True(c.R > 248 && c.G > 248 && c.B > 248, white + " " + c);
+				}
+				Assert.True(Grey(photo.GetPixel(300, 210)) < 40);
+			}
+		}
+
+		[Fact]
+		public void SavesASidewaysPageUpright()
+		{
+			// An upright page of 480 x 640 with a mark at its top left, turned a quarter clockwise.
+			Frame(g =>
+			{
+				g.TranslateTransform(640, 0);
+				g.RotateTransform(90);
+				g.Clear(Color.White);
+				g.FillRectangle(Brushes.Black, 10, 10, 30, 30);
+				string[] lines = { "A document camera takes", "photos of the pages that", "lie on the desk under it", "and saves them in the", "folder that its settings", "name, with the type and", "colour that they give.", "Each page is saved the", "right way up when the", "direction of its text is", "checked before saving." };
+				using (Font font = new Font(FontFamily.GenericSansSerif, 26, GraphicsUnit.Pixel))
+				{
+					for (int line = 0; line < lines.Length; line++)
+					{
+						g.DrawString(lines[line], font, Brushes.Black, 20, 60 + line * 39);
+					}
+				}
+			});
+			Assert.True(Run("NameType=1\nNameRule=p\nNameSuffix=0001\nisCheckDir=1",
+				Shot(form => Click(form, "Button主头拍照"), "p_0001.bmp")));
+			using (Bitmap photo = Load("p_0001.bmp"))
+			{
+				Assert.Equal(new Size(480, 640), photo.Size);
+				Assert.True(Grey(photo.GetPixel(25, 25)) < 60);
+				Assert.True(Grey(photo.GetPixel(455, 25)) > 200);
+			}
+		}
+
+		[Fact]
+		public void NamesThePhotoByItsBarcode()
+		{
+			Frame(g =>
+			{
+				g.FillRectangle(Brushes.White, 60, 60, 520, 360);
+				Code(g, BarcodeFormat.EAN_13, "4006381333931", 120, 160, 400, 150);
+			});
+			Assert.True(Run("NameType=3",
+				Shot(form => Click(form, "Button主头拍照"), "4006381333931.bmp"),
+				Shot(form => Click(form, "Button主头拍照"), "4006381333931_1.bmp")));
+		}
+
+		[Fact]
+		public void ShowsAndKeepsTheQrCodesText()
+		{
+			string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+			string results = Path.Combine(desktop, "二维码识别结果.txt");
+			Directory.CreateDirectory(desktop);
+			File.Delete(results);
+			Frame(g =>
+			{
+				g.FillRectangle(Brushes.White, 60, 60, 520, 360);
+				Code(g, BarcodeFormat.QR_CODE, "INVOICE 2024-0042", 170, 90, 300, 300);
+			});
+			string shown = null;
+			Assert.True(Run("NameType=1\nNameRule=p\nNameSuffix=0001\nisQrCheck=1",
+				Shot(form => Click(form, "Button主头拍照"), "p_0001.bmp"),
+				form =>
+				{
+					shown = Control<TextBox>(Application.OpenForms.OfType<global::Scan.qr>().First(), "TextBox1").Text;
+					return true;
+				}));
+			Assert.Equal("INVOICE 2024-0042", shown);
+			Assert.Contains("INVOICE 2024-0042", File.ReadAllText(results));
+			File.Delete(results);
+		}
+
+		[Fact]
+		public void DrawsTheWatermarkSetInItsWindow()
+		{
+			Frame(g => g.Clear(Color.White));
+			Assert.True(Run("NameType=1\nNameRule=p\nNameSuffix=0001",
+				form =>
+				{
+					Click(form, "Button配水印");
+					Form mark = Application.OpenForms.OfType<global::Scan.WaterMark>().First();
+					Control<TextBox>(mark, "TextBox水印内容").Text = "COPY";
+					Control<ComboBox>(mark, "ComboBox颜色").SelectedIndex = 2;
+					Control<NumericUpDown>(mark, "NumericUpDown字号").Value = 40;
+					Control<TrackBar>(mark, "TrackBar水平偏移").Value = 0;
+					Control<TrackBar>(mark, "TrackBar垂直偏移").Value = 0;
+					Control<TrackBar>(mark, "TrackBar透明度").Value = 255;
+					Click(mark, "Button确定");
+					Control<CheckBox>(form, "CheckBox打水印").Checked = true;
+					return !mark.Visible;
+				},
+				Shot(form => Click(form, "Button主头拍照"), "p_0001.bmp")));
+			using (Bitmap photo = Load("p_0001.bmp"))
+			{
+				Func<int, int, bool> red = (x, y) => { Color c = photo.GetPixel(x, y); return c.R > 200 && c.G < 80 && c.B < 80; };
+				Assert.Contains(Enumerable.Range(0, 320 * 240), i => red(320 + i % 320, 240 + i / 320));
+				Assert.DoesNotContain(Enumerable.Range(0, 320 * 240), i => red(i % 320, i / 320));
+			}
+		}
+
+		[Fact]
+		public void PrintsTheCopy()
+		{
+			Frame(g => g.FillRectangle(Brushes.Red, 0, 0, 320, 480));
+			// No printer here (Mono's page settings refuse to answer without one): the document's
+			// printing is seen starting with the photo saved for it, and cancelled.
+			string printed = null;
+			Assert.True(Run("NameType=1\nNameRule=p\nNameSuffix=0001\nPrintType=3",
+				Shot(form =>
+				{
+					System.Drawing.Printing.PrintDocument document = Control<System.Drawing.Printing.PrintDocument>(form, "PrintDocument1");
+					document.BeginPrint += (sender, e) =>
+					{
+						printed = document.DocumentName;
+						e.Cancel = true;
+					};
+					Click(form, "Button打印");
+				}, "p_0001.bmp")));
+			Assert.Equal(Path.Combine(saved, "p_0001.bmp"), printed);
 		}
 	}
 }
