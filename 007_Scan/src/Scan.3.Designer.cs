@@ -329,7 +329,7 @@ namespace Scan
 
         public void ConfigInit()
         {
-            string text = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\MyIMG";
+            string text = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MyIMG");
             this.TextBox文件目录.Text = text;
             this.ReadRegistry2(text);
             this.getConfigParameter();
