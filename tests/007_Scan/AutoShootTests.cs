@@ -1,9 +1,7 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -11,45 +9,20 @@ namespace Tests.Scan
 {
 	/// <summary>The automatic modes: smart and timed continuous shooting, merged shots, ID-card mode, with pages from the camera stand-in.</summary>
 	[Collection("Scan")]
-	public class AutoShootTests : IDisposable
+	public class AutoShootTests : ScanFormTest
 	{
-		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-auto-" + Guid.NewGuid().ToString("N"));
-		private readonly string saved;
-		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
-
-		public AutoShootTests()
+		public AutoShootTests() : base("NameType=1\nNameRule=页\nNameSuffix=0001\nFileIndex=0\n")
 		{
-			saved = Path.Combine(folder, "saved");
-			Directory.CreateDirectory(saved);
-			Directory.CreateDirectory(Path.Combine(folder, "cam"));
-		}
-
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", null);
-			Directory.Delete(folder, true);
-			File.Delete(ini);
-		}
-
-		private static T Field<T>(object o, string name)
-		{
-			BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-			return (T)(o.GetType().GetField(name, flags) ?? o.GetType().GetField("_" + name, flags)).GetValue(o);
 		}
 
 		/// <summary>The camera's 640 x 480 page: a white card (x, y, w, h) on a dark desk with a navy block at bx in it.</summary>
 		private void Page(Rectangle card, int bx)
 		{
-			using (Bitmap page = new Bitmap(640, 480, PixelFormat.Format24bppRgb))
+			Frame(g =>
 			{
-				using (Graphics g = Graphics.FromImage(page))
-				{
-					g.Clear(Color.FromArgb(40, 40, 40));
-					g.FillRectangle(Brushes.White, card);
-					g.FillRectangle(Brushes.Navy, card.X + bx, card.Y + 30, 60, card.Height - 60);
-				}
-				page.Save(Path.Combine(folder, "cam", "page.bmp"), ImageFormat.Bmp);
-			}
+				g.FillRectangle(Brushes.White, card);
+				g.FillRectangle(Brushes.Navy, card.X + bx, card.Y + 30, 60, card.Height - 60);
+			});
 		}
 
 		/// <summary>Whether the camera's frame shows the block of Page at frame pixel (x, y).</summary>
@@ -63,55 +36,12 @@ namespace Tests.Scan
 
 		private static void F12(global::Scan.Scan form)
 		{
-			typeof(Form).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(Keys.F12) });
+			Raise(form, "OnKeyDown", new KeyEventArgs(Keys.F12));
 		}
 
-		/// <summary>
-		/// Starts the form (640*480 frames, pictures named 页_0001... saved as BMP in the test's folder); once the
-		/// camera shows the page, each step runs on a tick until it says it is done; then the other windows and the
-		/// form are closed. False when the steps weren't all done in 30 s.
-		/// </summary>
 		private bool Run(params Func<global::Scan.Scan, bool>[] steps)
 		{
-			File.WriteAllText(ini, "[SET]\nResolutionStr=640*480\nNameType=1\nNameRule=页\nNameSuffix=0001\nFileIndex=0\n");
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", Path.Combine(folder, "cam"));
-			var form = new global::Scan.Scan();
-			int step = -1;
-			DateTime end = DateTime.Now.AddSeconds(30);
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				if (step < 0 && Field<bool>(form, "isOpenMainCam") && Field<byte[]>(form, "mainBuf")[0] != 0)
-				{
-					Field<TextBox>(form, "TextBox文件目录").Text = saved;
-					step = 0;
-				}
-				else if (step >= 0 && step < steps.Length && steps[step](form))
-				{
-					step++;
-				}
-				if (step == steps.Length || DateTime.Now > end)
-				{
-					timer.Stop();
-					foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
-					{
-						open.Close();
-					}
-					form.Close();
-				}
-			};
-			timer.Start();
-			Application.Run(form);
-			timer.Dispose();
-			return step == steps.Length;
-		}
-
-		private Bitmap Load(string file)
-		{
-			using (FileStream stream = File.OpenRead(Path.Combine(saved, file)))
-			{
-				return new Bitmap(stream);
-			}
+			return Run("", steps);
 		}
 
 		[Fact]

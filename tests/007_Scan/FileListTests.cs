@@ -15,89 +15,32 @@ namespace Tests.Scan
 {
 	/// <summary>Scan's list of pictures, its printing and its settings, on files the tests make, with a camera folder.</summary>
 	[Collection("Scan")]
-	public class FileListTests : IDisposable
+	public class FileListTests : ScanFormTest
 	{
-		private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-list-" + Guid.NewGuid().ToString("N"));
-		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
-
 		public FileListTests()
 		{
-			Directory.CreateDirectory(Path.Combine(folder, "cam"));
 			Picture("cam/page.bmp", Color.Gray);
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", Path.Combine(folder, "cam"));
-			File.Delete(ini);
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", null);
 			Registry.CurrentUser.DeleteSubKeyTree("ljbpathconfig", false);
-			File.Delete(ini);
-			Directory.Delete(folder, true);
+			base.Dispose();
 		}
 
 		private string Picture(string name, Color color)
 		{
-			string path = Path.Combine(folder, name);
-			using (Bitmap picture = new Bitmap(40, 30, PixelFormat.Format24bppRgb))
-			{
-				using (Graphics g = Graphics.FromImage(picture))
-				{
-					g.Clear(color);
-				}
-				picture.SetResolution(96, 96);
-				picture.Save(path, name.EndsWith(".png") ? ImageFormat.Png : name.EndsWith(".bmp") ? ImageFormat.Bmp : ImageFormat.Jpeg);
-			}
-			return path;
-		}
-
-		private static object Field(object o, string name)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, Members | BindingFlags.DeclaredOnly);
-				if (f != null)
-				{
-					return f.GetValue(o);
-				}
-			}
-			return o.GetType().GetProperty(name, Members).GetValue(o, null);
+			return Frame(g => g.Clear(color), 40, 30, Path.Combine(folder, name));
 		}
 
 		/// <summary>Starts the form, runs the job once its camera is open, then closes it.</summary>
-		private static void Run(Action<global::Scan.Scan> job)
+		private void Run(Action<global::Scan.Scan> job)
 		{
-			var form = new global::Scan.Scan();
-			Exception failure = null;
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
-			timer.Tick += (s, e) =>
+			Assert.True(Run(null, Shown, form =>
 			{
-				if (!(bool)Field(form, "isOpenMainCam"))
-				{
-					return;
-				}
-				timer.Stop();
-				try
-				{
-					job(form);
-				}
-				catch (Exception error)
-				{
-					failure = error;
-				}
-				finally
-				{
-					form.Close();
-				}
-			};
-			timer.Start();
-			Application.Run(form);
-			timer.Dispose();
-			if (failure != null)
-			{
-				throw new Exception("the job failed", failure);
-			}
+				job(form);
+				return true;
+			}));
 		}
 
 		/// <summary>Does what a user would do in the modal dialog that opens next, once it is up (or closes it).</summary>
@@ -127,7 +70,7 @@ namespace Tests.Scan
 
 		private static void Click(object control)
 		{
-			typeof(Control).GetMethod("OnClick", Members).Invoke(control, new object[] { EventArgs.Empty });
+			Raise(control, "OnClick", EventArgs.Empty);
 		}
 
 		private static void Menu(global::Scan.Scan form, string item)
@@ -344,58 +287,50 @@ namespace Tests.Scan
 			Environment.SetEnvironmentVariable("CUPS_SERVER", cups + "/socket");
 			string a = Picture("a.png", Color.Red);
 			int previewRed = 0, printRed = 0;
-			Exception failure = null;
-			Thread thread = new Thread(() =>
+			try
 			{
-				try
+				for (int i = 0; i < 50 && !File.Exists(cups + "/socket"); i++)
 				{
-					for (int i = 0; i < 50 && !File.Exists(cups + "/socket"); i++)
+					Thread.Sleep(100);
+				}
+				ownThread = true;
+				Run(form =>
+				{
+					Load(form, a);
+					List(form).Items[0].Selected = true;
+					var preview = (PrintPreviewDialog)Field(form, "PrintPreviewDialog1");
+					Later(() =>
 					{
-						Thread.Sleep(100);
-					}
-					Run(form =>
-					{
-						Load(form, a);
-						List(form).Items[0].Selected = true;
-						var preview = (PrintPreviewDialog)Field(form, "PrintPreviewDialog1");
-						Later(() =>
+						var pages = (PreviewPageInfo[])Field(preview.PrintPreviewControl, "page_infos");
+						if (pages != null && pages.Length > 0)
 						{
-							var pages = (PreviewPageInfo[])Field(preview.PrintPreviewControl, "page_infos");
-							if (pages != null && pages.Length > 0)
-							{
-								previewRed = Red(pages[0].Image);
-								preview.Close();
-							}
-							return pages != null;
-						});
-						Menu(form, "ToolStripMenuItem2");
-						var printed = new PreviewPrintController();
-						((PrintDocument)Field(form, "PrintDocument1")).PrintController = printed;
-						Later(() =>
-						{
-							((Button)Field(Field(form, "PrintDialog1"), "accept_button")).PerformClick();
-							return true;
-						});
-						Menu(form, "ToolStripMenuItem1");
-						printRed = Red(printed.GetPreviewPageInfo()[0].Image);
+							previewRed = Red(pages[0].Image);
+							preview.Close();
+						}
+						return pages != null;
 					});
-				}
-				catch (Exception e)
-				{
-					failure = e;
-				}
-			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			thread.Join();
-			Environment.SetEnvironmentVariable("CUPS_SERVER", null);
-			cupsd.Kill();
-			cupsd.WaitForExit();
-			// Mono keeps the printers it found for the whole process: this one is gone now.
-			Type printers = typeof(PrinterSettings).Assembly.GetType("System.Drawing.Printing.PrintingServicesUnix");
-			((System.Collections.Hashtable)printers.GetField("installed_printers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-			printers.GetField("default_printer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "");
-			Assert.Null(failure);
+					Menu(form, "ToolStripMenuItem2");
+					var printed = new PreviewPrintController();
+					((PrintDocument)Field(form, "PrintDocument1")).PrintController = printed;
+					Later(() =>
+					{
+						((Button)Field(Field(form, "PrintDialog1"), "accept_button")).PerformClick();
+						return true;
+					});
+					Menu(form, "ToolStripMenuItem1");
+					printRed = Red(printed.GetPreviewPageInfo()[0].Image);
+				});
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("CUPS_SERVER", null);
+				cupsd.Kill();
+				cupsd.WaitForExit();
+				// Mono keeps the printers it found for the whole process: this one is gone now.
+				Type printers = typeof(PrinterSettings).Assembly.GetType("System.Drawing.Printing.PrintingServicesUnix");
+				((System.Collections.Hashtable)printers.GetField("installed_printers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+				printers.GetField("default_printer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "");
+			}
 			Assert.True(printRed > 0);
 			Assert.Equal(printRed, previewRed);
 		}

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using UglyToad.PdfPig;
 using UglyToad.PdfPig.Exceptions;
@@ -13,59 +12,25 @@ namespace Tests.Scan
 {
 	/// <summary>Scan's PDF and TIFF output: single and multi-page PDFs, export of the list, encryption.</summary>
 	[Collection("Scan")]
-	public class PdfTests : IDisposable
+	public class PdfTests : ScanFormTest
 	{
-		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-pdf-" + Guid.NewGuid().ToString("N"));
-		private readonly string output;
-		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
-
-		public PdfTests()
+		public PdfTests() : base("NameType=1\nNameRule=页\nNameSuffix=0001\n")
 		{
-			Directory.CreateDirectory(Path.Combine(folder, "cam"));
-			output = Path.Combine(folder, "out");
-			Directory.CreateDirectory(output);
-			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
-			File.Delete(ini);
-			Image(Path.Combine(folder, "cam", "page.bmp"), ImageFormat.Bmp, Color.White);
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", Path.Combine(folder, "cam"));
+			Image(Path.Combine(camera, "page.bmp"), Color.White);
 		}
 
-		public void Dispose()
+		private void Image(string path, Color color)
 		{
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", null);
-			Directory.Delete(folder, true);
-			File.Delete(ini);
-		}
-
-		private static void Image(string path, ImageFormat format, Color color)
-		{
-			using (Bitmap page = new Bitmap(64, 48, PixelFormat.Format24bppRgb))
-			{
-				using (Graphics g = Graphics.FromImage(page))
-				{
-					g.Clear(color);
-				}
-				page.Save(path, format);
-			}
-		}
-
-		private static T Field<T>(object o, string name)
-		{
-			return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+			Frame(g => g.Clear(color), 64, 48, path);
 		}
 
 		/// <summary>
-		/// Starts the form (640*480 frames, pictures in out, settings given as [SET] keys); once the camera
-		/// shows the page, each step runs on a tick until it says it is done; then the form is closed.
-		/// A second timer answers the password dialog with password and closes message boxes meanwhile.
+		/// Runs the form with the settings given (pictures in saved) and its steps; a second timer answers the password
+		/// dialog with password and closes message boxes meanwhile. Returns whether the steps were all done.
 		/// </summary>
-		private void Run(string settings, string password, params Func<global::Scan.Scan, bool>[] steps)
+		private bool Run(string settings, string password, params Func<global::Scan.Scan, bool>[] steps)
 		{
-			File.WriteAllText(ini, "[SET]\nResolutionStr=640*480\nNameType=1\nNameRule=页\nNameSuffix=0001\n" + settings + "\n");
-			var form = new global::Scan.Scan();
-			DateTime end = DateTime.Now.AddSeconds(30);
-			int step = -1;
-			Timer dialogs = new Timer { Interval = 100 }, job = new Timer { Interval = 100 };
+			Timer dialogs = new Timer { Interval = 100 };
 			dialogs.Tick += (s, e) =>
 			{
 				foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
@@ -81,29 +46,15 @@ namespace Tests.Scan
 					}
 				}
 			};
-			job.Tick += (s, e) =>
-			{
-				if (step < 0 && Field<bool>(form, "isOpenMainCam") && Field<byte[]>(form, "mainBuf")[0] != 0)
-				{
-					Field<TextBox>(form, "_TextBox文件目录").Text = output;
-					step = 0;
-				}
-				else if (step >= 0 && step < steps.Length && steps[step](form))
-				{
-					step++;
-				}
-				if (step == steps.Length || DateTime.Now > end)
-				{
-					job.Stop();
-					form.Close();
-				}
-			};
 			dialogs.Start();
-			job.Start();
-			Application.Run(form);
-			dialogs.Dispose();
-			job.Dispose();
-			Assert.Equal(steps.Length, step);
+			try
+			{
+				return Run(settings, steps);
+			}
+			finally
+			{
+				dialogs.Dispose();
+			}
 		}
 
 		/// <summary>Puts the files in the list as ButtonLoad does, selects them and clicks the button.</summary>
@@ -125,23 +76,14 @@ namespace Tests.Scan
 		/// <summary>Clicks 拍照 once, then waits until the file is in the output folder.</summary>
 		private Func<global::Scan.Scan, bool> Shot(string file)
 		{
-			bool clicked = false;
-			return form =>
-			{
-				if (!clicked)
-				{
-					clicked = true;
-					Field<Button>(form, "Button主头拍照").PerformClick();
-				}
-				return File.Exists(Path.Combine(output, file));
-			};
+			return Shot(form => Field<Button>(form, "Button主头拍照").PerformClick(), file);
 		}
 
 		[Fact]
 		public void SavesEachPhotoAsAOnePagePdf()
 		{
-			Run("FileIndex=3", null, Shot("页_0001.pdf"), Shot("页_0002.pdf"));
-			using (PdfDocument pdf = PdfDocument.Open(Path.Combine(output, "页_0002.pdf")))
+			Assert.True(Run("FileIndex=3", null, Shot("页_0001.pdf"), Shot("页_0002.pdf")));
+			using (PdfDocument pdf = PdfDocument.Open(Path.Combine(saved, "页_0002.pdf")))
 			{
 				Assert.Equal(1, pdf.NumberOfPages);
 				Assert.Equal(640, pdf.GetPage(1).GetImages().Single().WidthInSamples);
@@ -152,7 +94,7 @@ namespace Tests.Scan
 		public void AddsAPageToOnePdfForEachShotAndKeepsTheSingleFilesWhenAsked()
 		{
 			string label = null;
-			Run("FileIndex=1", null,
+			Assert.True(Run("FileIndex=1", null,
 				form =>
 				{
 					Field<CheckBox>(form, "_CheckBox保留素材").Checked = true;
@@ -165,9 +107,9 @@ namespace Tests.Scan
 					label = Field<Label>(form, "_Label12").Text;
 					Field<CheckBox>(form, "_CheckBox多页PDF").Checked = false;
 					return true;
-				});
+				}));
 			Assert.Equal("页数: 2", label);
-			using (PdfDocument pdf = PdfDocument.Open(Path.Combine(output, "页_0001.pdf")))
+			using (PdfDocument pdf = PdfDocument.Open(Path.Combine(saved, "页_0001.pdf")))
 			{
 				Assert.Equal(2, pdf.NumberOfPages);
 				Assert.All(pdf.GetPages(), page => Assert.Single(page.GetImages()));
@@ -178,16 +120,16 @@ namespace Tests.Scan
 		public void ExportsTheSelectedImagesAsOnePdfAndOneTiff()
 		{
 			string[] files = { Path.Combine(folder, "a.jpg"), Path.Combine(folder, "b.png"), Path.Combine(folder, "c.bmp") };
-			Image(files[0], ImageFormat.Jpeg, Color.Red);
-			Image(files[1], ImageFormat.Png, Color.Green);
-			Image(files[2], ImageFormat.Bmp, Color.Blue);
-			Run("", null, form => Export(form, "_ButtonPDF", files), form => Export(form, "_ButtonTIF", files));
-			using (PdfDocument pdf = PdfDocument.Open(Directory.GetFiles(output, "*.pdf").Single()))
+			Image(files[0], Color.Red);
+			Image(files[1], Color.Green);
+			Image(files[2], Color.Blue);
+			Assert.True(Run("", null, form => Export(form, "_ButtonPDF", files), form => Export(form, "_ButtonTIF", files)));
+			using (PdfDocument pdf = PdfDocument.Open(Directory.GetFiles(saved, "*.pdf").Single()))
 			{
 				Assert.Equal(3, pdf.NumberOfPages);
 				Assert.All(pdf.GetPages(), page => Assert.Single(page.GetImages()));
 			}
-			using (Image tiff = System.Drawing.Image.FromFile(Directory.GetFiles(output, "*.tiff").Single()))
+			using (Image tiff = System.Drawing.Image.FromFile(Directory.GetFiles(saved, "*.tiff").Single()))
 			{
 				Assert.Equal(3, tiff.GetFrameCount(FrameDimension.Page));
 			}
@@ -197,9 +139,9 @@ namespace Tests.Scan
 		public void EncryptsThePdfWithTheAskedPassword()
 		{
 			string file = Path.Combine(folder, "a.jpg");
-			Image(file, ImageFormat.Jpeg, Color.Red);
-			Run("", "geheim", form => Field<CheckBox>(form, "_CheckBoxPDF加密").Checked = true, form => Export(form, "_ButtonPDF", file));
-			string path = Directory.GetFiles(output, "*.pdf").Single();
+			Image(file, Color.Red);
+			Assert.True(Run("", "geheim", form => Field<CheckBox>(form, "_CheckBoxPDF加密").Checked = true, form => Export(form, "_ButtonPDF", file)));
+			string path = Directory.GetFiles(saved, "*.pdf").Single();
 			Assert.ThrowsAny<PdfDocumentEncryptedException>(() => PdfDocument.Open(path));
 			using (PdfDocument pdf = PdfDocument.Open(path, new ParsingOptions { Password = "geheim" }))
 			{

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using ZXing;
@@ -14,122 +13,21 @@ namespace Tests.Scan
 {
 	/// <summary>The main camera's photo and its options, each run through the form with a page as the camera's frame.</summary>
 	[Collection("Scan")]
-	public class PhotoTests : IDisposable
+	public class PhotoTests : ScanFormTest
 	{
-		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-photo-" + Guid.NewGuid().ToString("N"));
-		private readonly string saved;
-		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
-
-		public PhotoTests()
+		public PhotoTests() : base("ImgQuality=90\n")
 		{
-			saved = Path.Combine(folder, "saved");
-			Directory.CreateDirectory(saved);
-			Directory.CreateDirectory(Path.Combine(folder, "cam"));
-		}
-
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", null);
-			Directory.Delete(folder, true);
-			File.Delete(ini);
-		}
-
-		private static object Field(object o, string name)
-		{
-			return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-		}
-
-		private static T Control<T>(object o, string name)
-		{
-			return (T)(o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) ?? o.GetType().GetField("_" + name, BindingFlags.Instance | BindingFlags.NonPublic)).GetValue(o);
-		}
-
-		/// <summary>A 640 x 480 page for the camera, drawn by draw on a dark desk.</summary>
-		private void Frame(Action<Graphics> draw)
-		{
-			using (Bitmap page = new Bitmap(640, 480, PixelFormat.Format24bppRgb))
-			{
-				using (Graphics g = Graphics.FromImage(page))
-				{
-					g.Clear(Color.FromArgb(40, 40, 40));
-					draw(g);
-				}
-				page.Save(Path.Combine(folder, "cam", "page.bmp"), ImageFormat.Bmp);
-			}
-		}
-
-		/// <summary>
-		/// Starts the form with the settings given (keys of [SET] in WHOFFICESET.ini, 640*480 frames, pictures
-		/// saved in the test's folder); once the camera shows the page, each step runs in turn on a tick
-		/// and returns whether it is done; then the form is closed. False when the steps weren't all done in 30 s.
-		/// </summary>
-		private bool Run(string settings, params Func<global::Scan.Scan, bool>[] steps)
-		{
-			File.WriteAllText(ini, "[SET]\nResolutionStr=640*480\nImgQuality=90\n" + settings + "\n");
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", Path.Combine(folder, "cam"));
-			var form = new global::Scan.Scan();
-			int step = -1;
-			DateTime end = DateTime.Now.AddSeconds(30);
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				if (step < 0 && (bool)Field(form, "isOpenMainCam") && Array.Exists((byte[])Field(form, "mainBuf"), b => b != 0))
-				{
-					Control<TextBox>(form, "TextBox文件目录").Text = saved;
-					step = 0;
-				}
-				else if (step >= 0 && step < steps.Length && steps[step](form))
-				{
-					step++;
-				}
-				if (step == steps.Length || DateTime.Now > end)
-				{
-					timer.Stop();
-					foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
-					{
-						open.Close();
-					}
-					form.Close();
-				}
-			};
-			timer.Start();
-			Application.Run(form);
-			timer.Dispose();
-			return step == steps.Length;
-		}
-
-		/// <summary>A step that does act and then waits until file is saved.</summary>
-		private Func<global::Scan.Scan, bool> Shot(Action<global::Scan.Scan> act, string file)
-		{
-			bool done = false;
-			return form =>
-			{
-				if (!done)
-				{
-					act(form);
-					done = true;
-				}
-				return File.Exists(Path.Combine(saved, file));
-			};
 		}
 
 		/// <summary>A click on the button, as a user's reaches it (also on a tab page not shown).</summary>
 		private static void Click(object form, string button)
 		{
-			typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Control<Button>(form, button), new object[] { EventArgs.Empty });
+			Raise(Field(form, button), "OnClick", EventArgs.Empty);
 		}
 
 		private static void Key(global::Scan.Scan form, Keys key)
 		{
-			typeof(Form).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(key) });
-		}
-
-		private Bitmap Load(string file)
-		{
-			using (FileStream stream = File.OpenRead(Path.Combine(saved, file)))
-			{
-				return new Bitmap(stream);
-			}
+			Raise(form, "OnKeyDown", new KeyEventArgs(key));
 		}
 
 		/// <summary>Draws a barcode or QR code of text (ZXing's matrix) at x, y.</summary>
@@ -161,15 +59,15 @@ namespace Tests.Scan
 				Shot(form => Click(form, "Button主头拍照"), "页_0001.jpg"),
 				Shot(form =>
 				{
-					Control<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 2;
-					Control<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 4;
+					Field<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 2;
+					Field<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 4;
 					Key(form, Keys.F12);
 				}, "页_0002.png"),
 				form =>
 				{
-					Control<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 0;
-					Control<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 0;
-					Control<RadioButton>(form, "RadioButton4").Checked = true;
+					Field<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 0;
+					Field<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 0;
+					Field<RadioButton>(form, "RadioButton4").Checked = true;
 					Click(form, "Button12");
 					return true;
 				},
@@ -178,10 +76,10 @@ namespace Tests.Scan
 					global::Scan.InputFileName input = Application.OpenForms.OfType<global::Scan.InputFileName>().FirstOrDefault(f => f.Visible);
 					if (input != null)
 					{
-						Control<TextBox>(input, "TextBox1").Text = "合同";
+						Field<TextBox>(input, "TextBox1").Text = "合同";
 						input.AcceptButton.PerformClick();
 					}
-					return File.Exists(Path.Combine(saved, "合同.bmp")) && Control<ListView>(form, "ListView1").Items.Count == 3;
+					return File.Exists(Path.Combine(saved, "合同.bmp")) && Field<ListView>(form, "ListView1").Items.Count == 3;
 				});
 			Assert.True(done);
 			using (Bitmap grey = Load("页_0001.jpg"))
@@ -220,7 +118,7 @@ namespace Tests.Scan
 				Shot(form => Click(form, "Button主头拍照"), "p_0002.bmp"),
 				Shot(form =>
 				{
-					Control<RadioButton>(form, "RadioButton单图").Checked = true;
+					Field<RadioButton>(form, "RadioButton单图").Checked = true;
 					Click(form, "Button主头拍照");
 				}, "p_0003.bmp")));
 			foreach (var page in new[] { Tuple.Create("p_0001.bmp", 200, 150), Tuple.Create("p_0002.bmp", 150, 200) })
@@ -321,7 +219,7 @@ namespace Tests.Scan
 				Shot(form => Click(form, "Button主头拍照"), "p_0001.bmp"),
 				form =>
 				{
-					shown = Control<TextBox>(Application.OpenForms.OfType<global::Scan.qr>().First(), "TextBox1").Text;
+					shown = Field<TextBox>(Application.OpenForms.OfType<global::Scan.qr>().First(), "TextBox1").Text;
 					return true;
 				}));
 			Assert.Equal("INVOICE 2024-0042", shown);
@@ -338,14 +236,14 @@ namespace Tests.Scan
 				{
 					Click(form, "Button配水印");
 					Form mark = Application.OpenForms.OfType<global::Scan.WaterMark>().First();
-					Control<TextBox>(mark, "TextBox水印内容").Text = "COPY";
-					Control<ComboBox>(mark, "ComboBox颜色").SelectedIndex = 2;
-					Control<NumericUpDown>(mark, "NumericUpDown字号").Value = 40;
-					Control<TrackBar>(mark, "TrackBar水平偏移").Value = 0;
-					Control<TrackBar>(mark, "TrackBar垂直偏移").Value = 0;
-					Control<TrackBar>(mark, "TrackBar透明度").Value = 255;
+					Field<TextBox>(mark, "TextBox水印内容").Text = "COPY";
+					Field<ComboBox>(mark, "ComboBox颜色").SelectedIndex = 2;
+					Field<NumericUpDown>(mark, "NumericUpDown字号").Value = 40;
+					Field<TrackBar>(mark, "TrackBar水平偏移").Value = 0;
+					Field<TrackBar>(mark, "TrackBar垂直偏移").Value = 0;
+					Field<TrackBar>(mark, "TrackBar透明度").Value = 255;
 					Click(mark, "Button确定");
-					Control<CheckBox>(form, "CheckBox打水印").Checked = true;
+					Field<CheckBox>(form, "CheckBox打水印").Checked = true;
 					return !mark.Visible;
 				},
 				Shot(form => Click(form, "Button主头拍照"), "p_0001.bmp")));
@@ -367,7 +265,7 @@ namespace Tests.Scan
 			Assert.True(Run("NameType=1\nNameRule=p\nNameSuffix=0001\nPrintType=3",
 				Shot(form =>
 				{
-					System.Drawing.Printing.PrintDocument document = Control<System.Drawing.Printing.PrintDocument>(form, "PrintDocument1");
+					System.Drawing.Printing.PrintDocument document = Field<System.Drawing.Printing.PrintDocument>(form, "PrintDocument1");
 					document.BeginPrint += (sender, e) =>
 					{
 						printed = document.DocumentName;

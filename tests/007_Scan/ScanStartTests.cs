@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -10,65 +9,14 @@ namespace Tests.Scan
 {
 	/// <summary>Scan's start, its camera and its settings, in this process (HOME is a test folder: tests.runsettings).</summary>
 	[Collection("Scan")]
-	public class ScanStartTests : IDisposable
+	public class ScanStartTests : ScanFormTest
 	{
-		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-test-" + Guid.NewGuid().ToString("N"));
-		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
-
-		public ScanStartTests()
-		{
-			Directory.CreateDirectory(folder);
-			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
-			File.Delete(ini);
-		}
-
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", null);
-			Directory.Delete(folder, true);
-			File.Delete(ini);
-		}
-
-		private static object Field(object o, string name)
-		{
-			return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-		}
-
-		/// <summary>Runs the form until it has closed itself; check sees each tick and closes it when its job is seen.</summary>
-		private static void Run(global::Scan.Scan form, Func<bool> check)
-		{
-			DateTime end = DateTime.Now.AddSeconds(30);
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				if (check() || DateTime.Now > end)
-				{
-					timer.Stop();
-					form.Close();
-				}
-			};
-			timer.Start();
-			Application.Run(form);
-			timer.Dispose();
-		}
-
 		[Fact]
 		public void OpensTheCameraAndShowsItsFrames()
 		{
-			string camera = Path.Combine(folder, "cam");
-			Directory.CreateDirectory(camera);
-			using (Bitmap page = new Bitmap(64, 48, PixelFormat.Format24bppRgb))
-			{
-				using (Graphics g = Graphics.FromImage(page))
-				{
-					g.Clear(Color.FromArgb(200, 30, 90));
-				}
-				page.Save(Path.Combine(camera, "page.bmp"), ImageFormat.Bmp);
-			}
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", camera);
-			var form = new global::Scan.Scan();
+			Frame(g => g.Clear(Color.FromArgb(200, 30, 90)), 64, 48);
 			bool shown = false;
-			Run(form, () =>
+			Run(null, form =>
 			{
 				byte[] frame = (byte[])Field(form, "mainBuf");
 				shown = (bool)Field(form, "isOpenMainCam") && frame != null && frame[0] == 90 && frame[1] == 30 && frame[2] == 200;
@@ -84,9 +32,8 @@ namespace Tests.Scan
 		public void SaysSoAndClosesWithoutACamera()
 		{
 			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", Path.Combine(folder, "unplugged"));
-			var form = new global::Scan.Scan();
 			string message = null;
-			Run(form, () =>
+			Run(null, form =>
 			{
 				foreach (Form open in Application.OpenForms)
 				{

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using ScanForm = global::Scan.Scan;
@@ -11,55 +9,30 @@ namespace Tests.Scan
 {
 	/// <summary>Scan's second camera, the main camera's settings, focus and the output settings.</summary>
 	[Collection("Scan")]
-	public class SecondCameraTests : IDisposable
+	public class SecondCameraTests : ScanFormTest
 	{
-		private const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-cam2-" + Guid.NewGuid().ToString("N"));
-		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
-		private readonly string saved;
-
 		public SecondCameraTests()
 		{
-			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 			File.WriteAllText(ini, "[SET]\nResolutionStr=1280*960\n");
-			saved = Path.Combine(folder, "saved");
-			Directory.CreateDirectory(saved);
 			// camera 0 (main): a light page on a dark ground; camera 1 (second): one colour
 			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", Camera("main", Color.FromArgb(90, 60, 30), true) + ":" + Camera("second", Color.FromArgb(200, 30, 90), false));
 			ScanForm.CAM_CtlSetA(6, 100, 0);
 		}
 
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", null);
-			Directory.Delete(folder, true);
-			File.Delete(ini);
-		}
-
 		private string Camera(string name, Color ground, bool page)
 		{
-			string camera = Path.Combine(folder, name);
-			Directory.CreateDirectory(camera);
-			using (Bitmap frame = new Bitmap(64, 48, PixelFormat.Format24bppRgb))
+			Frame(g =>
 			{
-				using (Graphics g = Graphics.FromImage(frame))
+				g.Clear(ground);
+				if (page)
 				{
-					g.Clear(ground);
-					if (page)
-					{
-						g.FillRectangle(Brushes.White, 16, 12, 32, 24);
-					}
+					g.FillRectangle(Brushes.White, 16, 12, 32, 24);
 				}
-				frame.Save(Path.Combine(camera, "frame.bmp"), ImageFormat.Bmp);
-			}
-			return camera;
+			}, 64, 48, Path.Combine(folder, name, "frame.bmp"));
+			return Path.Combine(folder, name);
 		}
 
-		private static object Field(object o, string name) => o.GetType().GetField(name, All).GetValue(o);
-
-		private static void Call(ScanForm form, string handler) => form.GetType().GetMethod(handler, All).Invoke(form, new object[] { null, EventArgs.Empty });
-
-		private static T Control<T>(ScanForm form, string name) => (T)(form.GetType().GetProperty(name, All)?.GetValue(form) ?? Field(form, name));
+		private static void Call(ScanForm form, string handler) => form.GetType().GetMethod(handler, Members).Invoke(form, new object[] { null, EventArgs.Empty });
 
 		private static object Config(ScanForm form, string name)
 		{
@@ -81,36 +54,11 @@ namespace Tests.Scan
 			return new[] { val, flags };
 		}
 
-		/// <summary>Runs the form; each step is tried every 100 ms until it returns true, then the next one.
-		/// The form is closed after the last step, or after 30 s; returns the number of steps done.</summary>
-		private static int Run(ScanForm form, params Func<bool>[] steps)
-		{
-			int done = 0;
-			DateTime end = DateTime.Now.AddSeconds(30);
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				while (done < steps.Length && steps[done]())
-				{
-					done++;
-				}
-				if (done == steps.Length || DateTime.Now > end)
-				{
-					timer.Stop();
-					form.Close();
-				}
-			};
-			timer.Start();
-			Application.Run(form);
-			timer.Dispose();
-			return done;
-		}
-
 		/// <summary>Whether the main camera's frame is there; the photos go into the test's folder.</summary>
 		private bool MainFrameShown(ScanForm form)
 		{
 			byte[] frame = (byte[])Field(form, "mainBuf");
-			Control<TextBox>(form, "TextBox文件目录").Text = saved;
+			Field<TextBox>(form, "TextBox文件目录").Text = saved;
 			return (bool)Field(form, "isOpenMainCam") && frame != null && frame[0] == 30 && frame[2] == 90;
 		}
 
@@ -142,32 +90,30 @@ namespace Tests.Scan
 		[Fact]
 		public void SecondCameraShowsTakesPhotosAndJoinsTheMainPhoto()
 		{
-			var form = new ScanForm();
 			Bitmap own = null, joined = null;
 			int second = 0, inJoined = 0;
-			int steps = Run(form,
-				() => MainFrameShown(form),
-				() => (Control<CheckBox>(form, "CheckBox打开副摄像头").Checked = true),
-				() => Field(form, "S_bm") is Bitmap shown && shown.Width == 640 && shown.GetPixel(5, 5).ToArgb() == Color.FromArgb(200, 30, 90).ToArgb(),
-				() => Control<Panel>(form, "Panel10").Visible,
-				() =>
+			Assert.True(Run(null,
+				form => MainFrameShown(form),
+				form => (Field<CheckBox>(form, "CheckBox打开副摄像头").Checked = true),
+				form => Field(form, "S_bm") is Bitmap shown && shown.Width == 640 && shown.GetPixel(5, 5).ToArgb() == Color.FromArgb(200, 30, 90).ToArgb(),
+				form => Field<Panel>(form, "Panel10").Visible,
+				form =>
 				{
 					Call(form, "Button副头拍照_Click");
 					return true;
 				},
-				() => (own = Photo(out second)) != null,
-				() =>
+				form => (own = Photo(out second)) != null,
+				form =>
 				{
-					Control<CheckBox>(form, "CheckBox与主画合并").Checked = true;
+					Field<CheckBox>(form, "CheckBox与主画合并").Checked = true;
 					Call(form, "MainPhotoHandler");
 					return true;
 				},
-				() => (joined = Photo(out inJoined)) != null,
-				() => (Control<ComboBox>(form, "ComboBox副头分辨率").SelectedIndex = 1) == 1,
-				() => Field(form, "S_bm") is Bitmap bigger && bigger.Width == 1280,
-				() => !(Control<CheckBox>(form, "CheckBox打开副摄像头").Checked = false),
-				() => !(bool)Field(form, "isOpenSecCam") && (IntPtr)Field(form, "bufo2") == IntPtr.Zero);
-			Assert.Equal(12, steps);
+				form => (joined = Photo(out inJoined)) != null,
+				form => (Field<ComboBox>(form, "ComboBox副头分辨率").SelectedIndex = 1) == 1,
+				form => Field(form, "S_bm") is Bitmap bigger && bigger.Width == 1280,
+				form => !(Field<CheckBox>(form, "CheckBox打开副摄像头").Checked = false),
+				form => !(bool)Field(form, "isOpenSecCam") && (IntPtr)Field(form, "bufo2") == IntPtr.Zero));
 			Assert.Equal(new Size(640, 480), own.Size);
 			Assert.Equal(640 * 480, second);
 			// the main photo with the second camera's picture in it, where Panel10 lies
@@ -180,56 +126,52 @@ namespace Tests.Scan
 		{
 			// exposure 100: none was chosen yet; the camera starts at its minimum + 2
 			File.AppendAllText(ini, "AutoExposure=False\nexposure=100\n");
-			var form = new ScanForm();
-			int steps = Run(form,
-				() => MainFrameShown(form),
-				() =>
+			Assert.True(Run(null,
+				form => MainFrameShown(form),
+				form =>
 				{
 					Assert.Equal(-11, Config(form, "曝光值"));
-					Control<TrackBar>(form, "TrackBar亮度").Value = 20;
+					Field<TrackBar>(form, "TrackBar亮度").Value = 20;
 					Call(form, "TrackBar亮度_Scroll");
-					Control<CheckBox>(form, "CheckBox自动曝光").Checked = false;
-					Control<TrackBar>(form, "TrackBar曝光").Value = -9;
+					Field<CheckBox>(form, "CheckBox自动曝光").Checked = false;
+					Field<TrackBar>(form, "TrackBar曝光").Value = -9;
 					Call(form, "TrackBar曝光_Scroll");
 					return true;
 				},
-				() => ((byte[])Field(form, "mainBuf"))[0] == 50,
-				() =>
+				form => ((byte[])Field(form, "mainBuf"))[0] == 50,
+				form =>
 				{
 					Assert.Equal(new[] { 20, 0 }, Property(false, 0));
 					Assert.Equal(new[] { -9, 0 }, Property(true, 4));
 					Assert.Equal(20, Config(form, "亮度值"));
 					Assert.Equal(-9, Config(form, "曝光值"));
-					Control<CheckBox>(form, "CheckBox自动曝光").Checked = true;
+					Field<CheckBox>(form, "CheckBox自动曝光").Checked = true;
 					Assert.Equal(1, Property(true, 4)[1]);
 					Call(form, "Button默认_Click");
 					Assert.Equal(0, Property(false, 0)[0]);
-					ComboBox resolution = Control<ComboBox>(form, "ComboBox主头分辨率");
+					ComboBox resolution = Field<ComboBox>(form, "ComboBox主头分辨率");
 					resolution.SelectedIndex = resolution.Items.IndexOf("640*480");
 					return true;
 				},
-				() => MainFrameShown(form) && (int)Field(form, "ImgWidth") == 640 && ((byte[])Field(form, "mainBuf")).Length == 640 * 480 * 3 + 1);
-			Assert.Equal(5, steps);
+				form => MainFrameShown(form) && (int)Field(form, "ImgWidth") == 640 && ((byte[])Field(form, "mainBuf")).Length == 640 * 480 * 3 + 1));
 			Assert.Equal("640*480", Config(form, "ResolutionStr"));
 		}
 
 		[Fact]
 		public void OutputSettingsGoIntoConfigAndTheNextPhoto()
 		{
-			var form = new ScanForm();
-			int steps = Run(form,
-				() => MainFrameShown(form),
-				() =>
+			Assert.True(Run(null,
+				form => MainFrameShown(form),
+				form =>
 				{
-					Control<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 1;
-					Control<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 1;
-					Control<TrackBar>(form, "TrackBar图像质量").Value = 10;
+					Field<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 1;
+					Field<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 1;
+					Field<TrackBar>(form, "TrackBar图像质量").Value = 10;
 					Call(form, "TrackBar图像质量_Scroll");
 					Call(form, "MainPhotoHandler");
 					return true;
 				},
-				() => Directory.GetFiles(saved).Length > 0);
-			Assert.Equal(3, steps);
+				form => Directory.GetFiles(saved).Length > 0));
 			Assert.Equal(1, Config(form, "文件格式Index"));
 			Assert.Equal(1, Config(form, "颜色格式Index"));
 			Assert.Equal(10, Config(form, "图像质量"));
@@ -251,18 +193,16 @@ namespace Tests.Scan
 		[Fact]
 		public void FocusesOnTheButtonAndWhenAPageLiesStill()
 		{
-			var form = new ScanForm();
-			int steps = Run(form,
-				() => MainFrameShown(form),
-				() =>
+			Assert.True(Run(null,
+				form => MainFrameShown(form),
+				form =>
 				{
 					Call(form, "ToolStripButtonFocus_Click");
 					Assert.Equal(new[] { 512, 0 }, Property(true, 6));
 					ScanForm.CAM_CtlSetA(6, 100, 0);
 					return true;
 				},
-				() => Property(true, 6)[0] == 512);
-			Assert.Equal(3, steps);
+				form => Property(true, 6)[0] == 512));
 		}
 	}
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -11,98 +9,42 @@ namespace Tests.Scan
 {
 	/// <summary>Scan's view buttons and its crop, on a 640x480 frame of the camera stand-in.</summary>
 	[Collection("Scan")]
-	public class ViewTests : IDisposable
+	public class ViewTests : ScanFormTest
 	{
-		private readonly string folder = Path.Combine(Path.GetTempPath(), "scan-view-" + Guid.NewGuid().ToString("N"));
-		private readonly string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "WHOFFICESET.ini");
-		private global::Scan.Scan form;
-
 		/// <summary>The frame's pixel (x, y) has red x / 4 and green y / 4.</summary>
 		public ViewTests()
 		{
-			string camera = Path.Combine(folder, "cam");
-			Directory.CreateDirectory(camera);
-			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
-			File.WriteAllText(ini, "[SET]\nResolutionStr=640*480\n");
-			using (Bitmap page = new Bitmap(640, 480, PixelFormat.Format24bppRgb))
+			Frame(g =>
 			{
-				for (int y = 0; y < 480; y++)
+				for (int y = 0; y < 120; y++)
 				{
-					for (int x = 0; x < 640; x++)
+					for (int x = 0; x < 160; x++)
 					{
-						page.SetPixel(x, y, Color.FromArgb(x / 4, y / 4, 0));
+						using (Brush brush = new SolidBrush(Color.FromArgb(x, y, 0)))
+						{
+							g.FillRectangle(brush, x * 4, y * 4, 4, 4);
+						}
 					}
 				}
-				page.Save(Path.Combine(camera, "page.bmp"), ImageFormat.Bmp);
-			}
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", camera);
-		}
-
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("CAMAPI_CAMERAS", null);
-			Directory.Delete(folder, true);
-			File.Delete(ini);
+			});
+			ownThread = true;
+			seconds = 40;
 		}
 
 		private object Field(string name)
 		{
-			return typeof(global::Scan.Scan).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-		}
-
-		private static void Raise(Control control, string method, EventArgs e)
-		{
-			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+			return Field(form, name);
 		}
 
 		private void Click(string button)
 		{
-			((ToolStripButton)typeof(global::Scan.Scan).GetProperty(button, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(form) ?? (ToolStripButton)Field(button)).PerformClick();
+			((ToolStripButton)Field(button)).PerformClick();
 		}
 
-		/// <summary>Runs the form on a thread of its own (its exit posts a quit to its thread); once the camera shows frames, job runs on each tick until it says done, then the form is closed.</summary>
+		/// <summary>Runs the form on a thread of its own; once the camera shows frames, job runs on each tick until it says done, then the form is closed.</summary>
 		private void Run(Func<bool> job)
 		{
-			Exception failure = null;
-			Thread thread = new Thread(() =>
-			{
-				form = new global::Scan.Scan();
-				Start(job, ref failure);
-			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			thread.Join();
-			if (failure != null)
-			{
-				throw failure;
-			}
-		}
-
-		private void Start(Func<bool> job, ref Exception failure)
-		{
-			DateTime end = DateTime.Now.AddSeconds(40);
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
-			Exception caught = null;
-			timer.Tick += (s, e) =>
-			{
-				try
-				{
-					if (!(DateTime.Now > end || (bool)Field("isOpenMainCam") && ((byte[])Field("mainBuf"))[640 * 3 * 5 + 1] == 1 && job()))
-					{
-						return;
-					}
-				}
-				catch (Exception ex)
-				{
-					caught = ex;
-				}
-				timer.Stop();
-				form.Close();
-			};
-			timer.Start();
-			Application.Run(form);
-			timer.Dispose();
-			failure = caught;
+			Run("", form => (bool)Field("isOpenMainCam") && ((byte[])Field("mainBuf"))[640 * 3 * 5 + 1] == 1 && job());
 		}
 
 		[Fact]
@@ -155,8 +97,6 @@ namespace Tests.Scan
 		[Fact]
 		public void CropSavesTheRegionDrawnMovedAndResized()
 		{
-			string saved = Path.Combine(folder, "saved");
-			Directory.CreateDirectory(saved);
 			int step = 0;
 			// At actual pixels a frame pixel x is shown at x - 图片起始X.
 			void Mouse(string method, int x, int y) => Raise((Panel)Field("Panel11"), method, new MouseEventArgs(MouseButtons.Left, 1, x - (int)Field("图片起始X"), y - (int)Field("图片起始Y"), 0));
