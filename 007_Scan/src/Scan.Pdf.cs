@@ -29,17 +29,7 @@ namespace Scan
 				pdf_start(Encoding.GetEncoding("gb2312").GetBytes(multiPDFpath));
 			}
 			string tempPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "tempxx.jpg");
-			EncoderParameters encoderParameters = new EncoderParameters(1);
-			encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
-			ImageCodecInfo jpegCodec = null;
-			foreach (ImageCodecInfo codec in ImageCodecInfo.GetImageEncoders())
-			{
-				if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
-				{
-					jpegCodec = codec;
-				}
-			}
-			bmp.Save(tempPath, jpegCodec, encoderParameters);
+			存JPEG(bmp, tempPath);
 			pdf_addPage(Encoding.GetEncoding("gb2312").GetBytes(tempPath));
 			File.Delete(tempPath);
 			thePdfCount = checked(thePdfCount + 1);

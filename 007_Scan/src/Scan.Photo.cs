@@ -120,6 +120,22 @@ namespace Scan
 			}
 		}
 
+		/// <summary>Saves bitmap as a JPEG of the quality set (Config.图像质量).</summary>
+		private void 存JPEG(Bitmap bitmap, string path)
+		{
+			EncoderParameters encoderParameters = new EncoderParameters(1);
+			encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
+			ImageCodecInfo jpeg = null;
+			foreach (ImageCodecInfo codec in ImageCodecInfo.GetImageEncoders())
+			{
+				if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
+				{
+					jpeg = codec;
+				}
+			}
+			bitmap.Save(path, jpeg, encoderParameters);
+		}
+
 		/// <summary>A 24-bit bitmap of w x h BGR rows; the rows are copied in (see 主头处理).</summary>
 		private Bitmap 帧图(byte[] buf, int w, int h)
 		{
@@ -373,20 +389,8 @@ namespace Scan
 				bitmap.Save(path, ImageFormat.Bmp);
 				break;
 			case 1:
-			{
-				EncoderParameters encoderParameters = new EncoderParameters();
-				encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
-				ImageCodecInfo jpeg = null;
-				foreach (ImageCodecInfo codec in ImageCodecInfo.GetImageEncoders())
-				{
-					if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
-					{
-						jpeg = codec;
-					}
-				}
-				bitmap.Save(path, jpeg, encoderParameters);
+				存JPEG(bitmap, path);
 				break;
-			}
 			case 2:
 				bitmap.Save(path, ImageFormat.Tiff);
 				break;
