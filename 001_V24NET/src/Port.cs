@@ -798,10 +798,10 @@ namespace V24NET
 			buffer=buffer2+buffer3+buffer4;
 
 			if (buffer2==null || buffer3==null || buffer4==null)
-				return "";
+				return null;
 
 			if (buffer.Length < 8)
-				return "";
+				return null;
 
 			// The end frame carries no checksum. It is acknowledged and recognised by its fixed
 			// text, which ReceiveTanFile uses to stop.
@@ -831,7 +831,7 @@ namespace V24NET
 			{
 				tmp = String.Concat("", (char)0x15);
 				Write(tmp);
-				return "";
+				return null;
 			}
 			// The counter runs through the characters '0' to '9' and wraps after '9'.
 			if (m_blkcnt>57) m_blkcnt=48;
@@ -848,7 +848,7 @@ namespace V24NET
 			Write(tmp);
 			m_blkcnt=48;
 			buffer=ReceiveTanHeader();
-			if (buffer=="")
+			if (String.IsNullOrEmpty(buffer))
 				return -1;
 			// The header block is not written to the file. Each accepted data block becomes one
 			// line.
@@ -857,9 +857,9 @@ namespace V24NET
 				while (true)
 				{
 					buffer=ReceiveTanBlock();
-					// A failed or rejected block ends the transfer with -1. The end frame ends it
-					// with 0.
-					if (buffer=="")
+					// A failed or rejected block (null) ends the transfer with -1. The end frame ends
+					// it with 0.
+					if (buffer==null)
 						return -1;
 					if (buffer=="-0000FF")
 						return 0;

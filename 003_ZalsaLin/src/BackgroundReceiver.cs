@@ -18,6 +18,7 @@ namespace ZalsaLin
 
         public void Run(byte port, IntPtr hWnd, int version)
         {
+            StopAndWait();
             Version = version;
             SetupPort(port);
 
@@ -65,12 +66,12 @@ namespace ZalsaLin
                         while (true)
                         {
                             string block = Port.ReceiveTanBlock();
-                            if (String.IsNullOrEmpty(block))
+                            if (block == null)
                                 break;
                             if (block == "-0000FF")
                             {
                                 // The terminator block ends a batch; only then is the collected
-                                // text sent, so a batch cut off by an empty block is dropped.
+                                // text sent, so a batch cut off by a failed block is dropped.
                                 Conn.SendData(answer.ToString());
                                 break;
                             }

@@ -12,7 +12,9 @@ public class Host
 	static void Main()
 	{
 		Client client = new Client();
-		Console.WriteLine("Available: " + client.Available());
+		bool available = client.Available();
+		Console.WriteLine("Available: " + available);
+		if (!available) return;
 		Console.WriteLine("Artikelauswahl 0005");
 		client.Artikelauswahl(new Host(), "0005");
 		Console.WriteLine("Artikelauswahl 9999");

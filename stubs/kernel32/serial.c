@@ -9,6 +9,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/file.h>
 #include <sys/ioctl.h>
 #include <termios.h>
 #include <unistd.h>
@@ -75,6 +76,11 @@ intptr_t CreateFile(const char *name, int access, int share, void *security, int
 		close(fd);
 		fd = -1;
 		errno = ENOENT; /* no serial device */
+	}
+	if (fd >= 0 && flock(fd, LOCK_EX | LOCK_NB) != 0) { /* Windows opens a COM port for one handle only */
+		close(fd);
+		fd = -1;
+		errno = EACCES;
 	}
 	if (fd < 0) {
 		serial_fail(serial_error(errno));
@@ -161,8 +167,15 @@ int SetCommState(intptr_t handle, serial_dcb *dcb)
 		t.c_iflag |= IXON;  /* fOutX: this side obeys them */
 	if (dcb->Parity != 0)
 		t.c_iflag |= INPCK;
-	if (tcsetattr(fd, TCSANOW, &t) != 0)
-		return serial_fail(serial_error(errno));
+	if (tcsetattr(fd, TCSANOW, &t) != 0) {
+		/* a pty keeps 8 data bits without parity, and refuses a call that changes nothing else:
+		 * done when all but those match */
+		int e = errno;
+		struct termios now;
+		const tcflag_t kept = CSIZE | PARENB | PARODD | CMSPAR;
+		if (tcgetattr(fd, &now) != 0 || (now.c_cflag & ~kept) != (t.c_cflag & ~kept) || now.c_iflag != t.c_iflag)
+			return serial_fail(serial_error(e));
+	}
 	return 1;
 }
 

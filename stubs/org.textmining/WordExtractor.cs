@@ -2,6 +2,7 @@
 // Word 97-2003 .doc. OpenMcdf opens the compound file; the text is read through the document's piece table
 // as the [MS-DOC] specification describes (FIB, Clx, PlcPcd).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using OpenMcdf;
@@ -63,7 +64,39 @@ namespace org.textmining.text.extraction
                 {
                     text.Length = ccpText;
                 }
-                return text.Replace("\r", Environment.NewLine).Replace("\v", Environment.NewLine).Replace('\a', '\t').ToString();
+                // A field's instruction (from 0x13 to its 0x14 separator, or to its 0x15 end where there is none;
+                // fields nest) is no text; 0x13, 0x14, 0x15, 0x01 and 0x08 are marks. A cell mark (0x07) ends a
+                // cell, and a cell mark that follows a cell mark ends the table row.
+                StringBuilder result = new StringBuilder();
+                Stack<Boolean> instructions = new Stack<Boolean>();
+                for (Int32 i = 0; i < text.Length; i++)
+                {
+                    Char c = text[i];
+                    if (c == '\x13')
+                    {
+                        instructions.Push(true);
+                    }
+                    else if (c == '\x14' || c == '\x15')
+                    {
+                        if (instructions.Count > 0)
+                        {
+                            instructions.Pop();
+                        }
+                        if (c == '\x14')
+                        {
+                            instructions.Push(false);
+                        }
+                    }
+                    else if (c == '\a' && i > 0 && text[i - 1] == '\a' && result.Length > 0 && result[result.Length - 1] == '\t')
+                    {
+                        result[result.Length - 1] = '\r';
+                    }
+                    else if (!instructions.Contains(true) && c != '\x01' && c != '\x08')
+                    {
+                        result.Append(c == '\a' ? '\t' : c);
+                    }
+                }
+                return result.Replace("\r", Environment.NewLine).Replace("\v", Environment.NewLine).ToString();
             }
         }
 

@@ -12,7 +12,7 @@ namespace V24NET.Tests
 		const char NAK = (char)0x15, ACK = (char)0x06;
 
 		[Fact]
-		public void OpenAppliesSettingsAndClosesAndAMissingPortThrows()
+		public void OpenAppliesSettingsAndClosesAndAHeldOrMissingPortThrows()
 		{
 			using (var pair = new SerialPair())
 			using (var port = new Port { ComPort = pair.A, BaudRate = 19200, Parity = Parity.Even, StopBits = StopBits.Two, ByteSize = 7, Handshake = Handshake.RTS | Handshake.XonXoff })
@@ -23,10 +23,14 @@ namespace V24NET.Tests
 				// a pty keeps 8 bits without parity, but takes the parity check
 				foreach (string setting in new[] { "19200", "inpck", "cstopb", "crtscts", "ixon", "ixoff" })
 					Assert.Contains(setting, settings);
-				var ex = Assert.Throws<Exception>(() => port.BaudRate = 12345);
-				Assert.EndsWith("Bad port configuration", ex.Message);
 				port.Enabled = false;
 				Assert.False(port.Enabled);
+				port.Enabled = true;
+				port.ByteSize = 8;
+				using (var second = new Port { ComPort = pair.A })
+					Assert.Equal("Port in use", Assert.Throws<Exception>(() => second.Enabled = true).Message);
+				var ex = Assert.Throws<Exception>(() => port.BaudRate = 12345);
+				Assert.EndsWith("Bad port configuration", ex.Message);
 			}
 			using (var port = new Port { ComPort = 250 })
 				Assert.Equal(@"\\.\COM250 -> Port does not exist", Assert.Throws<Exception>(() => port.Enabled = true).Message);
@@ -145,7 +149,7 @@ namespace V24NET.Tests
 		}
 
 		[Fact]
-		public void TanFileTransferCarriesEveryLineAcrossTheCountersWrap()
+		public void TanFileTransferCarriesEveryLineEmptyOnesTooAcrossTheCountersWrap()
 		{
 			using (var pair = new SerialPair())
 			using (var a = pair.Open(pair.A))
@@ -154,7 +158,7 @@ namespace V24NET.Tests
 				string sent = Path.Combine(SerialPair.Folder, pair.A + "-sent.txt"), received = Path.Combine(SerialPair.Folder, pair.A + "-received.txt");
 				var lines = new string[11];
 				for (int i = 0; i < lines.Length; i++)
-					lines[i] = "line " + i;
+					lines[i] = i == 5 ? "" : "line " + i;
 				File.WriteAllLines(sent, lines);
 				int result = 1;
 				var receiver = new Thread(() => result = b.ReceiveTanFile(received));

@@ -41,7 +41,7 @@ namespace ZalsaLin.Tests
 			using (var terminal = pair.Open(pair.A))
 			{
 				string scans = Path.Combine(SerialPair.Folder, pair.A + "-scans.txt");
-				File.WriteAllLines(scans, new[] { "4006381333931;2", "4000417025005;1" });
+				File.WriteAllLines(scans, new[] { "4006381333931;2", "", "4000417025005;1" });
 				SerialPair.Map(pair.B, true);
 				var connector = new Connector { Version = 2 };
 				try
@@ -58,9 +58,40 @@ namespace ZalsaLin.Tests
 					connector.Stop();
 					SerialPair.Map(pair.B, false);
 				}
-				string data = "4006381333931;2" + Environment.NewLine + "4000417025005;1" + Environment.NewLine;
+				string data = "4006381333931;2" + Environment.NewLine + Environment.NewLine + "4000417025005;1" + Environment.NewLine;
 				Assert.Equal(new[] { "3", "1 " + data.Replace("\r", "\\r").Replace("\n", "\\n"), "4" }, Received(101));
 				Assert.Equal((data.Length + 1).ToString(), File.ReadAllLines(Log).First(line => line.StartsWith("101 74 1 ")).Split(' ')[3]);
+			}
+		}
+
+		[Fact]
+		public void StartOnAnotherConnectorStopsTheRunningReaderFirst()
+		{
+			using (var pair = new SerialPair())
+			using (var terminal = pair.Open(pair.A))
+			{
+				string scans = Path.Combine(SerialPair.Folder, pair.A + "-restart.txt");
+				File.WriteAllLines(scans, new[] { "4006381333931;2" });
+				SerialPair.Map(pair.B, true);
+				var connector = new Connector { Version = 2 };
+				try
+				{
+					connector.Start(pair.B, 104);
+					Assert.Equal("\u0015", terminal.Read(1, 3000));
+					new Connector { Version = 2 }.Start(pair.B, 105);
+					WaitFor(105, 1);
+					Assert.Equal("\u0015", terminal.Read(1, 3000));
+					terminal.Purge();
+					Assert.Equal(0, terminal.WriteTanFile(scans));
+					WaitFor(105, 2);
+				}
+				finally
+				{
+					connector.Stop();
+					SerialPair.Map(pair.B, false);
+				}
+				Assert.Equal(new[] { "3", "4" }, Received(104));
+				Assert.Equal(new[] { "3", "1 4006381333931;2" + Environment.NewLine.Replace("\r", "\\r").Replace("\n", "\\n"), "4" }, Received(105));
 			}
 		}
 

@@ -55,9 +55,11 @@ namespace TextMiningTool.Tests
         }
 
         [Fact]
-        public void DocTextIsMinedFromThePieceTable()
+        public void DocTextIsMinedFromThePieceTableWithoutFieldInstructionsAndMarks()
         {
             Assert.Equal("Hello from Word|Привет, мир", Lines(FileMaster.GetText(Data("sample.doc"))));
+            // links.doc holds a hyperlink and a 2x2 table
+            Assert.Equal("Link Verweistext Ende|Zelle Eins\tZelle Zwei|Zelle Drei\tZelle Vier", Lines(FileMaster.GetText(Data("links.doc"))));
         }
 
         [Fact]
