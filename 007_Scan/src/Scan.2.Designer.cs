@@ -447,6 +447,7 @@ namespace Scan
 		
 		public void log(string str)
 		{
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
 			var file = File.AppendText(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\log.txt");
 			file.Write(str + "\r\n");
 			file.Close();
@@ -630,6 +631,7 @@ namespace Scan
 						textBytes[i] = resultBuffer[i];
 					}
 					result = Encoding.GetEncoding("gb2312").GetString(textBytes);
+					Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
 					StreamWriter streamWriter = File.AppendText(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\\\二维码识别结果.txt");
 					streamWriter.Write(DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\r\n" + result + "\r\n\r\n");
 					streamWriter.Close();

@@ -40,9 +40,20 @@ namespace Scan
 		[DllImport("barcode")] public static extern int QrCodeRead(byte[] bgr, int w, int h, byte[] result);
 		[DllImport("barcode")] public static extern int skRecogBarcodeImage(IntPtr img, int w, int h, byte[] result);
 
-		// The PDF writer (stubs/pdfwriter): JPEG pages, paths as gb2312 bytes.
-		[DllImport("pdfwriter")] public static extern int pdf_start(byte[] pdfPath);
-		[DllImport("pdfwriter")] public static extern int pdf_addPage(byte[] jpgPath);
+		// The PDF writer (stubs/pdfwriter): JPEG pages, paths as gb2312 bytes. It reads C strings, so the
+		// shapes that the code calls hand the bytes on with a terminating 0.
+		[DllImport("pdfwriter", EntryPoint = "pdf_start")] private static extern int pdf_start0(byte[] pdfPath);
+		public static int pdf_start(byte[] pdfPath)
+		{
+			Array.Resize(ref pdfPath, pdfPath.Length + 1);
+			return pdf_start0(pdfPath);
+		}
+		[DllImport("pdfwriter", EntryPoint = "pdf_addPage")] private static extern int pdf_addPage0(byte[] jpgPath);
+		public static int pdf_addPage(byte[] jpgPath)
+		{
+			Array.Resize(ref jpgPath, jpgPath.Length + 1);
+			return pdf_addPage0(jpgPath);
+		}
 		[DllImport("pdfwriter")] public static extern int pdf_end();
 
 		// Windows' ini and shell calls (stubs/kernel32, stubs/shell32). The VB Declare shape passes the

@@ -9,7 +9,6 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace Scan
 {
-	// Issue 11: PDF and TIFF output.
 	public partial class Scan
 	{
 		/// <summary>
@@ -38,11 +37,12 @@ namespace Scan
 
 		/// <summary>
 		/// What Image.SaveAdd does for SaveMultipage, which Mono's GDI+ doesn't implement: appends
-		/// page as a new frame (LZW, 24-bit RGB) of the TIFF at location, through LibTiff.NET.
+		/// page as a new frame (LZW, 24-bit RGB) of the TIFF at location (a new one when there is
+		/// none), through LibTiff.NET.
 		/// </summary>
 		private void SaveAddPage(string location, Bitmap page)
 		{
-			using (Tiff tiff = Tiff.Open(location, "a"))
+			using (Tiff tiff = Tiff.Open(location, File.Exists(location) ? "a" : "w"))
 			using (Bitmap rgb = page.Clone(new Rectangle(0, 0, page.Width, page.Height), PixelFormat.Format24bppRgb))
 			{
 				BitmapData data = rgb.LockBits(new Rectangle(0, 0, rgb.Width, rgb.Height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);

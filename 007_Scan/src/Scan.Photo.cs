@@ -392,7 +392,9 @@ namespace Scan
 				存JPEG(bitmap, path);
 				break;
 			case 2:
-				bitmap.Save(path, ImageFormat.Tiff);
+				// Mono's GDI+ writes no TIFF of the 8-bit grey and black-and-white photos: LibTiff.NET writes it.
+				File.Delete(path);
+				SaveAddPage(path, bitmap);
 				break;
 			case 3:
 				导出PDF函数(path, bitmap);

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using UglyToad.PdfPig;
 using UglyToad.PdfPig.Exceptions;
@@ -133,6 +134,26 @@ namespace Tests.Scan
 			{
 				Assert.Equal(3, tiff.GetFrameCount(FrameDimension.Page));
 			}
+		}
+
+		/// <summary>The photo's PDF (pdf_start) and exported JPEG pages (pdf_addPage) whose paths are a multiple of 8 gb2312 bytes.</summary>
+		[Fact]
+		public void TakesPathsOfAMultipleOfEightBytes()
+		{
+			Encoding gb2312 = Encoding.GetEncoding("gb2312");
+			string dir = Path.Combine(folder, new string('d', 8 - gb2312.GetByteCount(folder + "//页_0001.pdf") % 8));
+			string page = Path.Combine(dir, new string('p', 8 - gb2312.GetByteCount(dir + "/.jpg") % 8) + ".jpg");
+			Image(page, Color.Red);
+			Assert.True(Run("FileIndex=3", null,
+				Shot(form =>
+				{
+					Field<TextBox>(form, "TextBox文件目录").Text = dir;
+					Field<Button>(form, "Button主头拍照").PerformClick();
+				}, Path.Combine(dir, "页_0001.pdf")),
+				form => Export(form, "_ButtonPDF", page, page)));
+			string[] pdfs = Directory.GetFiles(dir, "*.pdf");
+			Assert.Equal(2, pdfs.Length);
+			Assert.Equal(3, pdfs.Sum(path => { using (PdfDocument pdf = PdfDocument.Open(path)) { return pdf.NumberOfPages; } }));
 		}
 
 		[Fact]

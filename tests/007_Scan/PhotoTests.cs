@@ -63,6 +63,12 @@ namespace Tests.Scan
 					Field<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 4;
 					Key(form, Keys.F12);
 				}, "页_0002.png"),
+				Shot(form =>
+				{
+					Field<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 1;
+					Field<ComboBox>(form, "ComboBox文件类型").SelectedIndex = 2;
+					Key(form, Keys.F12);
+				}, "页_0003.tif"),
 				form =>
 				{
 					Field<ComboBox>(form, "ComboBox颜色格式").SelectedIndex = 0;
@@ -79,7 +85,7 @@ namespace Tests.Scan
 						Field<TextBox>(input, "TextBox1").Text = "合同";
 						input.AcceptButton.PerformClick();
 					}
-					return File.Exists(Path.Combine(saved, "合同.bmp")) && Field<ListView>(form, "ListView1").Items.Count == 3;
+					return File.Exists(Path.Combine(saved, "合同.bmp")) && Field<ListView>(form, "ListView1").Items.Count == 4;
 				});
 			Assert.True(done);
 			using (Bitmap grey = Load("页_0001.jpg"))
@@ -94,6 +100,12 @@ namespace Tests.Scan
 				Assert.Equal(ImageFormat.Png, blackWhite.RawFormat);
 				Assert.Equal(Color.FromArgb(255, 255, 255).ToArgb(), blackWhite.GetPixel(100, 100).ToArgb());
 				Assert.Equal(Color.FromArgb(0, 0, 0).ToArgb(), blackWhite.GetPixel(500, 100).ToArgb());
+			}
+			using (Bitmap grey = Load("页_0003.tif"))
+			{
+				Assert.Equal(ImageFormat.Tiff, grey.RawFormat);
+				Color red = grey.GetPixel(100, 100);
+				Assert.True(Math.Abs(red.R - red.G) < 8 && Math.Abs(red.R - 76) < 12, red.ToString());
 			}
 			using (Bitmap colour = Load("合同.bmp"))
 			{
@@ -207,8 +219,10 @@ namespace Tests.Scan
 		{
 			string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 			string results = Path.Combine(desktop, "二维码识别结果.txt");
-			Directory.CreateDirectory(desktop);
-			File.Delete(results);
+			if (Directory.Exists(desktop))
+			{
+				Directory.Delete(desktop, true);
+			}
 			Frame(g =>
 			{
 				g.FillRectangle(Brushes.White, 60, 60, 520, 360);
