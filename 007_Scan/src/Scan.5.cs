@@ -139,16 +139,22 @@ namespace Scan
             Bitmap newImage;
             int newWidth;
             int newHeight;
+            // Mono gives CUPS queues an empty printable area: the whole paper is taken then.
+            RectangleF area = PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea;
+            if (area.IsEmpty)
+            {
+                area = new RectangleF(0, 0, PrintDialog1.PrinterSettings.DefaultPageSettings.PaperSize.Width, PrintDialog1.PrinterSettings.DefaultPageSettings.PaperSize.Height);
+            }
             // One-shot flag, cleared before any drawing, so the next page event falls through to
             // the selected list items.
             if (isCopytoprint)
             {
                 isCopytoprint = false;
                 printImage = new Bitmap(printpath);
-                x = Convert.ToInt32(Math.Round((double)PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Left));
-                y = Convert.ToInt32(Math.Round((double)PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Top));
-                w = Convert.ToInt32(Math.Round((double)PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Right - PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Left));
-                h = Convert.ToInt32(Math.Round((double)PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Bottom - PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Top));
+                x = Convert.ToInt32(Math.Round((double)area.Left));
+                y = Convert.ToInt32(Math.Round((double)area.Top));
+                w = Convert.ToInt32(Math.Round((double)area.Right - area.Left));
+                h = Convert.ToInt32(Math.Round((double)area.Bottom - area.Top));
                 isLandscape = Convert.ToInt32(PrintDialog1.PrinterSettings.DefaultPageSettings.Landscape);
                 if (isLandscape == 0)
                 {
@@ -216,8 +222,8 @@ namespace Scan
                     }
                     // Pixels * 100 / dpi gives the size in hundredths of an inch. Example: 2480 px
                     // at 300 dpi gives 827, that is 8.27 in.
-                    newWidth = Convert.ToInt32(Math.Round((double)(printImage.Width * 100 / printImage.HorizontalResolution)));
-                    newHeight = Convert.ToInt32(Math.Round((double)(printImage.Height * 100 / printImage.VerticalResolution)));
+                    newWidth = Convert.ToInt32(Math.Round((double)(printImage.Width * 100 / (printImage.HorizontalResolution > 0 ? printImage.HorizontalResolution : h_dpi))));
+                    newHeight = Convert.ToInt32(Math.Round((double)(printImage.Height * 100 / (printImage.VerticalResolution > 0 ? printImage.VerticalResolution : v_dpi))));
                     newImage = new Bitmap(newWidth, newHeight);
                     gg = Graphics.FromImage(newImage);
                     gg.DrawImage(printImage, 0, 0, newWidth, newHeight);
@@ -266,10 +272,10 @@ namespace Scan
                         // w from Top/Bottom, and width = h in portrait). The net result is the
                         // same: width is the printable area's horizontal extent in portrait and
                         // its vertical extent in landscape.
-                        y = Convert.ToInt32(Math.Round((double)PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Left));
-                        x = Convert.ToInt32(Math.Round((double)PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Top));
-                        h = Convert.ToInt32(Math.Round((double)PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Right - PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Left));
-                        w = Convert.ToInt32(Math.Round((double)PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Bottom - PrintDialog1.PrinterSettings.DefaultPageSettings.PrintableArea.Top));
+                        y = Convert.ToInt32(Math.Round((double)area.Left));
+                        x = Convert.ToInt32(Math.Round((double)area.Top));
+                        h = Convert.ToInt32(Math.Round((double)area.Right - area.Left));
+                        w = Convert.ToInt32(Math.Round((double)area.Bottom - area.Top));
                         isLandscape =  Convert.ToInt32(PrintDialog1.PrinterSettings.DefaultPageSettings.Landscape) ;
                         if (isLandscape == 0)
                         {
@@ -325,8 +331,8 @@ namespace Scan
                                 printImage.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
                             }
 
-                            rectWidth = Convert.ToInt32(Math.Round((double)(printImage.Width * 100 / printImage.HorizontalResolution)));
-                            rectHeight = Convert.ToInt32(Math.Round((double)(printImage.Height * 100 / printImage.VerticalResolution)));
+                            rectWidth = Convert.ToInt32(Math.Round((double)(printImage.Width * 100 / (printImage.HorizontalResolution > 0 ? printImage.HorizontalResolution : h_dpi))));
+                            rectHeight = Convert.ToInt32(Math.Round((double)(printImage.Height * 100 / (printImage.VerticalResolution > 0 ? printImage.VerticalResolution : v_dpi))));
                             newImage = new Bitmap(rectWidth, rectHeight);
                             gg = Graphics.FromImage(newImage);
                             gg.DrawImage(printImage, 0, 0, rectWidth, rectHeight);

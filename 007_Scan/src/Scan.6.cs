@@ -1010,6 +1010,8 @@ namespace Scan
             if (CheckBox2.Checked)
             {
                 My.MyProject.Forms.IDCardFrm.Show();
+                // The keyboard stays with the main window, so that F12 and Enter take the sides.
+                CheckBox2.Focus();
                 if (Width > (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width - My.MyProject.Forms.IDCardFrm.Width))
                 {
                     My.MyProject.Forms.IDCardFrm.Top = Top + (My.MyProject.Forms.IDCardFrm.Height + 50);

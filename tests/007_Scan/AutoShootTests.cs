@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -37,6 +38,21 @@ namespace Tests.Scan
 		private static void F12(global::Scan.Scan form)
 		{
 			Raise(form, "OnKeyDown", new KeyEventArgs(Keys.F12));
+		}
+
+		[DllImport("libX11")] private static extern IntPtr XOpenDisplay(string name);
+		[DllImport("libX11")] private static extern int XCloseDisplay(IntPtr display);
+		[DllImport("libX11")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+		[DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, int press, IntPtr delay);
+
+		/// <summary>Presses the key (an X keysym) on the X server's keyboard: it goes where the keyboard focus is.</summary>
+		private static void Press(int keysym)
+		{
+			IntPtr display = XOpenDisplay(null);
+			byte key = XKeysymToKeycode(display, (IntPtr)keysym);
+			XTestFakeKeyEvent(display, key, 1, IntPtr.Zero);
+			XTestFakeKeyEvent(display, key, 0, IntPtr.Zero);
+			XCloseDisplay(display);
 		}
 
 		private bool Run(params Func<global::Scan.Scan, bool>[] steps)
@@ -168,8 +184,13 @@ namespace Tests.Scan
 				form =>
 				{
 					Field<TextBox>(form, "TextBoxDistance").Text = "2";
+					Field<TabControl>(form, "TabControl1").SelectedIndex = 1;
 					Field<CheckBox>(form, "CheckBox2").Checked = true;
-					F12(form);
+					return true;
+				},
+				form =>
+				{
+					Press(0xFFC9);
 					return true;
 				},
 				form =>
@@ -185,7 +206,7 @@ namespace Tests.Scan
 				{
 					if (Shows(form, 420, 240))
 					{
-						F12(form);
+						Press(0xFF0D);
 					}
 					return Shows(form, 420, 240);
 				},

@@ -1,12 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -266,89 +263,53 @@ namespace Tests.Scan
 			Assert.Contains("ShellExecuteEx properties \"" + a + "\": " + new FileInfo(a).Length + " bytes", said);
 		}
 
-		/// <summary>Print and preview need a printer: a CUPS server of the test's own with a queue that throws the
-		/// jobs away; the pages are seen through a PreviewPrintController. libcups keeps its server per thread, so
-		/// the form runs on a thread of its own.</summary>
+		/// <summary>Print and preview (the 1:1 setting) and print again fitted (缩放), the pages seen through a
+		/// PreviewPrintController: the picture, turned a quarter, in the middle of the A4 page.</summary>
 		[Fact]
 		public void PrintsAndPreviewsTheSelectedPictures()
 		{
-			string cups = Path.Combine(folder, "cups");
-			Directory.CreateDirectory(Path.Combine(cups, "ppd"));
-			File.WriteAllText(Path.Combine(cups, "cups-files.conf"), "ServerRoot " + cups + "\nRequestRoot " + cups + "\nTempDir " + cups +
-				"\nCacheDir " + cups + "\nStateDir " + cups + "\nErrorLog " + cups + "/error_log\nFileDevice Yes\n");
-			File.WriteAllText(Path.Combine(cups, "cupsd.conf"), "Listen " + cups + "/socket\nBrowsing No\n");
-			File.WriteAllText(Path.Combine(cups, "printers.conf"), "<DefaultPrinter Test>\nDeviceURI file:///dev/null\nState Idle\nAccepting Yes\n</DefaultPrinter>\n");
-			File.WriteAllText(Path.Combine(cups, "ppd/Test.ppd"), "*PPD-Adobe: \"4.3\"\n*FormatVersion: \"4.3\"\n*FileVersion: \"1.0\"\n*LanguageVersion: English\n" +
-				"*LanguageEncoding: ISOLatin1\n*PCFileName: \"TEST.PPD\"\n*Manufacturer: \"Test\"\n*Product: \"(Test)\"\n*ModelName: \"Test\"\n" +
-				"*ShortNickName: \"Test\"\n*NickName: \"Test\"\n*PSVersion: \"(3010.000) 0\"\n*OpenUI *PageSize: PickOne\n*DefaultPageSize: A4\n" +
-				"*PageSize A4/A4: \"<</PageSize[595 842]>>setpagedevice\"\n*CloseUI: *PageSize\n*DefaultImageableArea: A4\n" +
-				"*ImageableArea A4/A4: \"18 36 577 806\"\n*DefaultPaperDimension: A4\n*PaperDimension A4/A4: \"595 842\"\n");
-			Process cupsd = Process.Start(new ProcessStartInfo("/usr/sbin/cupsd", "-f -c " + cups + "/cupsd.conf -s " + cups + "/cups-files.conf") { UseShellExecute = false });
-			Environment.SetEnvironmentVariable("CUPS_SERVER", cups + "/socket");
-			string a = Picture("a.png", Color.Red);
-			int previewRed = 0, printRed = 0;
-			try
+			string a = Picture("a.bmp", Color.Red);
+			Rectangle preview = Rectangle.Empty, print = Rectangle.Empty, fitted = Rectangle.Empty;
+			Printer(() => Run(form =>
 			{
-				for (int i = 0; i < 50 && !File.Exists(cups + "/socket"); i++)
+				Load(form, a);
+				List(form).Items[0].Selected = true;
+				print = Print(form);
+				var dialog = (PrintPreviewDialog)Field(form, "PrintPreviewDialog1");
+				Later(() =>
 				{
-					Thread.Sleep(100);
-				}
-				ownThread = true;
-				Run(form =>
-				{
-					Load(form, a);
-					List(form).Items[0].Selected = true;
-					var preview = (PrintPreviewDialog)Field(form, "PrintPreviewDialog1");
-					Later(() =>
+					var pages = (PreviewPageInfo[])Field(dialog.PrintPreviewControl, "page_infos");
+					if (pages != null)
 					{
-						var pages = (PreviewPageInfo[])Field(preview.PrintPreviewControl, "page_infos");
-						if (pages != null && pages.Length > 0)
-						{
-							previewRed = Red(pages[0].Image);
-							preview.Close();
-						}
-						return pages != null;
-					});
-					Menu(form, "ToolStripMenuItem2");
-					var printed = new PreviewPrintController();
-					((PrintDocument)Field(form, "PrintDocument1")).PrintController = printed;
-					Later(() =>
-					{
-						((Button)Field(Field(form, "PrintDialog1"), "accept_button")).PerformClick();
-						return true;
-					});
-					Menu(form, "ToolStripMenuItem1");
-					printRed = Red(printed.GetPreviewPageInfo()[0].Image);
+						preview = pages.Length > 0 ? Red(pages[0].Image) : Rectangle.Empty;
+						dialog.Close();
+					}
+					return pages != null;
 				});
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("CUPS_SERVER", null);
-				cupsd.Kill();
-				cupsd.WaitForExit();
-				// Mono keeps the printers it found for the whole process: this one is gone now.
-				Type printers = typeof(PrinterSettings).Assembly.GetType("System.Drawing.Printing.PrintingServicesUnix");
-				((System.Collections.Hashtable)printers.GetField("installed_printers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-				printers.GetField("default_printer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "");
-			}
-			Assert.True(printRed > 0);
-			Assert.Equal(printRed, previewRed);
+				Menu(form, "ToolStripMenuItem2");
+				((RadioButton)Field(form, "RadioButton缩放")).Checked = true;
+				fitted = Print(form);
+			}));
+			Assert.Equal(new Rectangle(398, 564, 31, 42), print);
+			Assert.Equal(print, preview);
+			Assert.Equal(new Rectangle(398, 564, 30, 40), fitted);
 		}
 
-		/// <summary>The red pixels of a page: the picture, printed at its own size (the 1:1 setting).</summary>
-		private static int Red(Image page)
+		/// <summary>Prints the selected pictures (打印, OK in the print dialog); where the page shows red.</summary>
+		private static Rectangle Print(global::Scan.Scan form)
 		{
-			Bitmap bitmap = (Bitmap)page;
-			BitmapData data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-			byte[] pixels = new byte[data.Stride * data.Height];
-			Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
-			bitmap.UnlockBits(data);
-			int count = 0;
-			for (int i = 0; i < pixels.Length; i += 4)
+			var document = (PrintDocument)Field(form, "PrintDocument1");
+			PrintController standard = document.PrintController;
+			var printed = new PreviewPrintController();
+			document.PrintController = printed;
+			Later(() =>
 			{
-				count += pixels[i + 2] > 200 && pixels[i + 1] < 60 && pixels[i] < 60 ? 1 : 0;
-			}
-			return count;
+				((Button)Field(Field(form, "PrintDialog1"), "accept_button")).PerformClick();
+				return true;
+			});
+			Menu(form, "ToolStripMenuItem1");
+			document.PrintController = standard;
+			return Red(printed.GetPreviewPageInfo()[0].Image);
 		}
 
 		[Fact]

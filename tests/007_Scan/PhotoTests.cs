@@ -255,25 +255,31 @@ namespace Tests.Scan
 			}
 		}
 
+		/// <summary>The copy (复印) fitted to the page (缩放) and at its own size (1:1, pixels * 100 / dpi), turned a
+		/// quarter, in the middle of the A4 page, seen through a PreviewPrintController.</summary>
 		[Fact]
 		public void PrintsTheCopy()
 		{
 			Frame(g => g.FillRectangle(Brushes.Red, 0, 0, 320, 480));
-			// No printer here (Mono's page settings refuse to answer without one): the document's
-			// printing is seen starting with the photo saved for it, and cancelled.
-			string printed = null;
-			Assert.True(Run("NameType=1\nNameRule=p\nNameSuffix=0001\nPrintType=3",
-				Shot(form =>
+			var pages = new List<Rectangle>();
+			Func<string, string, Func<global::Scan.Scan, bool>> copy = (type, file) => Shot(form =>
+			{
+				Field<RadioButton>(form, type).Checked = true;
+				Click(form, "Button打印");
+			}, file);
+			Printer(() => Assert.True(Run("NameType=1\nNameRule=p\nNameSuffix=0001\nPrintType=3",
+				form =>
 				{
-					System.Drawing.Printing.PrintDocument document = Field<System.Drawing.Printing.PrintDocument>(form, "PrintDocument1");
-					document.BeginPrint += (sender, e) =>
-					{
-						printed = document.DocumentName;
-						e.Cancel = true;
-					};
-					Click(form, "Button打印");
-				}, "p_0001.bmp")));
-			Assert.Equal(Path.Combine(saved, "p_0001.bmp"), printed);
+					var document = Field<System.Drawing.Printing.PrintDocument>(form, "PrintDocument1");
+					var printed = new System.Drawing.Printing.PreviewPrintController();
+					document.BeginPrint += (sender, e) => document.PrintController = printed;
+					document.EndPrint += (sender, e) => pages.Add(Red(printed.GetPreviewPageInfo()[0].Image));
+					return true;
+				},
+				copy("RadioButton缩放", "p_0001.bmp"), form => pages.Count == 1,
+				copy("RadioButton1比1", "p_0002.bmp"), form => pages.Count == 2)));
+			Assert.Equal(new Rectangle(174, 264, 480, 320), pages[0]);
+			Assert.Equal(new Rectangle(164, 251, 500, 333), pages[1]);
 		}
 	}
 }
