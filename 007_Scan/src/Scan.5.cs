@@ -114,6 +114,7 @@ namespace Scan
                 }
             }
             PrintDialog1.Document = PrintDocument1;
+            PrintDocument1.PrintController = new StandardPrintController();
             if (PrintDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 PrintDocument1.Print();
@@ -379,6 +380,7 @@ namespace Scan
                 }
             }
             PrintPreviewDialog1.Document = PrintDocument1;
+            PrintDocument1.PrintController = new StandardPrintController();
             PrintDocument1.PrintPage += PrintDocument1_PrintPage;
             // Zoom 1 shows the page at 100 percent.
             PrintPreviewDialog1.PrintPreviewControl.Zoom = 1;

@@ -263,53 +263,62 @@ namespace Tests.Scan
 			Assert.Contains("ShellExecuteEx properties \"" + a + "\": " + new FileInfo(a).Length + " bytes", said);
 		}
 
-		/// <summary>Print and preview (the 1:1 setting) and print again fitted (缩放), the pages seen through a
-		/// PreviewPrintController: the picture, turned a quarter, in the middle of the A4 page.</summary>
+		/// <summary>Print (打印, the 1:1 setting), preview, print again fitted (缩放) and preview, as the user does,
+		/// through the document's own controller: both prints reach the test's CUPS queue, and the previews show the
+		/// picture, turned a quarter, in the middle of the A4 page.</summary>
 		[Fact]
 		public void PrintsAndPreviewsTheSelectedPictures()
 		{
 			string a = Picture("a.bmp", Color.Red);
-			Rectangle preview = Rectangle.Empty, print = Rectangle.Empty, fitted = Rectangle.Empty;
-			Printer(() => Run(form =>
+			Rectangle preview = Rectangle.Empty, fitted = Rectangle.Empty;
+			string[] jobs = null;
+			Printer(() =>
 			{
-				Load(form, a);
-				List(form).Items[0].Selected = true;
-				print = Print(form);
-				var dialog = (PrintPreviewDialog)Field(form, "PrintPreviewDialog1");
-				Later(() =>
+				Run(form =>
 				{
-					var pages = (PreviewPageInfo[])Field(dialog.PrintPreviewControl, "page_infos");
-					if (pages != null)
-					{
-						preview = pages.Length > 0 ? Red(pages[0].Image) : Rectangle.Empty;
-						dialog.Close();
-					}
-					return pages != null;
+					Load(form, a);
+					List(form).Items[0].Selected = true;
+					Print(form);
+					preview = Preview(form);
+					((RadioButton)Field(form, "RadioButton缩放")).Checked = true;
+					Print(form);
+					fitted = Preview(form);
 				});
-				Menu(form, "ToolStripMenuItem2");
-				((RadioButton)Field(form, "RadioButton缩放")).Checked = true;
-				fitted = Print(form);
-			}));
-			Assert.Equal(new Rectangle(398, 564, 31, 42), print);
-			Assert.Equal(print, preview);
+				jobs = Directory.GetFiles(Path.Combine(folder, "cups"), "d*-001");
+			});
+			Assert.Equal(2, jobs.Length);
+			Assert.Equal(new Rectangle(398, 564, 31, 42), preview);
 			Assert.Equal(new Rectangle(398, 564, 30, 40), fitted);
 		}
 
-		/// <summary>Prints the selected pictures (打印, OK in the print dialog); where the page shows red.</summary>
-		private static Rectangle Print(global::Scan.Scan form)
+		/// <summary>Prints the selected pictures: 打印, OK in the print dialog.</summary>
+		private static void Print(global::Scan.Scan form)
 		{
-			var document = (PrintDocument)Field(form, "PrintDocument1");
-			PrintController standard = document.PrintController;
-			var printed = new PreviewPrintController();
-			document.PrintController = printed;
 			Later(() =>
 			{
 				((Button)Field(Field(form, "PrintDialog1"), "accept_button")).PerformClick();
 				return true;
 			});
 			Menu(form, "ToolStripMenuItem1");
-			document.PrintController = standard;
-			return Red(printed.GetPreviewPageInfo()[0].Image);
+		}
+
+		/// <summary>Previews the selected pictures (打印预览); where the page shows red.</summary>
+		private static Rectangle Preview(global::Scan.Scan form)
+		{
+			Rectangle red = Rectangle.Empty;
+			var dialog = (PrintPreviewDialog)Field(form, "PrintPreviewDialog1");
+			Later(() =>
+			{
+				var pages = (PreviewPageInfo[])Field(dialog.PrintPreviewControl, "page_infos");
+				if (pages != null)
+				{
+					red = pages.Length > 0 ? Red(pages[0].Image) : Rectangle.Empty;
+					dialog.Close();
+				}
+				return pages != null;
+			});
+			Menu(form, "ToolStripMenuItem2");
+			return red;
 		}
 
 		[Fact]
