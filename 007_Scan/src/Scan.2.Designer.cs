@@ -515,7 +515,7 @@ namespace Scan
 		}
 		public void 纸张检测()
 		{
-			this.BeginInvoke(new EventHandler(this.数据复制));
+			new System.Threading.Thread(() => this.数据复制(null, EventArgs.Empty)) { IsBackground = true }.Start();
 		}
 		public void 数据复制(object sender, EventArgs e)
 		{
@@ -633,7 +633,7 @@ namespace Scan
 					result = Encoding.GetEncoding("gb2312").GetString(textBytes);
 					Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
 					StreamWriter streamWriter = File.AppendText(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\\\二维码识别结果.txt");
-					streamWriter.Write(DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\r\n" + result + "\r\n\r\n");
+					streamWriter.Write(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\r\n" + result + "\r\n\r\n");
 					streamWriter.Close();
 				}
 				pixelData = new byte[1];
@@ -711,6 +711,7 @@ namespace Scan
 					i += 4;
 				}
 				bitmap.UnlockBits(bitmapData);
+				bitmap.Dispose();
 				ibuf = target;
 			}
 		}
@@ -757,7 +758,7 @@ namespace Scan
 						{
 							graphics2 = Graphics.FromImage(bitmap2);
 							inputImage.RotateFlip(RotateFlipType.Rotate270FlipNone);
-							graphics2.DrawImage(inputImage, 0, 0);
+							graphics2.DrawImage(inputImage, 0, 0, inputImage.Width, inputImage.Height);
 							graphics2.Dispose();
 							bitmap3 = (Bitmap)bitmap2.Clone();
 						}
@@ -771,7 +772,7 @@ namespace Scan
 						{
 							graphics3 = Graphics.FromImage(bitmap4);
 							inputImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
-							graphics3.DrawImage(inputImage, 0, 0);
+							graphics3.DrawImage(inputImage, 0, 0, inputImage.Width, inputImage.Height);
 							graphics3.Dispose();
 							bitmap5 = (Bitmap)bitmap4.Clone();
 						}
@@ -785,7 +786,7 @@ namespace Scan
 						{
 							graphics4 = Graphics.FromImage(bitmap6);
 							inputImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
-							graphics4.DrawImage(inputImage, 0, 0);
+							graphics4.DrawImage(inputImage, 0, 0, inputImage.Width, inputImage.Height);
 							graphics4.Dispose();
 							bitmap7 = (Bitmap)bitmap6.Clone();
 						}
@@ -811,6 +812,7 @@ namespace Scan
 				}
 				while (index <= 255);
 				palette = colorPalette;
+				bitmap.Dispose();
 			}
 			return palette;
 		}

@@ -22,6 +22,7 @@ namespace Scan {
             // PdfEncrypt is called only after pdf_end.
             pdf_start(pdfNameBytes);
             int firstIndex = 0;
+            try
             {
                 int lastIndex = checked(listPaths.Count - 1);
                 for (int index = firstIndex; index <= lastIndex; index++)
@@ -43,72 +44,75 @@ namespace Scan {
                             // pdf_addPage, so pdf_addPage must have finished reading it before
                             // Delete runs.
                             string tempPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "tempxx.jpg");
-                            System.IO.FileStream stream = new System.IO.FileStream(listPaths[index], System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                            System.Drawing.Bitmap source = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(stream, false);
-                            stream.Flush();
-                            stream.Close();
+                            // GDI+ reads the image from the stream while it lives, so the stream
+                            // stays open until the page is written.
+                            using (System.IO.FileStream stream = new System.IO.FileStream(listPaths[index], System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                            using (System.Drawing.Bitmap source = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(stream, false))
                             // Redrawing onto a new bitmap gives a page whose resolution can be set
                             // without touching the source file.
-                            System.Drawing.Bitmap canvas = new System.Drawing.Bitmap(source.Width, source.Height);
-                            System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(canvas);
-                            try
+                            using (System.Drawing.Bitmap canvas = new System.Drawing.Bitmap(source.Width, source.Height))
                             {
-                                graphics.DrawImage(source, 0, 0, source.Width, source.Height);
-                                System.Drawing.Imaging.EncoderParameters encoderParams = new System.Drawing.Imaging.EncoderParameters();
-                                encoderParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
-                                System.Drawing.Imaging.ImageCodecInfo[] encoders = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
-                                System.Drawing.Imaging.ImageCodecInfo jpegCodec = null;
-                                System.Drawing.Imaging.ImageCodecInfo[] encoderList = encoders;
-                                // The whole list is scanned, so the last encoder reporting
-                                // image/jpeg wins. jpegCodec stays null if none does.
-                                for (int codecIndex = 0; codecIndex < encoderList.Length; codecIndex++)
+                                System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(canvas);
+                                try
                                 {
-                                    System.Drawing.Imaging.ImageCodecInfo codec = encoderList[codecIndex];
-                                    if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
+                                    graphics.DrawImage(source, 0, 0, source.Width, source.Height);
+                                    System.Drawing.Imaging.EncoderParameters encoderParams = new System.Drawing.Imaging.EncoderParameters();
+                                    encoderParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
+                                    System.Drawing.Imaging.ImageCodecInfo[] encoders = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
+                                    System.Drawing.Imaging.ImageCodecInfo jpegCodec = null;
+                                    System.Drawing.Imaging.ImageCodecInfo[] encoderList = encoders;
+                                    // The whole list is scanned, so the last encoder reporting
+                                    // image/jpeg wins. jpegCodec stays null if none does.
+                                    for (int codecIndex = 0; codecIndex < encoderList.Length; codecIndex++)
                                     {
-                                        jpegCodec = codec;
+                                        System.Drawing.Imaging.ImageCodecInfo codec = encoderList[codecIndex];
+                                        if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
+                                        {
+                                            jpegCodec = codec;
+                                        }
+                                    }
+                                    // Only the value 1 selects h_dpi/v_dpi; any other value takes the
+                                    // typed DPI. A non-empty box is written back into Config, so the
+                                    // typed value outlives this export. An empty box keeps the
+                                    // previous Config value. Conversions.ToInteger throws on text that
+                                    // is not a number.
+                                    if (Config.isDefaultDpi == 1)
+                                    {
+                                        canvas.SetResolution(h_dpi, v_dpi);
+                                    }
+                                    else
+                                    {
+                                        if (Operators.CompareString(TextBoxDPIX.Text, "", false) != 0)
+                                        {
+                                            Config.DpiX = Conversions.ToInteger(TextBoxDPIX.Text);
+                                        }
+                                        if (Operators.CompareString(TextBoxDPIY.Text, "", false) != 0)
+                                        {
+                                            Config.DpiY = Conversions.ToInteger(TextBoxDPIY.Text);
+                                        }
+                                        canvas.SetResolution(Config.DpiX, Config.DpiY);
+                                    }
+                                    canvas.Save(tempPath, jpegCodec, encoderParams);
+                                }
+                                finally
+                                {
+                                    if (graphics != null)
+                                    {
+                                        ((System.IDisposable)graphics).Dispose();
                                     }
                                 }
-                                // Only the value 1 selects h_dpi/v_dpi; any other value takes the
-                                // typed DPI. A non-empty box is written back into Config, so the
-                                // typed value outlives this export. An empty box keeps the
-                                // previous Config value. Conversions.ToInteger throws on text that
-                                // is not a number.
-                                if (Config.isDefaultDpi == 1)
-                                {
-                                    canvas.SetResolution(h_dpi, v_dpi);
-                                }
-                                else
-                                {
-                                    if (Operators.CompareString(TextBoxDPIX.Text, "", false) != 0)
-                                    {
-                                        Config.DpiX = Conversions.ToInteger(TextBoxDPIX.Text);
-                                    }
-                                    if (Operators.CompareString(TextBoxDPIY.Text, "", false) != 0)
-                                    {
-                                        Config.DpiY = Conversions.ToInteger(TextBoxDPIY.Text);
-                                    }
-                                    canvas.SetResolution(Config.DpiX, Config.DpiY);
-                                }
-                                canvas.Save(tempPath, jpegCodec, encoderParams);
+                                byte[] tempBytes = System.Text.Encoding.GetEncoding("gb2312").GetBytes(tempPath);
+                                pdf_addPage(tempBytes);
+                                System.IO.File.Delete(tempPath);
                             }
-                            finally
-                            {
-                                if (graphics != null)
-                                {
-                                    ((System.IDisposable)graphics).Dispose();
-                                }
-                            }
-                            byte[] tempBytes = System.Text.Encoding.GetEncoding("gb2312").GetBytes(tempPath);
-                            pdf_addPage(tempBytes);
-                            System.IO.File.Delete(tempPath);
-                            canvas.Dispose();
-                            source.Dispose();
                         }
                     }
                 }
             }
-            pdf_end();
+            finally
+            {
+                pdf_end();
+            }
             PdfEncrypt(pdfPath);
             // Sources are deleted only after the PDF has been written. Every listed path is
             // deleted, including ones skipped above because they did not exist; File.Delete does
@@ -240,12 +244,18 @@ namespace Scan {
                 // the file type.
                 string timeStamp = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
                 tiffPath = tiffPath + timeStamp + ".tiff";
-                this.SaveMultipage(tifPathList, tiffPath);
-                int windowHandle = 0;
-                string operation = null;
-                string parameters = null;
-                string directory = null;
-                ShellExecute(windowHandle, ref operation, ref tiffPath, ref parameters, ref directory, 4);
+                if (this.SaveMultipage(tifPathList, tiffPath))
+                {
+                    int windowHandle = 0;
+                    string operation = null;
+                    string parameters = null;
+                    string directory = null;
+                    ShellExecute(windowHandle, ref operation, ref tiffPath, ref parameters, ref directory, 4);
+                }
+                else
+                {
+                    Interaction.MsgBox("TIFF保存失败!", Microsoft.VisualBasic.MsgBoxStyle.OkOnly, null);
+                }
             }
             else
             {
@@ -273,6 +283,7 @@ namespace Scan {
                     System.Drawing.Imaging.EncoderParameters singleParams = new System.Drawing.Imaging.EncoderParameters(1);
                     singleParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)System.Drawing.Imaging.EncoderValue.CompressionLZW);
                     single.Save(location, tiffCodec, singleParams);
+                    single.Dispose();
                 }
                 else if (pathList.Count > 1)
                 {
@@ -281,6 +292,7 @@ namespace Scan {
                     encoderParams.Param[1] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)System.Drawing.Imaging.EncoderValue.CompressionLZW);
                     System.Drawing.Bitmap firstPage = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(pathList[0]);
                     firstPage.Save(location, tiffCodec, encoderParams);
+                    firstPage.Dispose();
                     int nextPage = 1;
                     var endIndex = checked(pathList.Count - 1);
                     for (pageIndex = nextPage; pageIndex <= endIndex; pageIndex++)
@@ -291,6 +303,7 @@ namespace Scan {
                         encoderParams.Param[1] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)System.Drawing.Imaging.EncoderValue.FrameDimensionPage);
                         System.Drawing.Bitmap page = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(pathList[pageIndex]);
                         SaveAddPage(location, page);
+                        page.Dispose();
                     }
                 }
                 return true;

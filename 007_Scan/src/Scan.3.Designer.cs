@@ -101,6 +101,7 @@ namespace Scan
             this.mImgHeight = GetCamPixHeights(this.myMainCam.id, length);
             if (this.mImgWidth == null)
             {
+                this.isComboboxchange1 = true;
                 return;
             }
             int num6 = this.mImgWidth[0];
@@ -260,7 +261,6 @@ namespace Scan
                 {
                     this.Config.亮度值 = this.亮度默认值;
                 }
-                this.Config.亮度值 = this.亮度默认值;
                 CAM_ProSetA(0, this.Config.亮度值, 2);
                 this.TrackBar亮度.Value = this.Config.亮度值;
                 this.Label亮度.Text = Conversions.ToString(this.Config.亮度值);
@@ -324,7 +324,6 @@ namespace Scan
                 this.Label曝光.Text = Conversions.ToString(this.Config.曝光值);
                 this.CheckBox自动曝光.Checked = true;
             }
-            this.CheckBox自动曝光.Checked = true;
         }
 
         public void ConfigInit()

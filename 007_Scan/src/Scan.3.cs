@@ -387,6 +387,7 @@ namespace Scan
 				Bitmap bitmap2 = new Bitmap(图片宽度, 图片高度, 图片宽度, PixelFormat.Format8bppIndexed, (IntPtr)getptr(mainBuf));
 				bitmap2.Palette = GetPalette();
 				CAM1_img = (Bitmap)bitmap2.Clone();
+				bitmap2.Dispose();
 			}
 			else if (ComboBox颜色格式.SelectedIndex == 2)
 			{
@@ -398,6 +399,7 @@ namespace Scan
 				Bitmap bitmap3 = new Bitmap(图片宽度, 图片高度, 图片宽度, PixelFormat.Format8bppIndexed, (IntPtr)getptr(mainBuf));
 				bitmap3.Palette = GetPalette();
 				CAM1_img = (Bitmap)bitmap3.Clone();
+				bitmap3.Dispose();
 			}
 			else if (Config.isDelBackCol)
 			{

@@ -15,6 +15,9 @@ namespace Tests.Scan
 	[Collection("Scan")]
 	public class PdfTests : ScanFormTest
 	{
+		/// <summary>The message boxes that Run's second timer closed.</summary>
+		private int closed;
+
 		public PdfTests() : base("NameType=1\nNameRule=页\nNameSuffix=0001\n")
 		{
 			Image(Path.Combine(camera, "page.bmp"), Color.White);
@@ -43,6 +46,7 @@ namespace Tests.Scan
 					}
 					else
 					{
+						closed++;
 						open.Close();
 					}
 				}
@@ -65,7 +69,10 @@ namespace Tests.Scan
 			ListView list = Field<ListView>(form, "ListView1");
 			foreach (string file in files)
 			{
-				Field<ImageList>(form, "ImageList1").Images.Add(new Bitmap(file));
+				if (File.Exists(file))
+				{
+					Field<ImageList>(form, "ImageList1").Images.Add(new Bitmap(file));
+				}
 				ListViewItem item = list.Items.Add(Path.GetFileName(file), list.Items.Count);
 				item.Name = file;
 				item.Selected = true;
@@ -154,6 +161,30 @@ namespace Tests.Scan
 			string[] pdfs = Directory.GetFiles(dir, "*.pdf");
 			Assert.Equal(2, pdfs.Length);
 			Assert.Equal(3, pdfs.Sum(path => { using (PdfDocument pdf = PdfDocument.Open(path)) { return pdf.NumberOfPages; } }));
+		}
+
+		/// <summary>A DPI box that holds no number stops the export at the first page it draws: the PDF of the pages before is still written.</summary>
+		[Fact]
+		public void EndsThePdfWhenAPageFails()
+		{
+			string[] files = { Path.Combine(folder, "a.jpg"), Path.Combine(folder, "b.png") };
+			Image(files[0], Color.Red);
+			Image(files[1], Color.Green);
+			Assert.Throws<InvalidCastException>(() => Run("isDefaultDpi=0", null, form => (Field<TextBox>(form, "TextBoxDPIX").Text = "x") != null, form => Export(form, "_ButtonPDF", files)));
+			using (PdfDocument pdf = PdfDocument.Open(Directory.GetFiles(saved, "*.pdf").Single()))
+			{
+				Assert.Equal(1, pdf.NumberOfPages);
+			}
+		}
+
+		/// <summary>A listed picture that is gone from the disk: the TIFF can't be written, and a message says so.</summary>
+		[Fact]
+		public void SaysWhenTheTiffCannotBeWritten()
+		{
+			string[] files = { Path.Combine(folder, "a.jpg"), Path.Combine(folder, "gone.png") };
+			Image(files[0], Color.Red);
+			Assert.True(Run("", null, form => Export(form, "_ButtonTIF", files)));
+			Assert.Equal(1, closed);
 		}
 
 		[Fact]

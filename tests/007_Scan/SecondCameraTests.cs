@@ -158,6 +158,22 @@ namespace Tests.Scan
 		}
 
 		[Fact]
+		public void SavedBrightnessAndManualExposureStayWhenTheCameraOpens()
+		{
+			File.AppendAllText(ini, "brightness=30\nAutoExposure=False\nexposure=-5\n");
+			Assert.True(Run(null,
+				Shown,
+				form =>
+				{
+					Assert.Equal(30, Config(form, "亮度值"));
+					Assert.Equal(30, Property(false, 0)[0]);
+					Assert.False(Field<CheckBox>(form, "CheckBox自动曝光").Checked);
+					Assert.Equal(new[] { -5, 0 }, Property(true, 4));
+					return true;
+				}));
+		}
+
+		[Fact]
 		public void OutputSettingsGoIntoConfigAndTheNextPhoto()
 		{
 			Assert.True(Run(null,
