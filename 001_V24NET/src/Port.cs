@@ -1206,8 +1206,8 @@ namespace V24NET
 			over.hEvent = overlap_event.Handle;
 			over.Offset = 0;
 			over.OffsetHigh = 0;
-			over.Internal = 0;
-			over.InternalHigh = 0;
+			over.Internal = IntPtr.Zero;
+			over.InternalHigh = IntPtr.Zero;
 
 			//clear events and start write thread - some initializing
 			m_write_ev.Reset();
@@ -1458,8 +1458,8 @@ namespace V24NET
 			over.hEvent = overlap_event.Handle;
 			over.Offset = 0;
 			over.OffsetHigh = 0;
-			over.Internal = 0;
-			over.InternalHigh = 0;
+			over.Internal = IntPtr.Zero;
+			over.InternalHigh = IntPtr.Zero;
 
 			//run until read thread signals stop
 			bool stop = true; 

@@ -169,14 +169,14 @@ namespace V24NET
 		}
 
 		/// <summary>
-		/// Internal and InternalHigh are int here, so on a 64-bit process the layout differs from a
-		/// native OVERLAPPED that uses pointer-sized fields.
+		/// Internal and InternalHigh are pointer-sized, as in the native OVERLAPPED, so the layout
+		/// matches in 32-bit and 64-bit processes.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential)]
 		internal struct OVERLAPPED
 		{
-			public int Internal;
-			public int InternalHigh;
+			public IntPtr Internal;
+			public IntPtr InternalHigh;
 			public int Offset;
 			public int OffsetHigh;
 			public IntPtr hEvent;

@@ -27,8 +27,9 @@ typedef struct {
 	uint32_t WriteTotalTimeoutMultiplier, WriteTotalTimeoutConstant;
 } serial_timeouts;
 
-/* OVERLAPPED as Port lays it out: InternalHigh takes the count transferred */
-typedef struct { int32_t Internal, InternalHigh, Offset, OffsetHigh; void *hEvent; } serial_overlapped;
+/* OVERLAPPED as Windows lays it out (pointer-sized Internal and InternalHigh): InternalHigh takes
+ * the count transferred */
+typedef struct { intptr_t Internal, InternalHigh; uint32_t Offset, OffsetHigh; void *hEvent; } serial_overlapped;
 
 #define SERIAL_MAX_FD 1024
 static serial_timeouts serial_tmo[SERIAL_MAX_FD];
@@ -277,7 +278,7 @@ int WriteFile(intptr_t handle, const unsigned char *buffer, int count, int *writ
 
 int GetOverlappedResult(intptr_t handle, serial_overlapped *overlapped, int *transferred, int wait)
 {
-	*transferred = overlapped->InternalHigh;
+	*transferred = (int)overlapped->InternalHigh;
 	return 1;
 }
 
