@@ -99,7 +99,7 @@ namespace V24NET
 
 		private IntPtr m_handle = IntPtr.Zero;
 		private Control m_parent = null;
-		private bool m_rts = false;
+		private bool m_rts = true;
 		private bool m_dtr = true;
 		private bool m_old_cts = false;
 		private bool m_old_dsr = false;
@@ -512,8 +512,8 @@ namespace V24NET
 						//IR, if enabled
 						if (m_infra_red)
 							InfraRed = true;
-						//DTR if enabled
-						if (m_dtr)
+						//DTR if enabled, unless the DTR handshake drives it
+						if (m_dtr && (m_handshake & Handshake.DTR) != Handshake.DTR)
 							DTR = m_dtr;
 					}
 					catch (Exception e)
@@ -945,10 +945,10 @@ namespace V24NET
 		//write string to port. returns number of bytes written.
 		public int Write(string Data)
 		{
+			m_check_port_enabled(true);
 			System.Threading.Monitor.Enter(m_write_lock);
 
 			int bytes_written = 0;
-			m_check_port_enabled(true);
 			// Null or empty data queues nothing and returns 0.
 			if (Data != null && Data.Length != 0)
 			{
@@ -1134,14 +1134,14 @@ namespace V24NET
 			}
 			else
 			{
-				if (m_dtr)
+				if (m_rts)
 					flags |= 0x1000; // fRtsControl = RTS_CONTROL_ENABLE;
 			}
 
 			if ((m_handshake & Handshake.DTR) == Handshake.DTR)
 			{
-				flags |= 0x0020; // fOutxDsrFlow
-				flags |= 0x0040; // fDtrControl = DTR_CONTROL_HANDSHAKE;
+				flags |= 0x0008; // fOutxDsrFlow
+				flags |= 0x0020; // fDtrControl = DTR_CONTROL_HANDSHAKE;
 			}
 			else
 			{

@@ -25,7 +25,11 @@ namespace V24NET.Tests
 					Assert.Contains(setting, settings);
 				port.Enabled = false;
 				Assert.False(port.Enabled);
+				Assert.Equal("Com port not enabled!", Assert.Throws<Exception>(() => port.Write("x")).Message);
+				// the DTR handshake drives DTR itself, and a write on another thread isn't held up
+				port.Handshake = Handshake.RTS | Handshake.DTR;
 				port.Enabled = true;
+				Assert.True(System.Threading.Tasks.Task.Run(() => port.Write("x")).Wait(2000));
 				port.ByteSize = 8;
 				using (var second = new Port { ComPort = pair.A })
 					Assert.Equal("Port in use", Assert.Throws<Exception>(() => second.Enabled = true).Message);
