@@ -60,6 +60,9 @@ namespace V24NET
 		[ DllImport("coredll.dll", SetLastError=false) ]
 		public static extern void GetLocalTime(ref SYSTEMTIME lpSystemTime);
 
+		[ DllImport("kernel32.dll", SetLastError=false, EntryPoint="GetLocalTime") ]
+		private static extern void GetLocalTimeXP(ref SYSTEMTIME lpSystemTime);
+
 		[ DllImport("coredll.dll", SetLastError=false) ]
 		public static extern uint SetLocalTime(ref SYSTEMTIME lpSystemTime);
 
@@ -705,8 +708,8 @@ namespace V24NET
 				GetLocalTime(ref SystemTime);
 
 				// Fixed two-digit fields: minute, hour, day, month, year offset from 2000, second.
-				// Day of week and milliseconds keep the values from GetLocalTime. Any failure is
-				// swallowed and 0 is still returned.
+				// Day of week and milliseconds keep the values from GetLocalTime. A missing or
+				// malformed block returns -1.
 				tmp1=buffer.Substring(0,2);
 				SystemTime.wMinute = byte.Parse(tmp1);
 				tmp1=buffer.Substring(2,2);
@@ -723,7 +726,7 @@ namespace V24NET
 
 
 			}
-			catch{}
+			catch{return -1;}
 			return 0;
 		}
 
@@ -736,16 +739,20 @@ namespace V24NET
 			try
 			{
 				Port.SYSTEMTIME SystemTime=new Port.SYSTEMTIME();
-				GetLocalTime(ref SystemTime);
+				// The PC side runs on the desktop, where GetLocalTime is in kernel32.
+				if (Win32.Platform == Platform.WinCE)
+					GetLocalTime(ref SystemTime);
+				else
+					GetLocalTimeXP(ref SystemTime);
 
-				// {0,-2} pads on the right to at least two characters. A value below 10 becomes a
-				// digit followed by a space, and the year keeps all four digits.
-				tmp= String.Format("{0,-2}",SystemTime.wMinute);
-				tmp+=String.Format("{0,-2}",SystemTime.wHour);
-				tmp+=String.Format("{0,-2}",SystemTime.wDay);
-				tmp+=String.Format("{0,-2}",SystemTime.wMonth);
-				tmp+=String.Format("{0,-2}",SystemTime.wYear);
-				tmp+=String.Format("{0,-2}",SystemTime.wSecond);
+				// Two digits each, zero-padded, in the layout SyncTime parses; the year as its offset
+				// from 2000.
+				tmp= String.Format("{0:D2}",SystemTime.wMinute);
+				tmp+=String.Format("{0:D2}",SystemTime.wHour);
+				tmp+=String.Format("{0:D2}",SystemTime.wDay);
+				tmp+=String.Format("{0:D2}",SystemTime.wMonth);
+				tmp+=String.Format("{0:D2}",SystemTime.wYear % 100);
+				tmp+=String.Format("{0:D2}",SystemTime.wSecond);
 				
 				rc = WriteTanHeader("SYNC");
 				if (rc >= 0) 
@@ -753,11 +760,11 @@ namespace V24NET
 				if (rc >= 0) 
 					rc = WriteTanEnd();
 
-				// rc is -1 when a frame went unacknowledged. An exception yields 0 instead.
+				// rc is -1 when a frame went unacknowledged; an exception also yields -1.
 				return rc;
 			}
 			catch{}
-			return 0;
+			return -1;
 		}
 
 		//receive TAN block

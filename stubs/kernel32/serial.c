@@ -1,4 +1,5 @@
-/* Stand-in for the serial calls of Windows' kernel32 that V24NET's Port makes, over a Linux tty.
+/* Stand-in for the serial calls of Windows' kernel32 that V24NET's Port makes (and GetLocalTime),
+ * over a Linux tty.
  * \\.\COMn opens <folder>/COMn, the folder named by the setting V24NET_COM_DIR (default /dev);
  * a handle is the file descriptor. Reads and writes complete at once (no pending overlapped I/O).
  * Failures leave the Windows error code in errno, which Mono's GetLastWin32Error returns. */
@@ -11,7 +12,9 @@
 #include <string.h>
 #include <sys/file.h>
 #include <sys/ioctl.h>
+#include <sys/time.h>
 #include <termios.h>
+#include <time.h>
 #include <unistd.h>
 
 typedef struct {
@@ -291,4 +294,23 @@ int PurgeComm(intptr_t handle, int flags)
 	if ((rx || tx) && tcflush(fd, rx && tx ? TCIOFLUSH : rx ? TCIFLUSH : TCOFLUSH) != 0)
 		return serial_fail(serial_error(errno));
 	return 1;
+}
+
+/* SYSTEMTIME: the local time, as Port's SyncTimePC asks for it */
+typedef struct { uint16_t wYear, wMonth, wDayOfWeek, wDay, wHour, wMinute, wSecond, wMilliseconds; } serial_systemtime;
+
+void GetLocalTime(serial_systemtime *st)
+{
+	struct timeval tv;
+	struct tm tm;
+	gettimeofday(&tv, NULL);
+	localtime_r(&tv.tv_sec, &tm);
+	st->wYear = tm.tm_year + 1900;
+	st->wMonth = tm.tm_mon + 1;
+	st->wDayOfWeek = tm.tm_wday;
+	st->wDay = tm.tm_mday;
+	st->wHour = tm.tm_hour;
+	st->wMinute = tm.tm_min;
+	st->wSecond = tm.tm_sec;
+	st->wMilliseconds = tv.tv_usec / 1000;
 }

@@ -215,6 +215,33 @@ namespace V24NET.Tests
 		}
 
 		[Fact]
+		public void SyncTimePCSendsTheLocalTimeInTwoDigitFields()
+		{
+			using (var pair = new SerialPair())
+			using (var a = pair.Open(pair.A))
+			using (var b = pair.Open(pair.B))
+			{
+				int result = 1;
+				var sender = new Thread(() => result = a.SyncTimePC());
+				sender.Start();
+				string header = b.Read(12, 1000);
+				b.Write(ACK.ToString());
+				string data = b.Read(20, 1000);
+				b.Write(ACK.ToString());
+				string end = b.Read(8, 1000);
+				b.Write(ACK.ToString());
+				sender.Join();
+				Assert.StartsWith("-041SYNC0", header);
+				// minute, hour, day, month, year from 2000, second, as SyncTime reads them
+				Assert.Matches("^-0C\\+[0-9]{12}1", data);
+				var sent = DateTime.ParseExact(data.Substring(4, 12), "mmHHddMMyyss", System.Globalization.CultureInfo.InvariantCulture);
+				Assert.InRange((DateTime.Now - sent).TotalSeconds, -1, 10);
+				Assert.Equal("-0000FF\r", end);
+				Assert.Equal(0, result);
+			}
+		}
+
+		[Fact]
 		public void ReceiveTanFileRefusesADamagedFrameWithNak()
 		{
 			using (var pair = new SerialPair())
