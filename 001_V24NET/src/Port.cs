@@ -665,6 +665,8 @@ namespace V24NET
 				// Waits with no limit for the started process to exit. Nothing is started when the
 				// window already exists.
 				WaitForSingleObject(process_info.hProcess,uint.MaxValue);
+				CloseHandle(process_info.hThread);
+				CloseHandle(process_info.hProcess);
 			}
 		}
 
@@ -1232,6 +1234,7 @@ namespace V24NET
 				{
 					//close the port
 					m_close_port();
+					overlap_event.Close();
 					return;
 				}
 
@@ -1308,6 +1311,7 @@ namespace V24NET
 					{
 						//close the port
 						m_close_port();
+						overlap_event.Close();
 						return;
 					}
 					bool OK = false;
@@ -1355,6 +1359,7 @@ namespace V24NET
 						// still queued and delivered. Enabled turns false because the handle is
 						// cleared.
 						m_close_port();
+						overlap_event.Close();
 						//notify user
 						if (m_on_forceclose!=null) 
 						{
@@ -1407,6 +1412,7 @@ namespace V24NET
 								{
 									//close port
 									m_close_port();
+									overlap_event.Close();
 									return;
 								}
 
@@ -1537,6 +1543,7 @@ namespace V24NET
 				}
 				System.Threading.Monitor.Exit(m_lock);
 			}
+			overlap_event.Close();
 		}
 
 		//dispatch thread function
