@@ -23,9 +23,9 @@ namespace ZalsaLin
         [ComVisible(true)]
         public void Start(int port, int hWnd)
         {
-            // Locking on this only serialises calls on one instance; two instances can still call
-            // the shared receiver at once.
-            lock (this)
+            // Locking on the shared receiver serialises the calls of all instances, so one Start
+            // never replaces the port under another's worker.
+            lock (bc)
             {
                 bc.Run((byte) port, new IntPtr(hWnd), Version);
             }
@@ -34,7 +34,7 @@ namespace ZalsaLin
         [ComVisible(true)]
         public void Stop()
         {
-            lock (this)
+            lock (bc)
             {
                 bc.StopAndWait();
             }
