@@ -60,6 +60,9 @@ namespace V24NET
 		[ DllImport("coredll.dll", SetLastError=false) ]
 		public static extern void GetLocalTime(ref SYSTEMTIME lpSystemTime);
 
+		[ DllImport("kernel32.dll", SetLastError=false, EntryPoint="GetLocalTime") ]
+		private static extern void GetLocalTimeXP(ref SYSTEMTIME lpSystemTime);
+
 		[ DllImport("coredll.dll", SetLastError=false) ]
 		public static extern uint SetLocalTime(ref SYSTEMTIME lpSystemTime);
 
@@ -99,7 +102,7 @@ namespace V24NET
 
 		private IntPtr m_handle = IntPtr.Zero;
 		private Control m_parent = null;
-		private bool m_rts = false;
+		private bool m_rts = true;
 		private bool m_dtr = true;
 		private bool m_old_cts = false;
 		private bool m_old_dsr = false;
@@ -512,8 +515,8 @@ namespace V24NET
 						//IR, if enabled
 						if (m_infra_red)
 							InfraRed = true;
-						//DTR if enabled
-						if (m_dtr)
+						//DTR if enabled, unless the DTR handshake drives it
+						if (m_dtr && (m_handshake & Handshake.DTR) != Handshake.DTR)
 							DTR = m_dtr;
 					}
 					catch (Exception e)
@@ -662,6 +665,8 @@ namespace V24NET
 				// Waits with no limit for the started process to exit. Nothing is started when the
 				// window already exists.
 				WaitForSingleObject(process_info.hProcess,uint.MaxValue);
+				CloseHandle(process_info.hThread);
+				CloseHandle(process_info.hProcess);
 			}
 		}
 
@@ -705,8 +710,8 @@ namespace V24NET
 				GetLocalTime(ref SystemTime);
 
 				// Fixed two-digit fields: minute, hour, day, month, year offset from 2000, second.
-				// Day of week and milliseconds keep the values from GetLocalTime. Any failure is
-				// swallowed and 0 is still returned.
+				// Day of week and milliseconds keep the values from GetLocalTime. A missing or
+				// malformed block returns -1.
 				tmp1=buffer.Substring(0,2);
 				SystemTime.wMinute = byte.Parse(tmp1);
 				tmp1=buffer.Substring(2,2);
@@ -723,7 +728,7 @@ namespace V24NET
 
 
 			}
-			catch{}
+			catch{return -1;}
 			return 0;
 		}
 
@@ -736,16 +741,20 @@ namespace V24NET
 			try
 			{
 				Port.SYSTEMTIME SystemTime=new Port.SYSTEMTIME();
-				GetLocalTime(ref SystemTime);
+				// The PC side runs on the desktop, where GetLocalTime is in kernel32.
+				if (Win32.Platform == Platform.WinCE)
+					GetLocalTime(ref SystemTime);
+				else
+					GetLocalTimeXP(ref SystemTime);
 
-				// {0,-2} pads on the right to at least two characters. A value below 10 becomes a
-				// digit followed by a space, and the year keeps all four digits.
-				tmp= String.Format("{0,-2}",SystemTime.wMinute);
-				tmp+=String.Format("{0,-2}",SystemTime.wHour);
-				tmp+=String.Format("{0,-2}",SystemTime.wDay);
-				tmp+=String.Format("{0,-2}",SystemTime.wMonth);
-				tmp+=String.Format("{0,-2}",SystemTime.wYear);
-				tmp+=String.Format("{0,-2}",SystemTime.wSecond);
+				// Two digits each, zero-padded, in the layout SyncTime parses; the year as its offset
+				// from 2000.
+				tmp= String.Format("{0:D2}",SystemTime.wMinute);
+				tmp+=String.Format("{0:D2}",SystemTime.wHour);
+				tmp+=String.Format("{0:D2}",SystemTime.wDay);
+				tmp+=String.Format("{0:D2}",SystemTime.wMonth);
+				tmp+=String.Format("{0:D2}",SystemTime.wYear % 100);
+				tmp+=String.Format("{0:D2}",SystemTime.wSecond);
 				
 				rc = WriteTanHeader("SYNC");
 				if (rc >= 0) 
@@ -753,11 +762,11 @@ namespace V24NET
 				if (rc >= 0) 
 					rc = WriteTanEnd();
 
-				// rc is -1 when a frame went unacknowledged. An exception yields 0 instead.
+				// rc is -1 when a frame went unacknowledged; an exception also yields -1.
 				return rc;
 			}
 			catch{}
-			return 0;
+			return -1;
 		}
 
 		//receive TAN block
@@ -945,10 +954,10 @@ namespace V24NET
 		//write string to port. returns number of bytes written.
 		public int Write(string Data)
 		{
+			m_check_port_enabled(true);
 			System.Threading.Monitor.Enter(m_write_lock);
 
 			int bytes_written = 0;
-			m_check_port_enabled(true);
 			// Null or empty data queues nothing and returns 0.
 			if (Data != null && Data.Length != 0)
 			{
@@ -1134,14 +1143,14 @@ namespace V24NET
 			}
 			else
 			{
-				if (m_dtr)
+				if (m_rts)
 					flags |= 0x1000; // fRtsControl = RTS_CONTROL_ENABLE;
 			}
 
 			if ((m_handshake & Handshake.DTR) == Handshake.DTR)
 			{
-				flags |= 0x0020; // fOutxDsrFlow
-				flags |= 0x0040; // fDtrControl = DTR_CONTROL_HANDSHAKE;
+				flags |= 0x0008; // fOutxDsrFlow
+				flags |= 0x0020; // fDtrControl = DTR_CONTROL_HANDSHAKE;
 			}
 			else
 			{
@@ -1206,8 +1215,8 @@ namespace V24NET
 			over.hEvent = overlap_event.Handle;
 			over.Offset = 0;
 			over.OffsetHigh = 0;
-			over.Internal = 0;
-			over.InternalHigh = 0;
+			over.Internal = IntPtr.Zero;
+			over.InternalHigh = IntPtr.Zero;
 
 			//clear events and start write thread - some initializing
 			m_write_ev.Reset();
@@ -1225,6 +1234,7 @@ namespace V24NET
 				{
 					//close the port
 					m_close_port();
+					overlap_event.Close();
 					return;
 				}
 
@@ -1301,6 +1311,7 @@ namespace V24NET
 					{
 						//close the port
 						m_close_port();
+						overlap_event.Close();
 						return;
 					}
 					bool OK = false;
@@ -1348,6 +1359,7 @@ namespace V24NET
 						// still queued and delivered. Enabled turns false because the handle is
 						// cleared.
 						m_close_port();
+						overlap_event.Close();
 						//notify user
 						if (m_on_forceclose!=null) 
 						{
@@ -1400,6 +1412,7 @@ namespace V24NET
 								{
 									//close port
 									m_close_port();
+									overlap_event.Close();
 									return;
 								}
 
@@ -1458,8 +1471,8 @@ namespace V24NET
 			over.hEvent = overlap_event.Handle;
 			over.Offset = 0;
 			over.OffsetHigh = 0;
-			over.Internal = 0;
-			over.InternalHigh = 0;
+			over.Internal = IntPtr.Zero;
+			over.InternalHigh = IntPtr.Zero;
 
 			//run until read thread signals stop
 			bool stop = true; 
@@ -1530,6 +1543,7 @@ namespace V24NET
 				}
 				System.Threading.Monitor.Exit(m_lock);
 			}
+			overlap_event.Close();
 		}
 
 		//dispatch thread function

@@ -25,7 +25,11 @@ namespace V24NET.Tests
 					Assert.Contains(setting, settings);
 				port.Enabled = false;
 				Assert.False(port.Enabled);
+				Assert.Equal("Com port not enabled!", Assert.Throws<Exception>(() => port.Write("x")).Message);
+				// the DTR handshake drives DTR itself, and a write on another thread isn't held up
+				port.Handshake = Handshake.RTS | Handshake.DTR;
 				port.Enabled = true;
+				Assert.True(System.Threading.Tasks.Task.Run(() => port.Write("x")).Wait(2000));
 				port.ByteSize = 8;
 				using (var second = new Port { ComPort = pair.A })
 					Assert.Equal("Port in use", Assert.Throws<Exception>(() => second.Enabled = true).Message);
@@ -207,6 +211,33 @@ namespace V24NET.Tests
 				a.Retry = 2;
 				a.Timeout = 200;
 				Assert.Equal(-1, a.WriteTan("x"));
+			}
+		}
+
+		[Fact]
+		public void SyncTimePCSendsTheLocalTimeInTwoDigitFields()
+		{
+			using (var pair = new SerialPair())
+			using (var a = pair.Open(pair.A))
+			using (var b = pair.Open(pair.B))
+			{
+				int result = 1;
+				var sender = new Thread(() => result = a.SyncTimePC());
+				sender.Start();
+				string header = b.Read(12, 1000);
+				b.Write(ACK.ToString());
+				string data = b.Read(20, 1000);
+				b.Write(ACK.ToString());
+				string end = b.Read(8, 1000);
+				b.Write(ACK.ToString());
+				sender.Join();
+				Assert.StartsWith("-041SYNC0", header);
+				// minute, hour, day, month, year from 2000, second, as SyncTime reads them
+				Assert.Matches("^-0C\\+[0-9]{12}1", data);
+				var sent = DateTime.ParseExact(data.Substring(4, 12), "mmHHddMMyyss", System.Globalization.CultureInfo.InvariantCulture);
+				Assert.InRange((DateTime.Now - sent).TotalSeconds, -1, 10);
+				Assert.Equal("-0000FF\r", end);
+				Assert.Equal(0, result);
 			}
 		}
 
