@@ -18,5 +18,13 @@ namespace org.pdfbox.pdmodel
             byte[] bytes = File.ReadAllBytes(fileName);
             return new PDDocument { Document = PdfDocument.Open(bytes), Bytes = bytes };
         }
+
+        /// <summary>
+        /// Releases the parsed document.
+        /// </summary>
+        public void close()
+        {
+            Document.Dispose();
+        }
     }
 }

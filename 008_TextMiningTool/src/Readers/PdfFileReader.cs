@@ -27,12 +27,13 @@ namespace TextMiningTool.Readers
             }
 
             String result = "";
+            org.pdfbox.pdmodel.PDDocument document = null;
 
             try
             {
                 // PDFBox is Java code run through IKVM, which is why the package and method names
                 // are Java-style.
-                org.pdfbox.pdmodel.PDDocument document = org.pdfbox.pdmodel.PDDocument.load(fileName);
+                document = org.pdfbox.pdmodel.PDDocument.load(fileName);
                 org.pdfbox.util.PDFTextStripper stripper = new org.pdfbox.util.PDFTextStripper();
                 // Returns the text of all pages as one string.
                 result = stripper.getText(document);
@@ -42,6 +43,14 @@ namespace TextMiningTool.Readers
                 // Only the inner message is kept. The original exception type and stack trace are
                 // not passed on.
                 throw new Exception("Error during text extraction from  Pdf-file: " + fileName + Environment.NewLine + ex.Message);
+            }
+            finally
+            {
+                // The loaded document is closed whether extraction succeeds or throws.
+                if (document != null)
+                {
+                    document.close();
+                }
             }
 
             return result;

@@ -49,6 +49,10 @@ namespace TextMiningTool.Readers
             {
                 throw new Exception("Error during text extraction from Rtf-file: " + fileName + Environment.NewLine + ex.Message);
             }
+            finally
+            {
+                rtb.Dispose();
+            }
 
             return result;
         }
