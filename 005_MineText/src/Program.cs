@@ -36,12 +36,13 @@ namespace MineText
                         Console.WriteLine("");
                         Console.WriteLine(string.Format("Text is mined from '{0}' and written to '{1}'", args[0], args[1]));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        // Any exception from Process lands here, including failures while reading
-                        // or mining the input, yet the message always blames the output path.
+                        // The readers raise a plain Exception that names the input file; any other
+                        // exception comes from writing the output file.
                         Console.WriteLine("");
-                        Console.WriteLine(string.Format("Error during writing to file '{0}'. Try to indicate other output file", args[1]));
+                        Console.WriteLine(ex.GetType() == typeof(Exception) ? ex.Message : string.Format("Error during writing to file '{0}'. Try to indicate other output file", args[1]) + Environment.NewLine + ex.Message);
+                        Environment.ExitCode = 1;
                     }
                 }
             }
