@@ -550,9 +550,14 @@ namespace Scan
                         Thread sectp = new Thread(SecCamTakePhoto); sectp.Start();
                     }
                 }
-                // The preview is stretched to fill Panel10 whatever the camera resolution.
-                Graphics graphics = Panel10.CreateGraphics();
-                graphics.DrawImage(S_bm, 0, 0, Panel10.Width, Panel10.Height);
+                // The preview is stretched to fill Panel10 whatever the camera resolution. A null
+                // frame leaves it as it is.
+                if (ptr != IntPtr.Zero)
+                {
+                    Graphics graphics = Panel10.CreateGraphics();
+                    graphics.DrawImage(S_bm, 0, 0, Panel10.Width, Panel10.Height);
+                    graphics.Dispose();
+                }
             }
             goflag2 = true;
         }
@@ -610,11 +615,12 @@ namespace Scan
                 {
                     // A negative result from CompareBuf means the frames still differ, so the page
                     // is taken as still moving. isljb is cleared so the next steady page can be
-                    // shot.
+                    // shot, and the steady checks start again from 0.
                     if ((CompareBuf(mainBuf, vsBuf, 图片宽度, 图片高度, xcValue, RangeValue)) < 0)
                     {
                         My.MyProject.Forms.WiseShoot.Label3.Text = "检测中...";
                         isljb = false;
+                        wisecount = 0;
                     }
                     else
                     {
@@ -785,13 +791,20 @@ namespace Scan
                 My.MyProject.Forms.InputPassword.ShowDialog();
                 org.pdfbox.pdmodel.encryption.PDStandardEncryption enc;
                 var doc = org.pdfbox.pdmodel.PDDocument.load(path);
-                enc = new org.pdfbox.pdmodel.encryption.PDStandardEncryption();
-                // The user password from the dialog is needed to open the file, and printing is
-                // not allowed. The file is written back over the same path.
-                enc.setCanPrint(false);
-                doc.setEncryptionDictionary(enc);
-                doc.encrypt("OWNER_PASSWORD_PLACEHOLDER", My.MyProject.Forms.InputPassword.PasswordStr);
-                doc.save(path);
+                try
+                {
+                    enc = new org.pdfbox.pdmodel.encryption.PDStandardEncryption();
+                    // The user password from the dialog is needed to open the file, and printing is
+                    // not allowed. The file is written back over the same path.
+                    enc.setCanPrint(false);
+                    doc.setEncryptionDictionary(enc);
+                    doc.encrypt("OWNER_PASSWORD_PLACEHOLDER", My.MyProject.Forms.InputPassword.PasswordStr);
+                    doc.save(path);
+                }
+                finally
+                {
+                    doc.close();
+                }
             }
         }
 
@@ -844,18 +857,26 @@ namespace Scan
                         | (Operators.CompareString(Strings.Right(filePaths[i], 4).ToLower(), "tiff", false) == 0)) | (Operators.CompareString(ext, "gif", false) == 0))
                     {
                         FileStream stream = new FileStream(filePaths[i], FileMode.Open, FileAccess.Read);
+                        Bitmap image;
                         // The thumbnail is made while the stream is still open, since an image
-                        // from FromStream needs its stream. The stream is then closed, so the file
-                        // is not held locked.
-                        Bitmap image = GenThumbnail((Bitmap)Image.FromStream(stream, false));
-                        stream.Flush();
-                        stream.Close();
+                        // from FromStream needs its stream. The stream is then closed, also when
+                        // the file is no image it can read, so the file is not held locked.
+                        try
+                        {
+                            image = GenThumbnail((Bitmap)Image.FromStream(stream, false));
+                        }
+                        finally
+                        {
+                            stream.Flush();
+                            stream.Close();
+                        }
                         ImageList1.Images.Add(image);
                         // The image list index matches the list item index, because both grow by
-                        // one per file. The item Name holds the full path, which Clear uses to
-                        // delete the file.
+                        // one per file. The item Name holds the full path; Tag marks the file as
+                        // the user's own, which Clear leaves on disk.
                         ListView1.Items.Add(fileNames[i], ListView1.Items.Count);
                         ListView1.Items[ListView1.Items.Count - 1].Name = filePaths[i];
+                        ListView1.Items[ListView1.Items.Count - 1].Tag = true;
                     }
                     i++;
                 }
@@ -871,14 +892,19 @@ namespace Scan
             }
         }
         /// <summary>
-        /// Removes every thumbnail and also deletes its file from disk. A file that cannot be
-        /// deleted is skipped without a message. The name suffix starts again at 0001.
+        /// Removes every thumbnail and also deletes the file of each photo taken; the files the
+        /// user loaded (ButtonLoad) stay. A file that cannot be deleted is skipped without a
+        /// message. The name suffix starts again at 0001.
         /// </summary>
         private void 清除ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem item in new System.Collections.ArrayList(ListView1.Items))
             {
                 ImageList1.Images.RemoveAt(item.Index); ListView1.Items.Remove(item);
+                if (item.Tag != null)
+                {
+                    continue;
+                }
                 try
                 {
                     System.IO.File.Delete(item.Name);
@@ -983,14 +1009,16 @@ namespace Scan
             }
         }
         /// <summary>
-        /// The ID-card gap is kept between 1 and 9. Setting Text here fires this handler again, and
-        /// the second pass sees a value already in range. An empty box is left as it is.
+        /// The ID-card gap is kept between 1 and 9; pasted text that is no number becomes 1.
+        /// Setting Text here fires this handler again, and the second pass sees a value already in
+        /// range. An empty box is left as it is.
         /// </summary>
         private void TextBoxDistance_TextChanged(object sender, EventArgs e)
         {
             if (Operators.CompareString(TextBoxDistance.Text, "", false) != 0)
             {
-                if (Conversions.ToInteger(TextBoxDistance.Text) < 1)
+                int distance;
+                if (!int.TryParse(TextBoxDistance.Text, out distance) || distance < 1)
                 {
                     TextBoxDistance.Text = Conversions.ToString(1);
                 }

@@ -169,18 +169,20 @@ namespace Tests.Scan
 		}
 
 		[Fact]
-		public void ClearEmptiesTheListAndDeletesTheFiles()
+		public void ClearEmptiesTheListAndDeletesThePhotosButNotTheLoadedFiles()
 		{
-			string a = Picture("a.jpg", Color.Red), b = Picture("b.jpg", Color.Red), c = Picture("c.jpg", Color.Red);
-			Run(form =>
+			string a = Picture("a.jpg", Color.Red), b = Picture("b.jpg", Color.Red);
+			Assert.True(Run("NameType=1\nNameRule=页\nNameSuffix=0001\nFileIndex=1", Shot(form => ((Button)Field(form, "Button主头拍照")).PerformClick(), "页_0001.jpg"), form =>
 			{
-				Load(form, a, b, c);
+				Load(form, a, b);
 				((TextBox)Field(form, "TextBox后缀")).Text = "0007";
 				Menu(form, "清除ToolStripMenuItem");
 				Assert.Equal(0, List(form).Items.Count);
 				Assert.Equal("0001", ((TextBox)Field(form, "TextBox后缀")).Text);
-			});
-			Assert.False(File.Exists(a) || File.Exists(b) || File.Exists(c));
+				return true;
+			}));
+			Assert.False(File.Exists(Path.Combine(saved, "页_0001.jpg")));
+			Assert.True(File.Exists(a) && File.Exists(b));
 		}
 
 		[Fact]

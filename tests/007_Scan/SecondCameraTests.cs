@@ -94,6 +94,12 @@ namespace Tests.Scan
 			int second = 0, inJoined = 0;
 			Assert.True(Run(null,
 				form => MainFrameShown(form),
+				form =>
+				{
+					// a null frame before any other: nothing to draw
+					form.GetType().GetMethod("副头处理", Members).Invoke(form, new object[] { IntPtr.Zero, 0 });
+					return true;
+				},
 				form => (Field<CheckBox>(form, "CheckBox打开副摄像头").Checked = true),
 				form => Field(form, "S_bm") is Bitmap shown && shown.Width == 640 && shown.GetPixel(5, 5).ToArgb() == Color.FromArgb(200, 30, 90).ToArgb(),
 				form => Field<Panel>(form, "Panel10").Visible,
