@@ -885,9 +885,11 @@ namespace Scan
 			{
 				if (this.ListView1.SelectedItems.Count >= 1)
 				{
-					// Clears the clipboard before file paths are placed on it in the FileNameW
-					// format.
+					// Clears the clipboard before the paths of all selected files are placed on it
+					// together, in the FileNameW format and as a file drop.
 					Clipboard.SetDataObject(DBNull.Value);
+					Array instance = Array.CreateInstance(Type.GetType("System.String"), this.ListView1.SelectedItems.Count);
+					int num = 0;
 					IEnumerator enumerator2 = null;
 					try
 					{
@@ -895,10 +897,8 @@ namespace Scan
 						while (enumerator2.MoveNext())
 						{
 							ListViewItem listViewItem = (ListViewItem)enumerator2.Current;
-							Array instance = Array.CreateInstance(Type.GetType("System.String"), 1);
-							instance.SetValue(listViewItem.Name, 0);
-							DataObject dataObject = new DataObject("FileNameW", instance);
-							Clipboard.SetDataObject(dataObject, true);
+							instance.SetValue(listViewItem.Name, num);
+							num++;
 						}
 					}
 					finally
@@ -908,6 +908,9 @@ namespace Scan
 							(enumerator2 as IDisposable).Dispose();
 						}
 					}
+					DataObject dataObject = new DataObject("FileNameW", instance);
+					dataObject.SetData(DataFormats.FileDrop, instance);
+					Clipboard.SetDataObject(dataObject, true);
 				}
 			}
 		}

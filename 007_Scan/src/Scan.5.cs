@@ -26,7 +26,7 @@ namespace Scan
             newFilenName = e.Label;
             if (Strings.InStr(newFilenName, "?", CompareMethod.Binary) > 0 | Strings.InStr(newFilenName, @"\", CompareMethod.Binary) > 0
                 | Strings.InStr(newFilenName, "/", CompareMethod.Binary) > 0 | Strings.InStr(newFilenName, "*", CompareMethod.Binary) > 0 | Strings.InStr(newFilenName, "|", CompareMethod.Binary) > 0 | Strings.InStr(newFilenName, "<", CompareMethod.Binary) > 0 | Strings.InStr(newFilenName, ">", CompareMethod.Binary) > 0
-                | Strings.InStr(newFilenName, ":", CompareMethod.Binary) > 0)
+                | Strings.InStr(newFilenName, ":", CompareMethod.Binary) > 0 | Strings.InStr(newFilenName, "\"", CompareMethod.Binary) > 0)
             {
                 // A false flag marks the rejected name; the label is not cancelled, so the list
                 // shows the rejected text until ListView1_MouseMove restores it.
@@ -381,6 +381,9 @@ namespace Scan
             }
             PrintPreviewDialog1.Document = PrintDocument1;
             PrintDocument1.PrintController = new StandardPrintController();
+            // The PrintDocument1 property already adds the handler; it is removed first so that
+            // it runs once a page however often the preview is opened.
+            PrintDocument1.PrintPage -= PrintDocument1_PrintPage;
             PrintDocument1.PrintPage += PrintDocument1_PrintPage;
             // Zoom 1 shows the page at 100 percent.
             PrintPreviewDialog1.PrintPreviewControl.Zoom = 1;

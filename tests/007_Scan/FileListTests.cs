@@ -213,15 +213,19 @@ namespace Tests.Scan
 		}
 
 		[Fact]
-		public void CopiesThePathToTheClipboard()
+		public void CopiesThePathsToTheClipboard()
 		{
-			string a = Picture("a.jpg", Color.Red);
+			string a = Picture("a.jpg", Color.Red), b = Picture("b.jpg", Color.Red), c = Picture("c.jpg", Color.Red);
 			Run(form =>
 			{
-				Load(form, a);
+				Load(form, a, b, c);
 				List(form).Items[0].Selected = true;
 				Menu(form, "复制ToolStripMenuItem");
 				Assert.Equal(new[] { a }, (string[])Clipboard.GetDataObject().GetData("FileNameW"));
+				List(form).Items[2].Selected = true;
+				Menu(form, "复制ToolStripMenuItem");
+				Assert.Equal(new[] { a, c }, (string[])Clipboard.GetDataObject().GetData("FileNameW"));
+				Assert.Equal(new[] { a, c }, (string[])Clipboard.GetDataObject().GetData(DataFormats.FileDrop));
 			});
 		}
 
@@ -241,12 +245,16 @@ namespace Tests.Scan
 				typeof(Control).GetMethod("OnMouseMove", Members).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0) });
 				Assert.Equal("a.jpg", list.Items[0].Text);
 				Menu(form, "重命名ToolStripMenuItem");
+				edited.Invoke(list, new object[] { new LabelEditEventArgs(0, "x\".jpg") });
+				typeof(Control).GetMethod("OnMouseMove", Members).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0) });
+				Assert.Equal(a, list.Items[0].Name);
+				Menu(form, "重命名ToolStripMenuItem");
 				edited.Invoke(list, new object[] { new LabelEditEventArgs(0, "c.jpg") });
 				Assert.Equal(Path.Combine(folder, "c.jpg"), list.Items[0].Name);
 			});
 			Assert.False(File.Exists(a));
 			Assert.True(File.Exists(Path.Combine(folder, "c.jpg")) && File.Exists(b));
-			Assert.False(File.Exists(Path.Combine(folder, "x?.jpg")));
+			Assert.False(File.Exists(Path.Combine(folder, "x?.jpg")) || File.Exists(Path.Combine(folder, "x\".jpg")));
 		}
 
 		[Fact]
@@ -265,16 +273,18 @@ namespace Tests.Scan
 
 		/// <summary>Print (打印, the 1:1 setting), preview, print again fitted (缩放) and preview, as the user does,
 		/// through the document's own controller: both prints reach the test's CUPS queue, and the previews show the
-		/// picture, turned a quarter, in the middle of the A4 page.</summary>
+		/// picture, turned a quarter, in the middle of the A4 page. A copy (复印) of the grey camera page after them
+		/// prints that page alone, seen through a PreviewPrintController.</summary>
 		[Fact]
 		public void PrintsAndPreviewsTheSelectedPictures()
 		{
 			string a = Picture("a.bmp", Color.Red);
 			Rectangle preview = Rectangle.Empty, fitted = Rectangle.Empty;
+			Rectangle? copy = null;
 			string[] jobs = null;
 			Printer(() =>
 			{
-				Run(form =>
+				Assert.True(Run(null, Shown, form =>
 				{
 					Load(form, a);
 					List(form).Items[0].Selected = true;
@@ -283,12 +293,20 @@ namespace Tests.Scan
 					((RadioButton)Field(form, "RadioButton缩放")).Checked = true;
 					Print(form);
 					fitted = Preview(form);
-				});
+					var document = (PrintDocument)Field(form, "PrintDocument1");
+					var printed = new PreviewPrintController();
+					document.BeginPrint += (sender, e) => document.PrintController = printed;
+					document.EndPrint += (sender, e) => copy = Red(printed.GetPreviewPageInfo()[0].Image);
+					((TextBox)Field(form, "TextBox文件目录")).Text = saved;
+					Click(Field(form, "Button打印"));
+					return true;
+				}, form => copy != null));
 				jobs = Directory.GetFiles(Path.Combine(folder, "cups"), "d*-001");
 			});
 			Assert.Equal(2, jobs.Length);
 			Assert.Equal(new Rectangle(398, 564, 31, 42), preview);
 			Assert.Equal(new Rectangle(398, 564, 30, 40), fitted);
+			Assert.Equal(Rectangle.Empty, copy);
 		}
 
 		/// <summary>Prints the selected pictures: 打印, OK in the print dialog.</summary>
