@@ -737,7 +737,7 @@ namespace Scan
 						// height + height2 + 2. The text sits on top and the time 2 px below it,
 						// using the same offset rule.
 						point.Y = bitmap.Height - height - height2 - 2 - 5 - (int)Math.Round((double)(bitmap.Height - height - height2 - 2 - 5) / 100.0 * (double)offsetYVar);
-						point2.Y = point.Y + height2 + 2;
+						point2.Y = point.Y + height + 2;
 					}
 					else
 					{
@@ -750,6 +750,9 @@ namespace Scan
 				graphics.DrawString(this.mWaterMark.水印内容, font, brush, point);
 				graphics.DrawString(s, font2, brush, point2);
 				graphics.Dispose();
+				brush.Dispose();
+				font.Dispose();
+				font2.Dispose();
 				bitmap.Dispose();
 				result = bitmap2;
 				return result;

@@ -777,7 +777,8 @@ namespace Scan
                     }
                     Panel10.Width = Convert.ToInt32(Math.Round(mySecCam.width / realY));
                     Panel10.Height = Convert.ToInt32(Math.Round(mySecCam.height / realY));
-                    Panel10.Visible = true;
+                    // A failed open has unchecked the box and hidden the overlay already.
+                    Panel10.Visible = CheckBox打开副摄像头.Checked;
                 }
                 else
                 {
