@@ -737,7 +737,7 @@ namespace Scan
 						// height + height2 + 2. The text sits on top and the time 2 px below it,
 						// using the same offset rule.
 						point.Y = bitmap.Height - height - height2 - 2 - 5 - (int)Math.Round((double)(bitmap.Height - height - height2 - 2 - 5) / 100.0 * (double)offsetYVar);
-						point2.Y = point.Y + height2 + 2;
+						point2.Y = point.Y + height + 2;
 					}
 					else
 					{
@@ -750,6 +750,9 @@ namespace Scan
 				graphics.DrawString(this.mWaterMark.水印内容, font, brush, point);
 				graphics.DrawString(s, font2, brush, point2);
 				graphics.Dispose();
+				brush.Dispose();
+				font.Dispose();
+				font2.Dispose();
 				bitmap.Dispose();
 				result = bitmap2;
 				return result;
@@ -885,9 +888,11 @@ namespace Scan
 			{
 				if (this.ListView1.SelectedItems.Count >= 1)
 				{
-					// Clears the clipboard before file paths are placed on it in the FileNameW
-					// format.
+					// Clears the clipboard before the paths of all selected files are placed on it
+					// together, in the FileNameW format and as a file drop.
 					Clipboard.SetDataObject(DBNull.Value);
+					Array instance = Array.CreateInstance(Type.GetType("System.String"), this.ListView1.SelectedItems.Count);
+					int num = 0;
 					IEnumerator enumerator2 = null;
 					try
 					{
@@ -895,10 +900,8 @@ namespace Scan
 						while (enumerator2.MoveNext())
 						{
 							ListViewItem listViewItem = (ListViewItem)enumerator2.Current;
-							Array instance = Array.CreateInstance(Type.GetType("System.String"), 1);
-							instance.SetValue(listViewItem.Name, 0);
-							DataObject dataObject = new DataObject("FileNameW", instance);
-							Clipboard.SetDataObject(dataObject, true);
+							instance.SetValue(listViewItem.Name, num);
+							num++;
 						}
 					}
 					finally
@@ -908,6 +911,9 @@ namespace Scan
 							(enumerator2 as IDisposable).Dispose();
 						}
 					}
+					DataObject dataObject = new DataObject("FileNameW", instance);
+					dataObject.SetData(DataFormats.FileDrop, instance);
+					Clipboard.SetDataObject(dataObject, true);
 				}
 			}
 		}
