@@ -175,6 +175,8 @@ namespace Tests.Scan
 					Assert.Equal(30, Property(false, 0)[0]);
 					Assert.False(Field<CheckBox>(form, "CheckBox自动曝光").Checked);
 					Assert.Equal(new[] { -5, 0 }, Property(true, 4));
+					// the camera keeps its values for the next tests: back to its defaults
+					Call(form, "Button默认_Click");
 					return true;
 				}));
 		}
