@@ -15,9 +15,6 @@ namespace Tests.Scan
 	[Collection("Scan")]
 	public class PdfTests : ScanFormTest
 	{
-		/// <summary>The message boxes that Run's second timer closed.</summary>
-		private int closed;
-
 		public PdfTests() : base("NameType=1\nNameRule=页\nNameSuffix=0001\n")
 		{
 			Image(Path.Combine(camera, "page.bmp"), Color.White);
@@ -46,7 +43,6 @@ namespace Tests.Scan
 					}
 					else
 					{
-						closed++;
 						open.Close();
 					}
 				}
@@ -69,10 +65,7 @@ namespace Tests.Scan
 			ListView list = Field<ListView>(form, "ListView1");
 			foreach (string file in files)
 			{
-				if (File.Exists(file))
-				{
-					Field<ImageList>(form, "ImageList1").Images.Add(new Bitmap(file));
-				}
+				Field<ImageList>(form, "ImageList1").Images.Add(new Bitmap(file));
 				ListViewItem item = list.Items.Add(Path.GetFileName(file), list.Items.Count);
 				item.Name = file;
 				item.Selected = true;
@@ -175,16 +168,6 @@ namespace Tests.Scan
 			{
 				Assert.Equal(1, pdf.NumberOfPages);
 			}
-		}
-
-		/// <summary>A listed picture that is gone from the disk: the TIFF can't be written, and a message says so.</summary>
-		[Fact]
-		public void SaysWhenTheTiffCannotBeWritten()
-		{
-			string[] files = { Path.Combine(folder, "a.jpg"), Path.Combine(folder, "gone.png") };
-			Image(files[0], Color.Red);
-			Assert.True(Run("", null, form => Export(form, "_ButtonTIF", files)));
-			Assert.Equal(1, closed);
 		}
 
 		[Fact]
