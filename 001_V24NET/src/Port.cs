@@ -262,7 +262,7 @@ namespace V24NET
 					{
 						// IR applies only on CE; on other platforms the value is ignored. When the
 						// port is closed the value is only stored, and it is applied on open.
-						if (!Win32.EscapeCommFunction(m_handle,value?10:11))
+						if (!Win32.EscapeCommFunction(m_handle,value?Win32.SETIR:Win32.CLRIR))
 							m_throw(Win32.GetLastError() + ": Error enabling IR");
 					}
 				}
@@ -275,7 +275,7 @@ namespace V24NET
 			set
 			{
 				m_check_port_enabled(true);
-				if (!Win32.EscapeCommFunction(m_handle,value?8:9))
+				if (!Win32.EscapeCommFunction(m_handle,value?Win32.SETBREAK:Win32.CLRBREAK))
 					m_throw(Win32.GetLastError() + ": Error setting break");
 			}
 		}
@@ -489,13 +489,12 @@ namespace V24NET
 					if (m_handle==Win32.INVALID_HANDLE_VALUE)
 					{
 						m_handle = IntPtr.Zero;
-						int err = Win32.GetLastError();
-						switch (err)
+						switch (Win32.GetLastError())
 						{
 							case Win32.ERROR_FILE_NOT_FOUND:
 								m_throw(port_name + " -> Port does not exist");
 								break;
-							case 55: //ERROR_DEV_NOT_EXIST
+							case Win32.ERROR_DEV_NOT_EXIST:
 								m_throw(port_name + " -> Port does not exist");
 								break;
 							case Win32.ERROR_ACCESS_DENIED:
@@ -828,7 +827,7 @@ namespace V24NET
 			// The sum runs from the first length digit through the block counter. This matches
 			// what WriteTanData sums before it appends the checksum.
 			for (int i = 1; i < buffer.Length-3; i++)
-				m_check = m_check + (Int32)buffer[i];
+				m_check = m_check + buffer[i];
 			m_gbuffer = String.Format("{0:X2}",m_check % 256);
 
 			string x=buffer.Substring(buffer.Length - 4, 1);
@@ -923,7 +922,7 @@ namespace V24NET
 				m_gbuffer += (char)m_blkcnt;
 				m_check = 0;
 				for (int i = 0; i < m_gbuffer.Length; i++)
-					m_check = m_check + (Int32)m_gbuffer[i];
+					m_check = m_check + m_gbuffer[i];
 				m_gbuffer += String.Format("{0:X2}",m_check % 256);
 			}
 			// The counter advances once per frame, before the retry loop, so every retry resends
@@ -1047,8 +1046,6 @@ namespace V24NET
 		//wait for string constructed in Read, until Timeout
 		private string m_read()
 		{
-			int timeout = Timeout;
-
 			string ret_string = null; //string to return at end
 			//set some values
 			m_noevents_read_ev.Reset();
@@ -1665,7 +1662,6 @@ namespace V24NET
 				//we have a timeout
 				//impossible to signal failure, unfortunately
 				CallbackWrapper callback = new CallbackWrapper(this);
-				callback=new CallbackWrapper(this);
 				callback.DoOnRead=true;
 				callback.StringData=null;
 				m_marshal_event(callback);
