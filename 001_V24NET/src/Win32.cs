@@ -299,7 +299,7 @@ namespace V24NET
 
 		[DllImport("coredll", SetLastError=true, EntryPoint="WriteFile")]
 		static extern unsafe int WriteFileCE(IntPtr handle, byte* bytes,
-			int numBytesToRead, ref int numBytesWritten, OVERLAPPED* overlapped);
+			int numBytesToWrite, ref int numBytesWritten, OVERLAPPED* overlapped);
 
 		[DllImport("kernel32", SetLastError=true, EntryPoint="WriteFile")]
 		static extern unsafe int WriteFileXP(IntPtr handle, byte* bytes,
@@ -434,9 +434,6 @@ namespace V24NET
 		{
 			if( Win32.Platform == Platform.WinCE )
 			{
-				// This value is read and never used; reading the last error has no side effect on
-				// the call that follows.
-				int i = Win32.GetLastError();
 				return ReadFileCE(handle, bytes_ptr, numBytesToRead,
 					ref numBytesRead, overlapped) == 0 ? false: true;
 			}
@@ -456,7 +453,6 @@ namespace V24NET
 			{
 				if( Win32.Platform == Platform.WinCE )
 				{
-					int i = Win32.GetLastError();
 					return WriteFileCE(handle, bytes_ptr, numBytesToWrite,
 						ref numBytesWritten, overlapped) == 0 ? false: true;
 				}
