@@ -656,11 +656,11 @@ namespace V24NET
 		public void ConnectActiveSync()
 		{
 			ProcessInfo process_info = new ProcessInfo();
-			byte[] environment = new byte[128];
+			byte[] startup_info = new byte[128];
 			IntPtr hwnd = new IntPtr(FindWindowCE(null,"ReplLog")); 
 			if (hwnd == IntPtr.Zero) 
 			{
-				CreateProcess(@"\WINDOWS\replog.exe","",IntPtr.Zero,IntPtr.Zero,0,0,IntPtr.Zero,IntPtr.Zero,environment, process_info);
+				CreateProcess(@"\WINDOWS\replog.exe","",IntPtr.Zero,IntPtr.Zero,0,0,IntPtr.Zero,IntPtr.Zero,startup_info, process_info);
 				// Waits with no limit for the started process to exit. Nothing is started when the
 				// window already exists.
 				WaitForSingleObject(process_info.hProcess,uint.MaxValue);
@@ -704,25 +704,25 @@ namespace V24NET
 				buffer = ReceiveTanBlock();
 				ReceiveTanBlock();
 
-				string tmp1;
+				string field;
 				Port.SYSTEMTIME SystemTime=new Port.SYSTEMTIME();
 				GetLocalTime(ref SystemTime);
 
 				// Fixed two-digit fields: minute, hour, day, month, year offset from 2000, second.
 				// Day of week and milliseconds keep the values from GetLocalTime. A missing or
 				// malformed block returns -1.
-				tmp1=buffer.Substring(0,2);
-				SystemTime.wMinute = byte.Parse(tmp1);
-				tmp1=buffer.Substring(2,2);
-				SystemTime.wHour = byte.Parse(tmp1);
-				tmp1=buffer.Substring(4,2);
-				SystemTime.wDay = byte.Parse(tmp1);
-				tmp1=buffer.Substring(6,2);
-				SystemTime.wMonth = byte.Parse(tmp1);
-				tmp1=buffer.Substring(8,2);
-				SystemTime.wYear = (UInt16)(Int32.Parse(tmp1)+2000);
-				tmp1=buffer.Substring(10,2);
-				SystemTime.wSecond = byte.Parse(tmp1);
+				field=buffer.Substring(0,2);
+				SystemTime.wMinute = byte.Parse(field);
+				field=buffer.Substring(2,2);
+				SystemTime.wHour = byte.Parse(field);
+				field=buffer.Substring(4,2);
+				SystemTime.wDay = byte.Parse(field);
+				field=buffer.Substring(6,2);
+				SystemTime.wMonth = byte.Parse(field);
+				field=buffer.Substring(8,2);
+				SystemTime.wYear = (UInt16)(Int32.Parse(field)+2000);
+				field=buffer.Substring(10,2);
+				SystemTime.wSecond = byte.Parse(field);
 				SetLocalTime(ref SystemTime);
 
 
@@ -772,40 +772,40 @@ namespace V24NET
 		public string ReceiveTanBlock()
 		{
 			Int32 read_count=0;
-			string buffer1,buffer2,buffer3,buffer4,buffer;
+			string data,frame_start,length_field,frame_rest,buffer;
 			Int32 length=-1;
 
 			read_count=0;
 			string tmp = String.Concat("", (char)0x0D);
 			buffer = null;
-			buffer2 = null;
-			buffer3 = null;
-			buffer4 = null;
+			frame_start = null;
+			length_field = null;
+			frame_rest = null;
 			// At most 10 one-character reads of 200 ms each. Characters other than '-' are skipped
 			// while looking for the frame start.
-			while ((buffer4 == null) && (read_count < 10))
+			while ((frame_rest == null) && (read_count < 10))
 			{
-				buffer2=Read(1,200); //read 1 char
+				frame_start=Read(1,200); //read 1 char
 
-				if (buffer2!=null)
-					if (buffer2.Length>=1)
-						if (buffer2.Substring(0,1)=="-")
+				if (frame_start!=null)
+					if (frame_start.Length>=1)
+						if (frame_start.Substring(0,1)=="-")
 						{
-							buffer3=Read(2,100);  //read block length
+							length_field=Read(2,100);  //read block length
 							// The two hex characters give the data length. The rest of the frame
 							// is the type character, the data, the block counter, two checksum
 							// digits and CR, hence length+5. A non-hex length field throws out of
 							// this method.
-							length=Convert.ToInt32(buffer3,16);
-							if (buffer3!=null)
-								buffer4=Read(length+5,200);
+							length=Convert.ToInt32(length_field,16);
+							if (length_field!=null)
+								frame_rest=Read(length+5,200);
 						}
 				read_count=read_count+1;
 			}
 
-			buffer=buffer2+buffer3+buffer4;
+			buffer=frame_start+length_field+frame_rest;
 
-			if (buffer2==null || buffer3==null || buffer4==null)
+			if (frame_start==null || length_field==null || frame_rest==null)
 				return null;
 
 			if (buffer.Length < 8)
@@ -815,13 +815,13 @@ namespace V24NET
 			// text, which ReceiveTanFile uses to stop.
 			if (buffer.Substring(0,7)=="-0000FF")
 			{
-				buffer1=buffer.Substring(0,7);
+				data=buffer.Substring(0,7);
 				tmp = String.Concat("", (char)0x06);
 				Write(tmp);
 				return "-0000FF";
 			}
 			else
-				buffer1=buffer.Substring(4,buffer.Length-8);
+				data=buffer.Substring(4,buffer.Length-8);
 
 			m_check = 0;
 			// The sum runs from the first length digit through the block counter. This matches
@@ -830,12 +830,12 @@ namespace V24NET
 				m_check = m_check + buffer[i];
 			m_gbuffer = String.Format("{0:X2}",m_check % 256);
 
-			string x=buffer.Substring(buffer.Length - 4, 1);
+			string counter=buffer.Substring(buffer.Length - 4, 1);
 			m_blkcnt++;
 			// m_blkcnt has just been incremented, so m_blkcnt-49 is the digit expected in the
 			// counter position. After a reset to 48 the header must carry '0' and the first data
 			// block '1'.
-			if ((m_blkcnt-49 != System.Convert.ToInt16(x)) || (m_gbuffer != buffer.Substring(buffer.Length - 3,2)))
+			if ((m_blkcnt-49 != System.Convert.ToInt16(counter)) || (m_gbuffer != buffer.Substring(buffer.Length - 3,2)))
 			{
 				tmp = String.Concat("", (char)0x15);
 				Write(tmp);
@@ -845,7 +845,7 @@ namespace V24NET
 			if (m_blkcnt>57) m_blkcnt=48;
 			tmp = String.Concat("", (char)0x06);
 			Write(tmp);
-			return buffer1;
+			return data;
 		}
 
 		//receive tan file transfer
@@ -937,11 +937,11 @@ namespace V24NET
 			for (int i = 0; i < m_retry; i++)
 			{
 				Write("-" + m_gbuffer + (char)0x0D);
-				string str1 = Read(1, m_timeout);
-				if (str1 != null) 
+				string reply = Read(1, m_timeout);
+				if (reply != null) 
 				{
-					byte[] buffer1 = StringToByteArray(str1);
-					if (buffer1[0] == 0x06) 
+					byte[] reply_bytes = StringToByteArray(reply);
+					if (reply_bytes[0] == 0x06) 
 					{
 						return 0;
 					}
@@ -1472,14 +1472,14 @@ namespace V24NET
 			over.InternalHigh = IntPtr.Zero;
 
 			//run until read thread signals stop
-			bool stop = true; 
-			while (stop)
+			bool running = true; 
+			while (running)
 			{
 				m_write_ev.WaitOne(); //wait for signal
 
 				if (m_stop_write) //read thread wants us to stop
 				{
-					stop = false;
+					running = false;
 					break;
 				}
 
@@ -1547,21 +1547,21 @@ namespace V24NET
 		private void m_dispatch_func()
 		{
 			CallbackWrapper callback = null;
-			int dispatcheventlist = 0;
-			bool stop = true;
-			while (stop)
+			int events_in_queue = 0;
+			bool running = true;
+			while (running)
 			{
 				m_dispatch_ev.WaitOne();
 
 				if (m_stop_dispatch) //read thread wants us to stop
 				{
-					stop = false;
+					running = false;
 					break;
 				}
 
 				System.Threading.Monitor.Enter(m_lock);
-				dispatcheventlist = m_dispatch_list.Count;
-				while (dispatcheventlist!=0) //if we have events waiting
+				events_in_queue = m_dispatch_list.Count;
+				while (events_in_queue!=0) //if we have events waiting
 				{
 					callback = (CallbackWrapper)m_dispatch_list[0];
 					m_dispatch_list.Remove(callback); //get event
@@ -1578,7 +1578,7 @@ namespace V24NET
 						DoEvent(callback);
 
 					System.Threading.Monitor.Enter(m_lock);
-					dispatcheventlist = m_dispatch_list.Count;
+					events_in_queue = m_dispatch_list.Count;
 				}
 				System.Threading.Monitor.Exit(m_lock);
 			}
@@ -1679,12 +1679,12 @@ namespace V24NET
 				return new byte[0];
 			}
 			string[] keys = root.GetValueNames();
-			int i = keys.Length;
+			int count = keys.Length;
 			ArrayList list = new ArrayList();
 			string port = null;
 			object value = null;
 			byte port_number = 0;
-			for (int k = 0; k < i;k++)
+			for (int k = 0; k < count;k++)
 			{
 				value = root.GetValue(keys[k]);
 				if (value != null)
