@@ -3,7 +3,7 @@ namespace TextMiningTool
     class Constants
     {
         /// <summary>
-        /// Code page for RTF input. HtmlFileReader uses the same number as a literal.
+        /// Code page for text, HTML and RTF input.
         /// </summary>
         internal const int RUSSIAN_CODE_PAGE = 1251;
         internal const string RAR_EXTENSION = "rar";

@@ -61,7 +61,7 @@ namespace TextMiningTool.Readers
             try
             {
                 // Input is always decoded as code page 1251, whatever charset the page declares.
-                using (TextReader reader = new StreamReader(fileName, Encoding.GetEncoding(1251)))
+                using (TextReader reader = new StreamReader(fileName, Encoding.GetEncoding(Constants.RUSSIAN_CODE_PAGE)))
                 {
                     result = reader.ReadToEnd();
 

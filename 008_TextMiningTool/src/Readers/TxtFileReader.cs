@@ -19,7 +19,7 @@ namespace TextMiningTool.Readers
             {
                 // Decodes as Windows code page 1251 unless a byte order mark names another
                 // encoding.
-                using (TextReader txtReader = new StreamReader(fileName, Encoding.GetEncoding(1251)))
+                using (TextReader txtReader = new StreamReader(fileName, Encoding.GetEncoding(Constants.RUSSIAN_CODE_PAGE)))
                 {
                     text = txtReader.ReadToEnd();
                 }
