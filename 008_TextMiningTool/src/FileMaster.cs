@@ -91,9 +91,7 @@ namespace TextMiningTool
         {
            // SelectReader never returns null, because every branch creates a reader.
            IFileReader reader = SelectReader(inputFile);
-            String text = reader.GetText(inputFile);
-
-            return text; 
+            return reader.GetText(inputFile);
         }
 
         /// <summary>
@@ -105,9 +103,7 @@ namespace TextMiningTool
         public static void Process(String inputFile, String outputFile)
         {
             // The whole text is read before the output file is touched.
-            String text = GetText(inputFile);
-
-            SaveText(outputFile, text);
+            SaveText(outputFile, GetText(inputFile));
         }
 
         /// <summary>

@@ -16,13 +16,11 @@ namespace TextMiningTool
         /// <returns></returns>
         public static String GetApplicationPath()
         {
-            String currentDir = Assembly.GetCallingAssembly().CodeBase;
+            String directoryName = GetDirectoryName(Assembly.GetCallingAssembly().CodeBase);
 
-            String directioryName = GetDirectoryName(currentDir);
+            directoryName = new Uri(directoryName).LocalPath;
 
-            directioryName = new Uri(directioryName).LocalPath;
-
-            return directioryName;
+            return directoryName;
         }
 
         /// <summary>
@@ -42,9 +40,7 @@ namespace TextMiningTool
             dividerPosition = (slashPosition > dividerPosition) ? slashPosition : dividerPosition;
 
             // A name without any separator gives -1 here, and Substring throws.
-            String directoryName = fileName.Substring(0, dividerPosition);
-
-            return directoryName;
+            return fileName.Substring(0, dividerPosition);
         }
     }
 }

@@ -81,9 +81,8 @@ namespace TextMiningTool.Readers
                 String extractionFolderName = Helper.GetApplicationPath() + EXTRACTION_FOLDER_NAME_PREFIX + subFolder;
                 
 
-                Process process = Process.Start("hh.exe", String.Format("-decompile \"{1}\" \"{0}\"", fileName, extractionFolderName));
                 // Must wait for hh.exe to finish writing before the folder is read.
-                process.WaitForExit();
+                Process.Start("hh.exe", String.Format("-decompile \"{1}\" \"{0}\"", fileName, extractionFolderName)).WaitForExit();
                 
                 // Throws if hh.exe created no folder.
                 result = ExtractTextFromHtmlFiles(extractionFolderName);

@@ -18,8 +18,7 @@ namespace TextMiningTool.Readers
             FileInputStream inputStream = new FileInputStream(fileName);
             try
             {
-                WordExtractor extractor = new WordExtractor();
-                content = extractor.extractText(inputStream);
+                content = new WordExtractor().extractText(inputStream);
             }
             catch (Exception ex)
             {

@@ -34,9 +34,8 @@ namespace TextMiningTool.Readers
                 // PDFBox is Java code run through IKVM, which is why the package and method names
                 // are Java-style.
                 document = org.pdfbox.pdmodel.PDDocument.load(fileName);
-                org.pdfbox.util.PDFTextStripper stripper = new org.pdfbox.util.PDFTextStripper();
                 // Returns the text of all pages as one string.
-                result = stripper.getText(document);
+                result = new org.pdfbox.util.PDFTextStripper().getText(document);
             }
             catch (Exception ex)
             {

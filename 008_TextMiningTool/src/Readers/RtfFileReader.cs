@@ -37,10 +37,9 @@ namespace TextMiningTool.Readers
                 // Cyrillic.
                 using (TextReader reader = new StreamReader(fileName, Encoding.GetEncoding(Constants.RUSSIAN_CODE_PAGE)))
                 {
-                    String rtfString = reader.ReadToEnd();
                     // The control parses the RTF. Malformed input throws ArgumentException, which
                     // is caught below.
-                    rtb.Rtf = rtfString;
+                    rtb.Rtf = reader.ReadToEnd();
                     // Text gives the content without the formatting codes.
                     result = rtb.Text;
                 }
