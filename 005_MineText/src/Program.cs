@@ -21,8 +21,7 @@ namespace MineText
                 {
                     // Single-file mode writes with no trailing newline and has no handler, so a
                     // mining failure here is unhandled.
-                    string docText = FileMaster.GetText(args[0]);
-                    Console.Write(docText);
+                    Console.Write(FileMaster.GetText(args[0]));
                 }
             }
             else if (args.Length > 1)
