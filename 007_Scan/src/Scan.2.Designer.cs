@@ -572,19 +572,19 @@ namespace Scan
 		{
 			if (goflag2)
 			{
-				if (rora == 0)
+				if (副头翻转角度 == 0)
 				{
 					this.rora0(ptr2, ww, hh, bufo2);
 				}
-				if (rora == 90)
+				if (副头翻转角度 == 90)
 				{
 					this.rora90(ptr2, ww, hh, bufo2);
 				}
-				if (rora == 180)
+				if (副头翻转角度 == 180)
 				{
 					this.rora180(ptr2, ww, hh, bufo2);
 				}
-				if (rora == 270)
+				if (副头翻转角度 == 270)
 				{
 					this.rora270(ptr2, ww, hh, bufo2);
 				}

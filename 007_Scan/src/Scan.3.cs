@@ -333,12 +333,12 @@ namespace Scan
 			int num6;
 			checked
 			{
-				// re holds two corners, x1,y1,x2,y2, in image pixels. The corners are ordered so
+				// cutCorners holds two corners, x1,y1,x2,y2, in image pixels. The corners are ordered so
 				// the rectangle has a positive size. Equal coordinates are widened by 32 pixels.
-				num = re[0];
-				num5 = re[1];
-				num2 = re[2];
-				num6 = re[3];
+				num = cutCorners[0];
+				num5 = cutCorners[1];
+				num2 = cutCorners[2];
+				num6 = cutCorners[3];
 				if (num2 < num)
 				{
 					int num7 = num;

@@ -38,17 +38,17 @@ namespace Scan
 					Graphics graphics2 = Graphics.FromImage(this.oneBmp);
 					graphics2.DrawImage(bm, 0, 0);
 					graphics2.Dispose();
-					if (this.backGroupBmp != null)
+					if (this.backgroundBmp != null)
 					{
-						this.backGroupBmp.Dispose();
+						this.backgroundBmp.Dispose();
 					}
 					// The preview is a quarter of each side. A 4000x3000 shot gives a 1000x750
 					// background.
-					this.backGroupBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
-					Graphics graphics3 = Graphics.FromImage(this.backGroupBmp);
+					this.backgroundBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					Graphics graphics3 = Graphics.FromImage(this.backgroundBmp);
 					graphics3.DrawImage(this.oneBmp, 0, 0, (int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
 					graphics3.Dispose();
-					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backGroupBmp;
+					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backgroundBmp;
 					My.MyProject.Forms.ImagesJoin.Label1.Text = "1";
 				}
 				else if (this.takePhotoCount == 2)
@@ -61,15 +61,15 @@ namespace Scan
 					graphics = Graphics.FromImage(this.twoBmp);
 					graphics.DrawImage(bm, 0, 0);
 					graphics.Dispose();
-					if (this.backGroupBmp != null)
+					if (this.backgroundBmp != null)
 					{
-						this.backGroupBmp.Dispose();
+						this.backgroundBmp.Dispose();
 					}
-					this.backGroupBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
-					Graphics graphics4 = Graphics.FromImage(this.backGroupBmp);
+					this.backgroundBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					Graphics graphics4 = Graphics.FromImage(this.backgroundBmp);
 					graphics4.DrawImage(this.twoBmp, 0, 0, (int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
 					graphics4.Dispose();
-					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backGroupBmp;
+					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backgroundBmp;
 					My.MyProject.Forms.ImagesJoin.Label1.Text = "2";
 					// With mergeCount 2 the set closes here and the count never reaches 3. With 4,
 					// shots 3 and 4 are still needed.
@@ -90,15 +90,15 @@ namespace Scan
 					graphics = Graphics.FromImage(this.threeBmp);
 					graphics.DrawImage(bm, 0, 0);
 					graphics.Dispose();
-					if (this.backGroupBmp != null)
+					if (this.backgroundBmp != null)
 					{
-						this.backGroupBmp.Dispose();
+						this.backgroundBmp.Dispose();
 					}
-					this.backGroupBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
-					Graphics graphics5 = Graphics.FromImage(this.backGroupBmp);
+					this.backgroundBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					Graphics graphics5 = Graphics.FromImage(this.backgroundBmp);
 					graphics5.DrawImage(this.threeBmp, 0, 0, (int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
 					graphics5.Dispose();
-					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backGroupBmp;
+					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backgroundBmp;
 					My.MyProject.Forms.ImagesJoin.Label1.Text = "3";
 				}
 				else if (this.takePhotoCount == 4)
@@ -111,15 +111,15 @@ namespace Scan
 					graphics = Graphics.FromImage(this.fourBmp);
 					graphics.DrawImage(bm, 0, 0);
 					graphics.Dispose();
-					if (this.backGroupBmp != null)
+					if (this.backgroundBmp != null)
 					{
-						this.backGroupBmp.Dispose();
+						this.backgroundBmp.Dispose();
 					}
-					this.backGroupBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
-					Graphics graphics6 = Graphics.FromImage(this.backGroupBmp);
+					this.backgroundBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					Graphics graphics6 = Graphics.FromImage(this.backgroundBmp);
 					graphics6.DrawImage(this.fourBmp, 0, 0, (int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
 					graphics6.Dispose();
-					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backGroupBmp;
+					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backgroundBmp;
 					My.MyProject.Forms.ImagesJoin.Label1.Text = "4";
 					if (this.mergeCount == 4)
 					{

@@ -135,7 +135,7 @@ namespace Scan
 		private secondCam mySecCam;
 		internal Mywatermark mWaterMark;
 		private bool isOpenMainCam, isOpenSecCam, isExistCam, goflag, goflag2, isComboboxchange1, iscomboboxchang2, isAutoFocusThrRun;
-		private int allCamCount, 翻转角度, rora;
+		private int allCamCount, 翻转角度, 副头翻转角度;
 		private IntPtr bufo, bufo2;
 		private int[] mImgWidth, mImgHeight, sImgWidth, sImgHeight;
 		private byte[] mainBuf, secBuf, vsBuf, transBuf, CMP_SRC, CMP_BUF;
@@ -148,7 +148,7 @@ namespace Scan
 		private string BarCodeStr = "", BarString = "";
 		private int BarCount, print_type;
 		private string printpath;
-		private Bitmap oneBmp, twoBmp, threeBmp, fourBmp, backGroupBmp;
+		private Bitmap oneBmp, twoBmp, threeBmp, fourBmp, backgroundBmp;
 		private int takePhotoCount, mergeCount, mergeDire;
 		private bool multiPDFCombine;
 		private string multiPDFpath;
@@ -156,7 +156,7 @@ namespace Scan
 		private List<string> pdfPathList = new List<string>(), tifPathList = new List<string>();
 		private bool isCut, isDragRcDraw, 左键按下;
 		private Cursor myCursor;
-		private int[] re = new int[4];
+		private int[] cutCorners = new int[4];
 		private Rectangle RcDraw, top_rec, TopRight_rec, Right_rec, BottomRight_rec, Bottom_rec, BottomLeft_rec, Left_rec, TopLeft_rec;
 		private Point point1_rec, point2_rec;
 		private int mIndex;

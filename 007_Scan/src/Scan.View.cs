@@ -156,16 +156,16 @@ namespace Scan
 				}
 				RcDraw = new Rectangle(point1_rec.X, point1_rec.Y, point2_rec.X - point1_rec.X, point2_rec.Y - point1_rec.Y);
 			}
-			re[0] = RcDraw.X * 4;
-			re[1] = RcDraw.Y * 4;
-			re[2] = RcDraw.Right * 4;
-			re[3] = RcDraw.Bottom * 4;
+			cutCorners[0] = RcDraw.X * 4;
+			cutCorners[1] = RcDraw.Y * 4;
+			cutCorners[2] = RcDraw.Right * 4;
+			cutCorners[3] = RcDraw.Bottom * 4;
 		}
 
-		/// <summary>The crop overlay on the preview: the selection (re) and its eight handles, which are hidden while a selection is drawn.</summary>
+		/// <summary>The crop overlay on the preview: the selection (cutCorners) and its eight handles, which are hidden while a selection is drawn.</summary>
 		private void 画裁剪框(Graphics graphics)
 		{
-			画框(graphics, Rectangle.FromLTRB(Math.Min(re[0], re[2]), Math.Min(re[1], re[3]), Math.Max(re[0], re[2]), Math.Max(re[1], re[3])), false);
+			画框(graphics, Rectangle.FromLTRB(Math.Min(cutCorners[0], cutCorners[2]), Math.Min(cutCorners[1], cutCorners[3]), Math.Max(cutCorners[0], cutCorners[2]), Math.Max(cutCorners[1], cutCorners[3])), false);
 			if (左键按下 && !isDragRcDraw)
 			{
 				return;
