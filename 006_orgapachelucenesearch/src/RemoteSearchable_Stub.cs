@@ -167,13 +167,12 @@ namespace org.apache.lucene.search
             {
                 // The int argument is boxed to java.lang.Integer because invoke takes an object
                 // array. The server unboxes it to match the Integer.TYPE parameter in docMethod.
-                object obj = base.@ref.invoke(this, docMethod, new object[]
+                // A wrong result type from the remote side surfaces here as a cast exception,
+                // which is a runtime exception and so passes through unwrapped.
+                return (global::org.apache.lucene.document.Document)base.@ref.invoke(this, docMethod, new object[]
                 {
                     new global::java.lang.Integer(i)
                 }, -3205250690722925732L);
-                // A wrong result type from the remote side surfaces here as a cast exception,
-                // which is a runtime exception and so passes through unwrapped.
-                return (global::org.apache.lucene.document.Document)obj;
             }
             catch (global::java.lang.RuntimeException)
             {
@@ -195,13 +194,12 @@ namespace org.apache.lucene.search
         {
             try
             {
-                object obj = base.@ref.invoke(this, docFreqMethod, new object[]
-                {
-                    t
-                }, -7822449680410044026L);
                 // The remote int comes back boxed as Integer. If the result were null, unboxing it
                 // here would throw.
-                return ((global::java.lang.Integer)obj).intValue();
+                return ((global::java.lang.Integer)base.@ref.invoke(this, docFreqMethod, new object[]
+                {
+                    t
+                }, -7822449680410044026L)).intValue();
             }
             catch (global::java.lang.RuntimeException)
             {
@@ -223,11 +221,10 @@ namespace org.apache.lucene.search
         {
             try
             {
-                object obj = base.@ref.invoke(this, docFreqsMethod, new object[]
+                return (int[])base.@ref.invoke(this, docFreqsMethod, new object[]
                 {
                     tarr
                 }, -6962924314824234139L);
-                return (int[])obj;
             }
             catch (global::java.lang.RuntimeException)
             {
@@ -249,12 +246,11 @@ namespace org.apache.lucene.search
         {
             try
             {
-                object obj = base.@ref.invoke(this, explainMethod, new object[]
+                return (global::org.apache.lucene.search.Explanation)base.@ref.invoke(this, explainMethod, new object[]
                 {
                     w,
                     new global::java.lang.Integer(i)
                 }, -5828411204312880318L);
-                return (global::org.apache.lucene.search.Explanation)obj;
             }
             catch (global::java.lang.RuntimeException)
             {
@@ -278,8 +274,7 @@ namespace org.apache.lucene.search
             {
                 // maxDoc takes no arguments, so null is passed in place of an argument array, the
                 // same as in close.
-                object obj = base.@ref.invoke(this, maxDocMethod, null, -2054052621300804366L);
-                return ((global::java.lang.Integer)obj).intValue();
+                return ((global::java.lang.Integer)base.@ref.invoke(this, maxDocMethod, null, -2054052621300804366L)).intValue();
             }
             catch (global::java.lang.RuntimeException)
             {
@@ -301,11 +296,10 @@ namespace org.apache.lucene.search
         {
             try
             {
-                object obj = base.@ref.invoke(this, rewriteMethod, new object[]
+                return (global::org.apache.lucene.search.Query)base.@ref.invoke(this, rewriteMethod, new object[]
                 {
                     q
                 }, 6327992687997160630L);
-                return (global::org.apache.lucene.search.Query)obj;
             }
             catch (global::java.lang.RuntimeException)
             {
@@ -327,13 +321,12 @@ namespace org.apache.lucene.search
         {
             try
             {
-                object obj = base.@ref.invoke(this, searchTopDocsMethod, new object[]
+                return (global::org.apache.lucene.search.TopDocs)base.@ref.invoke(this, searchTopDocsMethod, new object[]
                 {
                     w,
                     f,
                     new global::java.lang.Integer(i)
                 }, -851074451725023257L);
-                return (global::org.apache.lucene.search.TopDocs)obj;
             }
             catch (global::java.lang.RuntimeException)
             {
@@ -355,14 +348,13 @@ namespace org.apache.lucene.search
         {
             try
             {
-                object obj = base.@ref.invoke(this, searchSortedMethod, new object[]
+                return (global::org.apache.lucene.search.TopFieldDocs)base.@ref.invoke(this, searchSortedMethod, new object[]
                 {
                     w,
                     f,
                     new global::java.lang.Integer(i),
                     s
                 }, 587843085215608570L);
-                return (global::org.apache.lucene.search.TopFieldDocs)obj;
             }
             catch (global::java.lang.RuntimeException)
             {
