@@ -44,9 +44,9 @@ namespace Scan
 					}
 					// The preview is a quarter of each side. A 4000x3000 shot gives a 1000x750
 					// background.
-					this.backGroupBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					this.backGroupBmp = new Bitmap((int)Math.Round(bm.Width / 4.0), (int)Math.Round(bm.Height / 4.0));
 					Graphics graphics3 = Graphics.FromImage(this.backGroupBmp);
-					graphics3.DrawImage(this.oneBmp, 0, 0, (int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					graphics3.DrawImage(this.oneBmp, 0, 0, (int)Math.Round(bm.Width / 4.0), (int)Math.Round(bm.Height / 4.0));
 					graphics3.Dispose();
 					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backGroupBmp;
 					My.MyProject.Forms.ImagesJoin.Label1.Text = "1";
@@ -65,9 +65,9 @@ namespace Scan
 					{
 						this.backGroupBmp.Dispose();
 					}
-					this.backGroupBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					this.backGroupBmp = new Bitmap((int)Math.Round(bm.Width / 4.0), (int)Math.Round(bm.Height / 4.0));
 					Graphics graphics4 = Graphics.FromImage(this.backGroupBmp);
-					graphics4.DrawImage(this.twoBmp, 0, 0, (int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					graphics4.DrawImage(this.twoBmp, 0, 0, (int)Math.Round(bm.Width / 4.0), (int)Math.Round(bm.Height / 4.0));
 					graphics4.Dispose();
 					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backGroupBmp;
 					My.MyProject.Forms.ImagesJoin.Label1.Text = "2";
@@ -94,9 +94,9 @@ namespace Scan
 					{
 						this.backGroupBmp.Dispose();
 					}
-					this.backGroupBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					this.backGroupBmp = new Bitmap((int)Math.Round(bm.Width / 4.0), (int)Math.Round(bm.Height / 4.0));
 					Graphics graphics5 = Graphics.FromImage(this.backGroupBmp);
-					graphics5.DrawImage(this.threeBmp, 0, 0, (int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					graphics5.DrawImage(this.threeBmp, 0, 0, (int)Math.Round(bm.Width / 4.0), (int)Math.Round(bm.Height / 4.0));
 					graphics5.Dispose();
 					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backGroupBmp;
 					My.MyProject.Forms.ImagesJoin.Label1.Text = "3";
@@ -115,9 +115,9 @@ namespace Scan
 					{
 						this.backGroupBmp.Dispose();
 					}
-					this.backGroupBmp = new Bitmap((int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					this.backGroupBmp = new Bitmap((int)Math.Round(bm.Width / 4.0), (int)Math.Round(bm.Height / 4.0));
 					Graphics graphics6 = Graphics.FromImage(this.backGroupBmp);
-					graphics6.DrawImage(this.fourBmp, 0, 0, (int)Math.Round((double)bm.Width / 4.0), (int)Math.Round((double)bm.Height / 4.0));
+					graphics6.DrawImage(this.fourBmp, 0, 0, (int)Math.Round(bm.Width / 4.0), (int)Math.Round(bm.Height / 4.0));
 					graphics6.Dispose();
 					My.MyProject.Forms.ImagesJoin.PictureBox1.BackgroundImage = this.backGroupBmp;
 					My.MyProject.Forms.ImagesJoin.Label1.Text = "4";
@@ -142,104 +142,104 @@ namespace Scan
 			{
 				if (this.mergeDire == 0)
 				{
-					int num2 = 0;
+					int maxWidth = 0;
 					if (this.mergeCount == 2)
 					{
-						if (this.oneBmp.Width > num2)
+						if (this.oneBmp.Width > maxWidth)
 						{
-							num2 = this.oneBmp.Width;
+							maxWidth = this.oneBmp.Width;
 						}
-						if (this.twoBmp.Width > num2)
+						if (this.twoBmp.Width > maxWidth)
 						{
-							num2 = this.twoBmp.Width;
+							maxWidth = this.twoBmp.Width;
 						}
 						// Vertical: the canvas is as wide as the widest image and as tall as all
 						// of them together, with each image centred across. For 800x600 over
 						// 1000x500 the canvas is 1000x1100; the first image goes at x=100, y=0 and
 						// the second at x=0, y=600.
-						bitmap = new Bitmap(num2, this.oneBmp.Height + this.twoBmp.Height);
+						bitmap = new Bitmap(maxWidth, this.oneBmp.Height + this.twoBmp.Height);
 						Graphics graphics = Graphics.FromImage(bitmap);
 						// White fills the margins left beside narrower images.
 						graphics.Clear(Color.White);
-						graphics.DrawImage(this.oneBmp, (int)Math.Round(((double)num2 - (double)this.oneBmp.Width) / 2.0), 0);
-						graphics.DrawImage(this.twoBmp, (int)Math.Round(((double)num2 - (double)this.twoBmp.Width) / 2.0), this.oneBmp.Height);
+						graphics.DrawImage(this.oneBmp, (int)Math.Round((maxWidth - this.oneBmp.Width) / 2.0), 0);
+						graphics.DrawImage(this.twoBmp, (int)Math.Round((maxWidth - this.twoBmp.Width) / 2.0), this.oneBmp.Height);
 						graphics.Dispose();
 					}
 					else if (this.mergeCount == 4)
 					{
-						if (this.oneBmp.Width > num2)
+						if (this.oneBmp.Width > maxWidth)
 						{
-							num2 = this.oneBmp.Width;
+							maxWidth = this.oneBmp.Width;
 						}
-						if (this.twoBmp.Width > num2)
+						if (this.twoBmp.Width > maxWidth)
 						{
-							num2 = this.twoBmp.Width;
+							maxWidth = this.twoBmp.Width;
 						}
-						if (this.threeBmp.Width > num2)
+						if (this.threeBmp.Width > maxWidth)
 						{
-							num2 = this.threeBmp.Width;
+							maxWidth = this.threeBmp.Width;
 						}
-						if (this.fourBmp.Width > num2)
+						if (this.fourBmp.Width > maxWidth)
 						{
-							num2 = this.fourBmp.Width;
+							maxWidth = this.fourBmp.Width;
 						}
-						bitmap = new Bitmap(num2, this.oneBmp.Height + this.twoBmp.Height + this.threeBmp.Height + this.fourBmp.Height);
+						bitmap = new Bitmap(maxWidth, this.oneBmp.Height + this.twoBmp.Height + this.threeBmp.Height + this.fourBmp.Height);
 						Graphics graphics2 = Graphics.FromImage(bitmap);
 						graphics2.Clear(Color.White);
-						graphics2.DrawImage(this.oneBmp, (int)Math.Round(((double)num2 - (double)this.oneBmp.Width) / 2.0), 0);
-						graphics2.DrawImage(this.twoBmp, (int)Math.Round(((double)num2 - (double)this.twoBmp.Width) / 2.0), this.oneBmp.Height);
-						graphics2.DrawImage(this.threeBmp, (int)Math.Round(((double)num2 - (double)this.threeBmp.Width) / 2.0), this.oneBmp.Height + this.twoBmp.Height);
-						graphics2.DrawImage(this.fourBmp, (int)Math.Round(((double)num2 - (double)this.fourBmp.Width) / 2.0), this.oneBmp.Height + this.twoBmp.Height + this.threeBmp.Height);
+						graphics2.DrawImage(this.oneBmp, (int)Math.Round((maxWidth - this.oneBmp.Width) / 2.0), 0);
+						graphics2.DrawImage(this.twoBmp, (int)Math.Round((maxWidth - this.twoBmp.Width) / 2.0), this.oneBmp.Height);
+						graphics2.DrawImage(this.threeBmp, (int)Math.Round((maxWidth - this.threeBmp.Width) / 2.0), this.oneBmp.Height + this.twoBmp.Height);
+						graphics2.DrawImage(this.fourBmp, (int)Math.Round((maxWidth - this.fourBmp.Width) / 2.0), this.oneBmp.Height + this.twoBmp.Height + this.threeBmp.Height);
 						graphics2.Dispose();
 					}
 				}
 				else
 				{
-					int num3 = 0;
+					int maxHeight = 0;
 					if (this.mergeCount == 2)
 					{
-						if (this.oneBmp.Height > num3)
+						if (this.oneBmp.Height > maxHeight)
 						{
-							num3 = this.oneBmp.Height;
+							maxHeight = this.oneBmp.Height;
 						}
-						if (this.twoBmp.Height > num3)
+						if (this.twoBmp.Height > maxHeight)
 						{
-							num3 = this.twoBmp.Height;
+							maxHeight = this.twoBmp.Height;
 						}
 						// Horizontal: the mirror case, with widths summed, the tallest height
 						// used, and each image centred vertically.
-						bitmap = new Bitmap(this.oneBmp.Width + this.twoBmp.Width, num3);
+						bitmap = new Bitmap(this.oneBmp.Width + this.twoBmp.Width, maxHeight);
 						Graphics graphics3 = Graphics.FromImage(bitmap);
 						graphics3.Clear(Color.White);
-						graphics3.DrawImage(this.oneBmp, 0, (int)Math.Round(((double)num3 - (double)this.oneBmp.Height) / 2.0));
-						graphics3.DrawImage(this.twoBmp, this.oneBmp.Width, (int)Math.Round(((double)num3 - (double)this.twoBmp.Height) / 2.0));
+						graphics3.DrawImage(this.oneBmp, 0, (int)Math.Round((maxHeight - this.oneBmp.Height) / 2.0));
+						graphics3.DrawImage(this.twoBmp, this.oneBmp.Width, (int)Math.Round((maxHeight - this.twoBmp.Height) / 2.0));
 						graphics3.Dispose();
 					}
 					else if (this.mergeCount == 4)
 					{
-						if (this.oneBmp.Height > num3)
+						if (this.oneBmp.Height > maxHeight)
 						{
-							num3 = this.oneBmp.Height;
+							maxHeight = this.oneBmp.Height;
 						}
-						if (this.twoBmp.Height > num3)
+						if (this.twoBmp.Height > maxHeight)
 						{
-							num3 = this.twoBmp.Height;
+							maxHeight = this.twoBmp.Height;
 						}
-						if (this.threeBmp.Height > num3)
+						if (this.threeBmp.Height > maxHeight)
 						{
-							num3 = this.threeBmp.Height;
+							maxHeight = this.threeBmp.Height;
 						}
-						if (this.fourBmp.Height > num3)
+						if (this.fourBmp.Height > maxHeight)
 						{
-							num3 = this.fourBmp.Height;
+							maxHeight = this.fourBmp.Height;
 						}
-						bitmap = new Bitmap(this.oneBmp.Width + this.twoBmp.Width + this.threeBmp.Width + this.fourBmp.Width, num3);
+						bitmap = new Bitmap(this.oneBmp.Width + this.twoBmp.Width + this.threeBmp.Width + this.fourBmp.Width, maxHeight);
 						Graphics graphics4 = Graphics.FromImage(bitmap);
 						graphics4.Clear(Color.White);
-						graphics4.DrawImage(this.oneBmp, 0, (int)Math.Round(((double)num3 - (double)this.oneBmp.Height) / 2.0));
-						graphics4.DrawImage(this.twoBmp, this.oneBmp.Width, (int)Math.Round(((double)num3 - (double)this.twoBmp.Height) / 2.0));
-						graphics4.DrawImage(this.threeBmp, this.oneBmp.Width + this.twoBmp.Width, (int)Math.Round(((double)num3 - (double)this.threeBmp.Height) / 2.0));
-						graphics4.DrawImage(this.fourBmp, this.oneBmp.Width + this.twoBmp.Width + this.threeBmp.Width, (int)Math.Round(((double)num3 - (double)this.fourBmp.Height) / 2.0));
+						graphics4.DrawImage(this.oneBmp, 0, (int)Math.Round((maxHeight - this.oneBmp.Height) / 2.0));
+						graphics4.DrawImage(this.twoBmp, this.oneBmp.Width, (int)Math.Round((maxHeight - this.twoBmp.Height) / 2.0));
+						graphics4.DrawImage(this.threeBmp, this.oneBmp.Width + this.twoBmp.Width, (int)Math.Round((maxHeight - this.threeBmp.Height) / 2.0));
+						graphics4.DrawImage(this.fourBmp, this.oneBmp.Width + this.twoBmp.Width + this.threeBmp.Width, (int)Math.Round((maxHeight - this.fourBmp.Height) / 2.0));
 						graphics4.Dispose();
 					}
 				}
@@ -254,54 +254,54 @@ namespace Scan
 					bitmap = this.ConfigWaterMark(bitmap);
 				}
 
-                string s = GetSuffix();
+                string suffix = GetSuffix();
 				string filePath = "";
-				string str2 = "";
-				string text = "";
+				string extension = "";
+				string fileName = "";
 				if (Config.命名方式 == 1)
 				{
 					if (Operators.CompareString(Config.命名规则, "", false) == 0)
 					{
-						text = s;
+						fileName = suffix;
 					}
 					else
 					{
-						text = Config.命名规则 + "_" + s;
+						fileName = Config.命名规则 + "_" + suffix;
 					}
 				}
 				else if (Config.命名方式 == 2)
 				{
-					text = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+					fileName = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 				}
 				else if (Config.命名方式 == 3)
 				{
-					text = this.BarCodeStr;
-					if (Operators.CompareString(text, "", false) != 0)
+					fileName = this.BarCodeStr;
+					if (Operators.CompareString(fileName, "", false) != 0)
 					{
 						// The first shot of a barcode is named by the barcode alone; repeats get
 						// _1, _2 and so on. A new barcode resets the counter. For example ABC,
 						// ABC, ABC gives ABC, ABC_1, ABC_2.
-						if (Operators.CompareString(text, this.BarString, false) != 0)
+						if (Operators.CompareString(fileName, this.BarString, false) != 0)
 						{
-							this.BarString = text;
+							this.BarString = fileName;
 							this.BarCount = 0;
 						}
 						else
 						{
 							this.BarCount++;
-							s = Conversions.ToString(this.BarCount);
-							text = text + "_" + s;
+							suffix = Conversions.ToString(this.BarCount);
+							fileName = fileName + "_" + suffix;
 						}
 					}
 					else
 					{
-						text = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+						fileName = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 					}
 					// If FindChar reports a match, the barcode name is dropped in favour of a
 					// timestamp.
-					if (this.FindChar(text))
+					if (this.FindChar(fileName))
 					{
-						text = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+						fileName = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 					}
 				}
 				else if (Config.命名方式 == 4)
@@ -313,29 +313,29 @@ namespace Scan
 					{
 						My.MyProject.Forms.InputFileName.ShowDialog();
 					}
-					text = My.MyProject.Forms.InputFileName.FileNameStr;
-					if (Operators.CompareString(text, "", false) == 0)
+					fileName = My.MyProject.Forms.InputFileName.FileNameStr;
+					if (Operators.CompareString(fileName, "", false) == 0)
 					{
-						text = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+						fileName = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 					}
 				}
 				else if (Config.命名方式 == 5)
 				{
-					string str3 = Strings.Format(DateAndTime.Now, "yyyyMMdd");
-					string path = this.TextBox文件目录.Text + "\\" + str3;
+					string day = Strings.Format(DateAndTime.Now, "yyyyMMdd");
+					string path = this.TextBox文件目录.Text + "\\" + day;
 					if (!File.Exists(path))
 					{
 						Directory.CreateDirectory(path);
 					}
 					// The name carries a dated subfolder, such as yyyyMMdd\yyyyMMddHHmmss. The
 					// list entry later strips everything up to the first backslash.
-					text = str3 + "\\" + Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+					fileName = day + "\\" + Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 				}
 				if (bitmap != null)
 				{
 					if (Config.isDefaultDpi == 1)
 					{
-						bitmap.SetResolution((float)this.h_dpi, (float)this.v_dpi);
+						bitmap.SetResolution(this.h_dpi, this.v_dpi);
 					}
 					else
 					{
@@ -349,12 +349,12 @@ namespace Scan
 						{
 							Config.DpiY = Conversions.ToInteger(this.TextBoxDPIY.Text);
 						}
-						bitmap.SetResolution((float)Config.DpiX, (float)Config.DpiY);
+						bitmap.SetResolution(Config.DpiX, Config.DpiY);
 					}
 				}
 				// Runs before either branch. When multiPDFCombine is set and 保留素材 is unchecked,
 				// nothing is written in this method, and the bitmaps are only disposed.
-				this.multiPDFpPro(text, bitmap);
+				this.multiPDFpPro(fileName, bitmap);
 				if (!this.CheckBox保留素材.Checked & this.multiPDFCombine)
 				{
 					bitmap.Dispose();
@@ -383,19 +383,19 @@ namespace Scan
 					// The saves hand the path to GDI+, which under Mono takes no backslash for a separator.
 					if (this.ComboBox文件类型.SelectedIndex == 1)
 					{
-						str2 = ".jpg";
-						text += str2;
-						filePath = this.TextBox文件目录.Text + "\\" + text;
+						extension = ".jpg";
+						fileName += extension;
+						filePath = this.TextBox文件目录.Text + "\\" + fileName;
 						EncoderParameters encoderParameters = new EncoderParameters();
-						encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
+						encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Config.图像质量);
 						ImageCodecInfo[] imageEncoders = ImageCodecInfo.GetImageEncoders();
 						ImageCodecInfo imageCodecInfo = null;
 						// The loop keeps the last encoder whose MIME type is image/jpeg.
-						foreach (ImageCodecInfo imageCodecInfo2 in imageEncoders)
+						foreach (ImageCodecInfo codec in imageEncoders)
 						{
-							if (Operators.CompareString(imageCodecInfo2.MimeType, "image/jpeg", false) == 0)
+							if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
 							{
-								imageCodecInfo = imageCodecInfo2;
+								imageCodecInfo = codec;
 							}
 						}
 						if (!(Operators.CompareString(filePath, "", false) == 0) | !(imageCodecInfo == null))
@@ -405,42 +405,42 @@ namespace Scan
 					}
 					else if (this.ComboBox文件类型.SelectedIndex == 0)
 					{
-						str2 = ".bmp";
-						text += str2;
-						filePath = this.TextBox文件目录.Text + "\\" + text;
+						extension = ".bmp";
+						fileName += extension;
+						filePath = this.TextBox文件目录.Text + "\\" + fileName;
 						// BMP always takes h_dpi and v_dpi here, replacing any resolution set
 						// above.
-						bitmap.SetResolution((float)this.h_dpi, (float)this.v_dpi);
+						bitmap.SetResolution(this.h_dpi, this.v_dpi);
 						bitmap.Save(filePath.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Bmp);
 					}
 					else if (this.ComboBox文件类型.SelectedIndex == 2)
 					{
-						str2 = ".tif";
-						text += str2;
-						filePath = this.TextBox文件目录.Text + "\\" + text;
+						extension = ".tif";
+						fileName += extension;
+						filePath = this.TextBox文件目录.Text + "\\" + fileName;
 						bitmap.Save(filePath.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Tiff);
 					}
 					else if (this.ComboBox文件类型.SelectedIndex == 3)
 					{
-						str2 = ".pdf";
-						text += str2;
-						filePath = this.TextBox文件目录.Text + "\\" + text;
+						extension = ".pdf";
+						fileName += extension;
+						filePath = this.TextBox文件目录.Text + "\\" + fileName;
 						this.导出PDF函数(filePath, bitmap);
 						// Encryption runs on the file after it has been exported.
 						this.PdfEncrypt(filePath);
 					}
 					else if (this.ComboBox文件类型.SelectedIndex == 4)
 					{
-						str2 = ".png";
-						text += str2;
-						filePath = this.TextBox文件目录.Text + "\\" + text;
+						extension = ".png";
+						fileName += extension;
+						filePath = this.TextBox文件目录.Text + "\\" + fileName;
 						bitmap.Save(filePath.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Png);
 					}
 					else if (this.ComboBox文件类型.SelectedIndex == 5)
 					{
-						str2 = ".gif";
-						text += str2;
-						filePath = this.TextBox文件目录.Text + "\\" + text;
+						extension = ".gif";
+						fileName += extension;
+						filePath = this.TextBox文件目录.Text + "\\" + fileName;
 						bitmap.Save(filePath.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Gif);
 					}
 					if (this.CheckBoxQR.Checked)
@@ -453,24 +453,22 @@ namespace Scan
 					// disposed and the suffix is still advanced.
 					try
 					{
-						Bitmap value = this.GenThumbnail(bitmap);
-						this.ImageList1.Images.Add(value);
-						int num4 = text.IndexOf("\\");
-						if (num4 > 0)
+						this.ImageList1.Images.Add(this.GenThumbnail(bitmap));
+						int slash = fileName.IndexOf("\\");
+						if (slash > 0)
 						{
-							text = text.Substring(num4 + 1, text.Length - num4 - 1);
+							fileName = fileName.Substring(slash + 1, fileName.Length - slash - 1);
 						}
 						// The image index equals the item count before the add, which keeps
 						// ImageList1 and ListView1 aligned. The item's Name holds the full path
 						// used by open, copy, delete and rename.
-						this.ListView1.Items.Add(text, this.ListView1.Items.Count);
+						this.ListView1.Items.Add(fileName, this.ListView1.Items.Count);
 						this.ListView1.Items[this.ListView1.Items.Count - 1].Name = filePath;
 						this.ListView1.Items[this.ListView1.Items.Count - 1].EnsureVisible();
 					}
 					catch (Exception projectError)
 					{
 						ProjectData.SetProjectError(projectError);
-						Exception ex = projectError;
 						ProjectData.ClearProjectError();
 					}
 					bitmap.Dispose();
@@ -650,7 +648,6 @@ namespace Scan
 			Bitmap bitmap = mbmp;
 			checked
 			{
-				Bitmap result;
 				int height;
 				int width;
 				Point point = default(Point);
@@ -708,7 +705,7 @@ namespace Scan
 					// A size of zero or less is replaced by 20 and stored back into mWaterMark.
 					this.mWaterMark.fontsize = 20;
 				}
-				Font font = new Font(fontnameStr, (float)this.mWaterMark.fontsize);
+				Font font = new Font(fontnameStr, this.mWaterMark.fontsize);
 				offsetYVar = this.mWaterMark.offsetY;
 				offsetXVar = this.mWaterMark.offsetX;
 				width = TextRenderer.MeasureText(this.mWaterMark.水印内容, font).Width;
@@ -716,46 +713,45 @@ namespace Scan
 				// An offset of 0 puts the text at the bottom right with a 5 px margin, and 100
 				// puts it at the top left. For example, with an image width of 1000, text width
 				// 200 and offsetX 50: 795 - round(397.5) = 795 - 398 = 397.
-				point.X = bitmap.Width - width - 5 - (int)Math.Round((double)(bitmap.Width - width - 5) / 100.0 * (double)offsetXVar);
-				point.Y = bitmap.Height - height - 5 - (int)Math.Round((double)(bitmap.Height - height - 5) / 100.0 * (double)offsetYVar);
-				int width2 = 0;
-				int height2 = 0;
-				Point point2 = default(Point);
-				string s = "";
-				Font font2 = new Font(fontnameStr, (float)this.mWaterMark.fontsize);
-				width2 = 0;
-				height2 = 0;
+				point.X = bitmap.Width - width - 5 - (int)Math.Round((bitmap.Width - width - 5) / 100.0 * offsetXVar);
+				point.Y = bitmap.Height - height - 5 - (int)Math.Round((bitmap.Height - height - 5) / 100.0 * offsetYVar);
+				int timeWidth = 0;
+				int timeHeight = 0;
+				Point timePoint = default(Point);
+				string time = "";
+				Font timeFont = new Font(fontnameStr, this.mWaterMark.fontsize);
+				timeWidth = 0;
+				timeHeight = 0;
 				if (this.mWaterMark.isAddTime)
 				{
-					s = Strings.Format(DateAndTime.Now, "yyyy-M-d H:mm:ss");
-					width2 = TextRenderer.MeasureText(s, font2).Width;
-					height2 = TextRenderer.MeasureText(s, font2).Height;
-					point2.X = bitmap.Width - width2 - 5 - (int)Math.Round((double)(bitmap.Width - width2 - 5) / 100.0 * (double)offsetXVar);
+					time = Strings.Format(DateAndTime.Now, "yyyy-M-d H:mm:ss");
+					timeWidth = TextRenderer.MeasureText(time, timeFont).Width;
+					timeHeight = TextRenderer.MeasureText(time, timeFont).Height;
+					timePoint.X = bitmap.Width - timeWidth - 5 - (int)Math.Round((bitmap.Width - timeWidth - 5) / 100.0 * offsetXVar);
 					if (this.mWaterMark.水印内容.Length > 0)
 					{
 						// When both text and time are drawn, they are placed as one block of
-						// height + height2 + 2. The text sits on top and the time 2 px below it,
+						// height + timeHeight + 2. The text sits on top and the time 2 px below it,
 						// using the same offset rule.
-						point.Y = bitmap.Height - height - height2 - 2 - 5 - (int)Math.Round((double)(bitmap.Height - height - height2 - 2 - 5) / 100.0 * (double)offsetYVar);
-						point2.Y = point.Y + height + 2;
+						point.Y = bitmap.Height - height - timeHeight - 2 - 5 - (int)Math.Round((bitmap.Height - height - timeHeight - 2 - 5) / 100.0 * offsetYVar);
+						timePoint.Y = point.Y + height + 2;
 					}
 					else
 					{
-						point2.Y = bitmap.Height - height2 - 5 - (int)Math.Round((double)(bitmap.Height - height2 - 5) / 100.0 * (double)offsetYVar);
+						timePoint.Y = bitmap.Height - timeHeight - 5 - (int)Math.Round((bitmap.Height - timeHeight - 5) / 100.0 * offsetYVar);
 					}
 				}
-				Bitmap bitmap2 = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format24bppRgb);
-				Graphics graphics = Graphics.FromImage(bitmap2);
+				Bitmap marked = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format24bppRgb);
+				Graphics graphics = Graphics.FromImage(marked);
 				graphics.DrawImage(bitmap, 0, 0);
 				graphics.DrawString(this.mWaterMark.水印内容, font, brush, point);
-				graphics.DrawString(s, font2, brush, point2);
+				graphics.DrawString(time, timeFont, brush, timePoint);
 				graphics.Dispose();
 				brush.Dispose();
 				font.Dispose();
-				font2.Dispose();
+				timeFont.Dispose();
 				bitmap.Dispose();
-				result = bitmap2;
-				return result;
+				return marked;
 			}
 		}
 
@@ -780,15 +776,15 @@ namespace Scan
 
 		private void ToolStripMenuItem全选_Click(object sender, EventArgs e)
 		{
-			int num = 0;
+			int i = 0;
 			checked
 			{
-				int num2 = this.ListView1.Items.Count - 1;
-				num = 0;
-				while (num <= num2)
+				int last = this.ListView1.Items.Count - 1;
+				i = 0;
+				while (i <= last)
 				{
-					this.ListView1.Items[num].Selected = true;
-					num++;
+					this.ListView1.Items[i].Selected = true;
+					i++;
 				}
 			}
 		}
@@ -805,13 +801,13 @@ namespace Scan
 				if (this.ListView1.SelectedItems.Count >= 1)
 				{
 					List<string> list = new List<string>();
-					IEnumerator enumerator2 = null;
+					IEnumerator enumerator = null;
 					try
 					{
-						enumerator2 = this.ListView1.SelectedItems.GetEnumerator();
-						while (enumerator2.MoveNext())
+						enumerator = this.ListView1.SelectedItems.GetEnumerator();
+						while (enumerator.MoveNext())
 						{
-							ListViewItem listViewItem = (ListViewItem)enumerator2.Current;
+							ListViewItem listViewItem = (ListViewItem)enumerator.Current;
 							list.Add(listViewItem.Name);
 							this.ImageList1.Images.RemoveAt(listViewItem.Index);
 							this.ListView1.Items.Remove(listViewItem);
@@ -822,16 +818,15 @@ namespace Scan
 							catch (Exception projectError)
 							{
 								ProjectData.SetProjectError(projectError);
-								Exception ex = projectError;
 								ProjectData.ClearProjectError();
 							}
 						}
 					}
 					finally
 					{
-						if (enumerator2 is IDisposable)
+						if (enumerator is IDisposable)
 						{
-							(enumerator2 as IDisposable).Dispose();
+							(enumerator as IDisposable).Dispose();
 						}
 					}
 					foreach (ListViewItem rest in this.ListView1.Items)
@@ -851,26 +846,26 @@ namespace Scan
 					// Opening is refused while multi-page PDF mode is on.
 					if (!this.CheckBox多页PDF.Checked)
 					{
-						IEnumerator enumerator2 = null;
+						IEnumerator enumerator = null;
 						try
 						{
-							enumerator2 = this.ListView1.SelectedItems.GetEnumerator();
-							while (enumerator2.MoveNext())
+							enumerator = this.ListView1.SelectedItems.GetEnumerator();
+							while (enumerator.MoveNext())
 							{
-								ListViewItem listViewItem = (ListViewItem)enumerator2.Current;
-								string text = listViewItem.Name;
-								int nShowCmd = 0;
+								ListViewItem listViewItem = (ListViewItem)enumerator.Current;
+								string lpFile = listViewItem.Name;
+								int hwnd = 0;
 								string lpDirectory = null;
-								string lpFile = null;
+								string lpOperation = null;
 								string lpParameters = null;
-								Scan.ShellExecute(nShowCmd, ref lpFile, ref text, ref lpParameters, ref lpDirectory, 3);
+								Scan.ShellExecute(hwnd, ref lpOperation, ref lpFile, ref lpParameters, ref lpDirectory, 3);
 							}
 						}
 						finally
 						{
-							if (enumerator2 is IDisposable)
+							if (enumerator is IDisposable)
 							{
-								(enumerator2 as IDisposable).Dispose();
+								(enumerator as IDisposable).Dispose();
 							}
 						}
 					}
@@ -892,23 +887,23 @@ namespace Scan
 					// together, in the FileNameW format and as a file drop.
 					Clipboard.SetDataObject(DBNull.Value);
 					Array instance = Array.CreateInstance(Type.GetType("System.String"), this.ListView1.SelectedItems.Count);
-					int num = 0;
-					IEnumerator enumerator2 = null;
+					int i = 0;
+					IEnumerator enumerator = null;
 					try
 					{
-						enumerator2 = this.ListView1.SelectedItems.GetEnumerator();
-						while (enumerator2.MoveNext())
+						enumerator = this.ListView1.SelectedItems.GetEnumerator();
+						while (enumerator.MoveNext())
 						{
-							ListViewItem listViewItem = (ListViewItem)enumerator2.Current;
-							instance.SetValue(listViewItem.Name, num);
-							num++;
+							ListViewItem listViewItem = (ListViewItem)enumerator.Current;
+							instance.SetValue(listViewItem.Name, i);
+							i++;
 						}
 					}
 					finally
 					{
-						if (enumerator2 is IDisposable)
+						if (enumerator is IDisposable)
 						{
-							(enumerator2 as IDisposable).Dispose();
+							(enumerator as IDisposable).Dispose();
 						}
 					}
 					DataObject dataObject = new DataObject("FileNameW", instance);
@@ -927,27 +922,27 @@ namespace Scan
 					// Index, old name and folder come from the first selected item, on which label
 					// editing starts.
 					this.mIndex = this.ListView1.SelectedItems[0].Index;
-					IEnumerator enumerator2 = null;
+					IEnumerator enumerator = null;
 					try
 					{
-						enumerator2 = this.ListView1.SelectedItems.GetEnumerator();
-						while (enumerator2.MoveNext())
+						enumerator = this.ListView1.SelectedItems.GetEnumerator();
+						while (enumerator.MoveNext())
 						{
-							ListViewItem listViewItem = (ListViewItem)enumerator2.Current;
+							ListViewItem listViewItem = (ListViewItem)enumerator.Current;
 							this.oldFilenName = listViewItem.Text;
 							string name = listViewItem.Name;
-							int num = name.LastIndexOfAny(new char[] { '\\', '/' });
+							int slash = name.LastIndexOfAny(new char[] { '\\', '/' });
 							// The folder keeps its trailing separator: C:\scan\a.jpg gives
 							// C:\scan\. A path without a separator gives an empty folder.
-							this.renameFolder = Strings.Left(name, num + 1);
+							this.renameFolder = Strings.Left(name, slash + 1);
 							break;
 						}
 					}
 					finally
 					{
-						if (enumerator2 is IDisposable)
+						if (enumerator is IDisposable)
 						{
-							(enumerator2 as IDisposable).Dispose();
+							(enumerator as IDisposable).Dispose();
 						}
 					}
 					this.ListView1.SelectedItems[0].BeginEdit();
