@@ -83,8 +83,7 @@ namespace Scan
             {
                 foreach (ListViewItem item in ListView1.SelectedItems)
                 {
-                    var _with1 = item;
-                    string imagePath = _with1.Name;
+                    string imagePath = item.Name;
                     string verb = "open";
                     string parameters = null;
                     string directory = null;
@@ -99,12 +98,11 @@ namespace Scan
         {
             foreach (ListViewItem item in ListView1.SelectedItems)
             {
-                var _with2 = item;
-                string imagePath = _with2.Name;
+                string imagePath = item.Name;
                 PrintDocument1.DocumentName = imagePath;
                 // The type is judged by the last three characters of the displayed name. A name
                 // shorter than three characters is taken whole.
-                var imageExtension = Strings.Right(_with2.Text, 3);
+                var imageExtension = Strings.Right(item.Text, 3);
                 imageExtension = imageExtension.ToLower();
                 // A single PDF anywhere in the selection cancels the whole print.
                 if (string.Compare(imageExtension, "pdf", false) == 0)
@@ -152,8 +150,8 @@ namespace Scan
             {
                 isCopytoprint = false;
                 printImage = new Bitmap(printpath);
-                x = Convert.ToInt32(Math.Round((double)area.Left));
-                y = Convert.ToInt32(Math.Round((double)area.Top));
+                x = Convert.ToInt32(Math.Round(area.Left));
+                y = Convert.ToInt32(Math.Round(area.Top));
                 w = Convert.ToInt32(Math.Round((double)area.Right - area.Left));
                 h = Convert.ToInt32(Math.Round((double)area.Bottom - area.Top));
                 isLandscape = Convert.ToInt32(PrintDialog1.PrinterSettings.DefaultPageSettings.Landscape);
@@ -223,8 +221,8 @@ namespace Scan
                     }
                     // Pixels * 100 / dpi gives the size in hundredths of an inch. Example: 2480 px
                     // at 300 dpi gives 827, that is 8.27 in.
-                    newWidth = Convert.ToInt32(Math.Round((double)(printImage.Width * 100 / (printImage.HorizontalResolution > 0 ? printImage.HorizontalResolution : h_dpi))));
-                    newHeight = Convert.ToInt32(Math.Round((double)(printImage.Height * 100 / (printImage.VerticalResolution > 0 ? printImage.VerticalResolution : v_dpi))));
+                    newWidth = Convert.ToInt32(Math.Round(printImage.Width * 100 / (printImage.HorizontalResolution > 0 ? printImage.HorizontalResolution : h_dpi)));
+                    newHeight = Convert.ToInt32(Math.Round(printImage.Height * 100 / (printImage.VerticalResolution > 0 ? printImage.VerticalResolution : v_dpi)));
                     newImage = new Bitmap(newWidth, newHeight);
                     gg = Graphics.FromImage(newImage);
                     gg.DrawImage(printImage, 0, 0, newWidth, newHeight);
@@ -273,8 +271,8 @@ namespace Scan
                         // w from Top/Bottom, and width = h in portrait). The net result is the
                         // same: width is the printable area's horizontal extent in portrait and
                         // its vertical extent in landscape.
-                        y = Convert.ToInt32(Math.Round((double)area.Left));
-                        x = Convert.ToInt32(Math.Round((double)area.Top));
+                        y = Convert.ToInt32(Math.Round(area.Left));
+                        x = Convert.ToInt32(Math.Round(area.Top));
                         h = Convert.ToInt32(Math.Round((double)area.Right - area.Left));
                         w = Convert.ToInt32(Math.Round((double)area.Bottom - area.Top));
                         isLandscape =  Convert.ToInt32(PrintDialog1.PrinterSettings.DefaultPageSettings.Landscape) ;
@@ -315,8 +313,8 @@ namespace Scan
                                 newWidth = width;
                                 newHeight = Convert.ToInt32(Math.Round((double)(width * printImage.Height) / printImage.Width));
                             }
-                            rectY = Convert.ToInt32(Math.Round((double)(height - newHeight) / 2.0));
-                            rectX = Convert.ToInt32(Math.Round((double)(width - newWidth) / 2.0));
+                            rectY = Convert.ToInt32(Math.Round((height - newHeight) / 2.0));
+                            rectX = Convert.ToInt32(Math.Round((width - newWidth) / 2.0));
                             rect = new Rectangle(rectX, rectY, newWidth, newHeight);
                             e.Graphics.DrawImage(printImage, rect, 0, 0, printImage.Width, printImage.Height, System.Drawing.GraphicsUnit.Pixel);
                             printImage.Dispose();
@@ -332,8 +330,8 @@ namespace Scan
                                 printImage.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
                             }
 
-                            rectWidth = Convert.ToInt32(Math.Round((double)(printImage.Width * 100 / (printImage.HorizontalResolution > 0 ? printImage.HorizontalResolution : h_dpi))));
-                            rectHeight = Convert.ToInt32(Math.Round((double)(printImage.Height * 100 / (printImage.VerticalResolution > 0 ? printImage.VerticalResolution : v_dpi))));
+                            rectWidth = Convert.ToInt32(Math.Round(printImage.Width * 100 / (printImage.HorizontalResolution > 0 ? printImage.HorizontalResolution : h_dpi)));
+                            rectHeight = Convert.ToInt32(Math.Round(printImage.Height * 100 / (printImage.VerticalResolution > 0 ? printImage.VerticalResolution : v_dpi)));
                             newImage = new Bitmap(rectWidth, rectHeight);
                             gg = Graphics.FromImage(newImage);
                             gg.DrawImage(printImage, 0, 0, rectWidth, rectHeight);
@@ -371,9 +369,9 @@ namespace Scan
         {
             foreach (object thisItem in ListView1.SelectedItems)
             {
-                string imagName = Strings.Right(Conversions.ToString(NewLateBinding.LateGet(thisItem, null, "Text", new object[0], null, null, null)), 3);
-                imagName = imagName.ToLower();
-                if (Operators.CompareString(imagName, "pdf", false) == 0)
+                string imageExtension = Strings.Right(Conversions.ToString(NewLateBinding.LateGet(thisItem, null, "Text", new object[0], null, null, null)), 3);
+                imageExtension = imageExtension.ToLower();
+                if (Operators.CompareString(imageExtension, "pdf", false) == 0)
                 {
                     Interaction.MsgBox("暂不支持PDF文件打印预览", MsgBoxStyle.OkOnly, null);
                     return;
@@ -615,14 +613,12 @@ namespace Scan
                 CheckBox打开副摄像头.Enabled = true;
                 int i;
                 byte[] buf;
-                byte[] buf2 = new byte[8];
                 buf = new byte[2048 + 1];
 
                 for (i = 0; i <= (camCount - 1); i++)
                 {
                     CAMAPI_CameraName(i, buf, 2048);
-                    string camName = "";
-                    camName = System.Text.Encoding.GetEncoding("gb2312").GetString(buf);
+                    string camName = System.Text.Encoding.GetEncoding("gb2312").GetString(buf);
                     ComboBox副摄像头.Items.Add(camName);
                 }
                 // Held false while the combo boxes are filled and selected here.
@@ -700,25 +696,24 @@ namespace Scan
                     {
                         ComboBox副头分辨率.Items.Add(sImgWidth[i].ToString() + "*" + sImgHeight[i].ToString());
                     }
-                    int idex = 0;
+                    int index = 0;
                     // Picks the first listed resolution no larger than 640*480 pixels, and index 0
                     // if none is. sImgHeight must be as long as sImgWidth.
                     for (i = 0; i <= (sImgWidth.Length - 1); i++)
                     {
                         if (sImgWidth[i] * sImgHeight[i] <= 640 * 480)
                         {
-                            idex = i;
+                            index = i;
                             break;
                         }
                     }
-                    mySecCam.width = sImgWidth[idex];
-                    mySecCam.height = sImgHeight[idex];
-                    ComboBox副头分辨率.SelectedIndex = idex;
+                    mySecCam.width = sImgWidth[index];
+                    mySecCam.height = sImgHeight[index];
+                    ComboBox副头分辨率.SelectedIndex = index;
                     try
                     {
-                        int res = OpenCamera2(mySecCam.id, mySecCam.videoMode, mySecCam.width, mySecCam.height);
                         // OpenCamera2 returns 0 on success.
-                        if (res == 0)
+                        if (OpenCamera2(mySecCam.id, mySecCam.videoMode, mySecCam.width, mySecCam.height) == 0)
                         {
                             isOpenSecCam = true;
                         }
@@ -747,9 +742,8 @@ namespace Scan
         {
             if (CheckBox打开副摄像头.Checked)
             {
-                int camCount = CAMAPI_CameraCount();
                 // The overlay needs at least two cameras.
-                if (camCount > 1)
+                if (CAMAPI_CameraCount() > 1)
                 {
                     CheckAndOpenSecCam();
                     // A saved coordinate of 0 on either axis counts as no saved position, and the
