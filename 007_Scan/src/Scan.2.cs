@@ -594,7 +594,7 @@ namespace Scan {
         private void Scan_MouseWheel(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             // steps only decides the direction. One notch of +120 with 3 scroll lines gives 120 *
-            // 3 / 150 = 2.4, rounded to 2. Positive calls ZoomOut, zero or negative calls ZoomIn,
+            // 3 / 150 = 2.4, rounded to 2. Positive calls 放大, zero or negative calls 缩小,
             // matching the 放大 and 缩小 buttons. Neither runs while JoinInMainCam is set.
             int steps = checked((int)System.Math.Round(e.Delta * System.Windows.Forms.SystemInformation.MouseWheelScrollLines / 150d));
             if (steps > 0)
@@ -602,32 +602,32 @@ namespace Scan {
                 //　放大
                 if (!JoinInMainCam)
                 {
-                    ZoomOut();
+                    放大();
                 }
             }
             else
             {
                 if (!JoinInMainCam)
                 {
-                    ZoomIn();
+                    缩小();
                 }
             }
         }
         /// <summary>
-        /// As wired, the 左旋 buttons call RoatR and the 右旋 buttons call RoatL.
+        /// As wired, the 左旋 buttons call 左旋 and the 右旋 buttons call 右旋.
         /// </summary>
         private void ToolStripButton左旋_Click(object sender, System.EventArgs e)
         {
             if (isOpenMainCam)
             {
-                RoatR();
+                左旋();
             }
         }
         private void ToolStripButton右旋_Click(object sender, System.EventArgs e)
         {
             if (isOpenMainCam)
             {
-                RoatL();
+                右旋();
             }
         }
         private void ToolStripButton缩小_Click(object sender, System.EventArgs e)
@@ -636,7 +636,7 @@ namespace Scan {
             {
                 if (!JoinInMainCam)
                 {
-                    ZoomIn();
+                    缩小();
                 }
             }
         }
@@ -646,7 +646,7 @@ namespace Scan {
             {
                 if (!JoinInMainCam)
                 {
-                    ZoomOut();
+                    放大();
                 }
             }
         }
@@ -657,14 +657,14 @@ namespace Scan {
         {
             if (isOpenMainCam)
             {
-                RoatR();
+                左旋();
             }
         }
         private void ToolStripButton右旋1_Click(object sender, System.EventArgs e)
         {
             if (isOpenMainCam)
             {
-                RoatL();
+                右旋();
             }
         }
         private void ToolStripButton缩小1_Click(object sender, System.EventArgs e)
@@ -673,7 +673,7 @@ namespace Scan {
             {
                 if (!JoinInMainCam)
                 {
-                    ZoomIn();
+                    缩小();
                 }
             }
         }
@@ -683,7 +683,7 @@ namespace Scan {
             {
                 if (!JoinInMainCam)
                 {
-                    ZoomOut();
+                    放大();
                 }
             }
         }

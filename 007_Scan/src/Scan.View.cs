@@ -17,26 +17,26 @@ namespace Scan
 		}
 
 		/// <summary>Shrinks the picture (the 缩小 buttons, the wheel turned back).</summary>
-		public void ZoomIn()
+		public void 缩小()
 		{
 			缩放到(放大倍数 - Math.Max(1, 放大倍数 / 5));
 		}
 
 		/// <summary>Enlarges the picture (the 放大 buttons, the wheel turned forward).</summary>
-		public void ZoomOut()
+		public void 放大()
 		{
 			缩放到(放大倍数 + Math.Max(1, 放大倍数 / 4));
 		}
 
 		/// <summary>Turns the picture a quarter to the left (the 左旋 buttons call it).</summary>
-		public void RoatR()
+		public void 左旋()
 		{
 			RoateCount = (RoateCount + 3) % 4;
 			SuitableSize();
 		}
 
 		/// <summary>Turns the picture a quarter to the right (the 右旋 buttons call it).</summary>
-		public void RoatL()
+		public void 右旋()
 		{
 			RoateCount = (RoateCount + 1) % 4;
 			SuitableSize();
