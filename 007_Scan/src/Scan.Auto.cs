@@ -24,7 +24,7 @@ namespace Scan
 				return;
 			}
 			My.MyProject.Forms.TimingShot.Show();
-			control_disaenable();
+			control_disable();
 		}
 
 		/// <summary>A photo at each interval, asked for as F12 asks.</summary>
@@ -59,7 +59,7 @@ namespace Scan
 			control_enable();
 		}
 
-		/// <summary>Unlocks what control_disaenable locked.</summary>
+		/// <summary>Unlocks what control_disable locked.</summary>
 		public void control_enable()
 		{
 			ComboBox主摄像头.Enabled = true;

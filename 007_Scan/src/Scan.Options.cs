@@ -214,8 +214,8 @@ namespace Scan
                 // The mouse position is first mapped to image pixels and then divided by 4, so it
                 // lands in the same scaled units as the crop rectangle and its handles. A handle
                 // counts as hit when the point lies strictly inside its 4-unit square.
-                x = (int)Math.Round((double)(x / 4.0));
-                y = (int)Math.Round((double)(y / 4.0));
+                x = (int)Math.Round(x / 4.0);
+                y = (int)Math.Round(y / 4.0);
                 if (((x > top_rec.X) && (x < (top_rec.X + 4))) && ((y > top_rec.Y) && (y < (top_rec.Y + 4))))
                 {
                     myCursor = new System.Windows.Forms.Cursor(My.MyProject.Application.Info.DirectoryPath + @"\Cursors\size4_il.cur");
@@ -307,7 +307,7 @@ namespace Scan
                 // The handles are 4x4 squares laid just outside the rectangle. Edge handles are
                 // centred by taking half the size minus 2. Example: X=100 and Width=40 put the top
                 // handle at X=118, covering 118 to 122 around the midpoint 120.
-                top_rec.X = ((int)Math.Round((double)(((double)RcDraw.Width) / 2.0))) - 2 + RcDraw.X;
+                top_rec.X = (int)Math.Round(RcDraw.Width / 2.0) - 2 + RcDraw.X;
                 top_rec.Y = RcDraw.Y - 4;
                 top_rec.Width = 4;
                 top_rec.Height = 4;
@@ -316,14 +316,14 @@ namespace Scan
                 TopRight_rec.Width = 4;
                 TopRight_rec.Height = 4;
                 Right_rec.X = RcDraw.X + RcDraw.Width;
-                Right_rec.Y = ((int)Math.Round((double)(((double)RcDraw.Height) / 2.0))) + RcDraw.Y - 2;
+                Right_rec.Y = (int)Math.Round(RcDraw.Height / 2.0) + RcDraw.Y - 2;
                 Right_rec.Width = 4;
                 Right_rec.Height = 4;
                 BottomRight_rec.X = RcDraw.X + RcDraw.Width;
                 BottomRight_rec.Y = RcDraw.Y + RcDraw.Height;
                 BottomRight_rec.Width = 4;
                 BottomRight_rec.Height = 4;
-                Bottom_rec.X = ((int)Math.Round((double)(((double)RcDraw.Width) / 2.0))) - 2 + RcDraw.X;
+                Bottom_rec.X = (int)Math.Round(RcDraw.Width / 2.0) - 2 + RcDraw.X;
                 Bottom_rec.Y = RcDraw.Y + RcDraw.Height;
                 Bottom_rec.Width = 4;
                 Bottom_rec.Height = 4;
@@ -334,7 +334,7 @@ namespace Scan
                 BottomLeft_rec.Width = 4;
                 BottomLeft_rec.Height = 4;
                 Left_rec.X = RcDraw.X - 4;
-                Left_rec.Y = ((int)Math.Round((double)(((double)RcDraw.Height) / 2.0))) + RcDraw.Y - 2;
+                Left_rec.Y = (int)Math.Round(RcDraw.Height / 2.0) + RcDraw.Y - 2;
                 Left_rec.Width = 4;
                 Left_rec.Height = 4;
                 TopLeft_rec.X = RcDraw.X - 4;
@@ -366,7 +366,7 @@ namespace Scan
                 }
                 else
                 {
-                    left = (int)Math.Round((double)((0.0 - ((double)(图片起始X * 放大倍数))) / 100.0));
+                    left = (int)Math.Round((0.0 - 图片起始X * 放大倍数) / 100.0);
                 }
                 if (图片起始Y < 0)
                 {
@@ -374,14 +374,14 @@ namespace Scan
                 }
                 else
                 {
-                    top = (int)Math.Round((double)((0.0 - ((double)(图片起始Y * 放大倍数))) / 100.0));
+                    top = (int)Math.Round((0.0 - 图片起始Y * 放大倍数) / 100.0);
                 }
-                int shownWidth = (int)Math.Round((double)((ImgWidth * 放大倍数) / 100.0));
-                int shownHeight = (int)Math.Round((double)((ImgHeight * 放大倍数) / 100.0));
+                int shownWidth = (int)Math.Round(ImgWidth * 放大倍数 / 100.0);
+                int shownHeight = (int)Math.Round(ImgHeight * 放大倍数 / 100.0);
                 // Example: ImgWidth=2000 at 放大倍数=50 is shown 1000 wide. A point 300 past the left
                 // edge maps to 300*2000/1000 = 600.
-                imgX = (int)Math.Round((double)(((((double)(x - left)) * ((double)ImgWidth)) / ((double)shownWidth))));
-                imgY = (int)Math.Round((double)(((((double)(y - top)) * ((double)ImgHeight)) / ((double)shownHeight))));
+                imgX = (int)Math.Round((double)(x - left) * ImgWidth / shownWidth);
+                imgY = (int)Math.Round((double)(y - top) * ImgHeight / shownHeight);
                 // The clamp keeps the result in [0, ImgWidth-1] and [0, ImgHeight-1], so callers
                 // can index the image buffer without checking again.
                 if (imgX < 0)
@@ -411,7 +411,7 @@ namespace Scan
                 }
                 else
                 {
-                    left = (int)Math.Round((double)((0.0 - ((double)(图片起始X * 放大倍数))) / 100.0));
+                    left = (int)Math.Round((0.0 - 图片起始X * 放大倍数) / 100.0);
                 }
                 if (图片起始Y < 0)
                 {
@@ -419,15 +419,15 @@ namespace Scan
                 }
                 else
                 {
-                    top = (int)Math.Round((double)((0.0 - ((double)(图片起始Y * 放大倍数))) / 100.0));
+                    top = (int)Math.Round((0.0 - 图片起始Y * 放大倍数) / 100.0);
                 }
                 // With a quarter turn the image is shown rotated, so the shown width comes from
                 // ImgHeight and the shown height from ImgWidth. The clamps below use the swapped
                 // limits too.
-                int shownWidth = (int)Math.Round((double)((ImgHeight * 放大倍数) / 100.0));
-                int shownHeight = (int)Math.Round((double)((ImgWidth * 放大倍数) / 100.0));
-                imgX = (int)Math.Round((double)(((((double)(x - left)) * ((double)ImgHeight)) / ((double)shownWidth))));
-                imgY = (int)Math.Round((double)(((((double)(y - top)) * ((double)ImgWidth)) / ((double)shownHeight))));
+                int shownWidth = (int)Math.Round(ImgHeight * 放大倍数 / 100.0);
+                int shownHeight = (int)Math.Round(ImgWidth * 放大倍数 / 100.0);
+                imgX = (int)Math.Round((double)(x - left) * ImgHeight / shownWidth);
+                imgY = (int)Math.Round((double)(y - top) * ImgWidth / shownHeight);
                 if (imgX < 0)
                 {
                     imgX = 0;
@@ -466,7 +466,7 @@ namespace Scan
                 }
                 else
                 {
-                    left = (int)Math.Round((double)((0.0 - ((double)(图片起始X * 放大倍数))) / 100.0));
+                    left = (int)Math.Round((0.0 - 图片起始X * 放大倍数) / 100.0);
                 }
                 if (图片起始Y < 0)
                 {
@@ -474,11 +474,11 @@ namespace Scan
                 }
                 else
                 {
-                    top = (int)Math.Round((double)((0.0 - ((double)(图片起始Y * 放大倍数))) / 100.0));
+                    top = (int)Math.Round((0.0 - 图片起始Y * 放大倍数) / 100.0);
                 }
                 // Example: image x=600 at 放大倍数=50 gives m=300, which is then shifted by left.
-                m = (int)Math.Round((double)((x * 放大倍数) / 100.0));
-                l = (int)Math.Round((double)((y * 放大倍数) / 100.0));
+                m = (int)Math.Round(x * 放大倍数 / 100.0);
+                l = (int)Math.Round(y * 放大倍数 / 100.0);
                 x = left + m;
                 y = top + l;
             }
@@ -521,7 +521,7 @@ namespace Scan
                             toGray8Bit(secBuf, mySecCam.width, mySecCam.height);
                             // Colour index 2 turns the grey frame into black and white, using the
                             // threshold that otsu computes over the whole frame.
-                            int thRes = (int)otsu(secBuf, mySecCam.width, mySecCam.height, 0, 0, mySecCam.width, mySecCam.height);
+                            int thRes = otsu(secBuf, mySecCam.width, mySecCam.height, 0, 0, mySecCam.width, mySecCam.height);
                             toBlackWhite8Bit(secBuf, mySecCam.width, mySecCam.height, thRes);
                             vptr = getptr(secBuf);
                             secIMG = new Bitmap(mySecCam.width, mySecCam.height, mySecCam.width, PixelFormat.Format8bppIndexed, vptr);
@@ -547,7 +547,7 @@ namespace Scan
                         imggg2.DrawImage(S_bm, 0, 0); imggg2.Dispose();
                         isGetSecBmp = false;
                         getbuf(secBuf, ptr, mySecCam.width, mySecCam.height);
-                        Thread sectp = new Thread(SecCamTakePhoto); sectp.Start();
+                        new Thread(SecCamTakePhoto).Start();
                     }
                 }
                 // The preview is stretched to fill Panel10 whatever the camera resolution. A null
@@ -587,7 +587,7 @@ namespace Scan
                 transBuf = new byte[(ImgWidth * ImgHeight) * 3 + 1];
                 // The capture controls are disabled so the settings cannot change while repeat
                 // shooting runs.
-                control_disaenable();
+                control_disable();
             }
         }
         /// <summary>图像比对触发拍照</summary>
@@ -652,7 +652,7 @@ namespace Scan
         /// <summary>
         /// Locks the camera, format, watermark and shooting controls while an automatic mode runs.
         /// </summary>
-        public void control_disaenable()
+        public void control_disable()
         {
             ComboBox主摄像头.Enabled = false;
             ComboBox主头分辨率.Enabled = false;
@@ -728,7 +728,7 @@ namespace Scan
         {
             PrintDocument1.DocumentName = imgpath;
             PrintDialog1.Document = PrintDocument1;
-            var tmp = new StandardPrintController(); PrintDocument1.PrintController = tmp;
+            PrintDocument1.PrintController = new StandardPrintController();
             PrintDocument1.Print();
         }
 
@@ -840,8 +840,7 @@ namespace Scan
             OpenFileDialog1.Multiselect = true;
             if ((OpenFileDialog1.ShowDialog() == DialogResult.OK) && (Operators.CompareString(OpenFileDialog1.FileName, "", false) != 0))
             {
-                string[] filePaths = new string[OpenFileDialog1.SafeFileNames.Length + 1];
-                filePaths = OpenFileDialog1.FileNames;
+                string[] filePaths = OpenFileDialog1.FileNames;
                 string[] fileNames = OpenFileDialog1.SafeFileNames;
                 int first = 0;
                 int last = filePaths.Length - 1;
@@ -1048,8 +1047,8 @@ namespace Scan
                 }
                 else
                 {
-                    Left = (int)Math.Round((double)(((double)((System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width - My.MyProject.Forms.IDCardFrm.Width) - Width)) / 2.0));
-                    Top = (int)Math.Round((double)(((double)(System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height - Height)) / 2.0));
+                    Left = (int)Math.Round((System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width - My.MyProject.Forms.IDCardFrm.Width - Width) / 2.0);
+                    Top = (int)Math.Round((System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height - Height) / 2.0);
                     My.MyProject.Forms.IDCardFrm.Top = Top + 25;
                     My.MyProject.Forms.IDCardFrm.Left = Left + Width + 1;
                     My.MyProject.Forms.IDCardFrm.TopMost = true;
