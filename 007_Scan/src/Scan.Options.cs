@@ -842,9 +842,8 @@ namespace Scan
             {
                 string[] filePaths = OpenFileDialog1.FileNames;
                 string[] fileNames = OpenFileDialog1.SafeFileNames;
-                int first = 0;
                 int last = filePaths.Length - 1;
-                int i = first;
+                int i = 0;
                 while (i <= last)
                 {
                     // The extension is the last three characters, lower-cased, so ".tiff" is
