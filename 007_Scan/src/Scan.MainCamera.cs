@@ -11,125 +11,119 @@ namespace Scan
     {
         public void CheckPix_OpenMainCam()
         {
-            int num = CAMAPI_CameraCount();
-            if (num <= 0) return;
+            int cameraCount = CAMAPI_CameraCount();
+            if (cameraCount <= 0) return;
             this.ComboBox主摄像头.Items.Clear();
             this.ComboBox副摄像头.Items.Clear();
-            byte[] path = new byte[8];
-            byte[] array = new byte[2049];
-            int num2 = 0;
-            int num3 = num - 1;
-            int i = num2;
-            while (i <= num3)
+            byte[] pidBuffer = new byte[8];
+            byte[] nameBuffer = new byte[2049];
+            int lastCamera = cameraCount - 1;
+            int i = 0;
+            while (i <= lastCamera)
             {
-                checked { CAMAPI_CameraName(i, array, 2048); }
-                string text = "";
-                text = Encoding.GetEncoding("gb2312").GetString(array);
-                checked { this.ComboBox主摄像头.Items.Add(text); }
+                CAMAPI_CameraName(i, nameBuffer, 2048);
+                string name = Encoding.GetEncoding("gb2312").GetString(nameBuffer);
+                this.ComboBox主摄像头.Items.Add(name);
                 checked { i++; }
             }
-            int num4 = 0;
-            int num5 = num - 1;
-            for (int j = num4; j <= num5; j = checked(j + 1))
+            int mainCamera = 0;
+            for (int j = 0; j <= lastCamera; j = checked(j + 1))
             {
-                checked { CAM_GetDevPID(j, path); }
-                string text2 = "";
-                text2 = Encoding.GetEncoding("gb2312").GetString(path);
-                if (Operators.CompareString(text2, "0c456366", false) == 0 | Operators.CompareString(text2, "01456366", false) == 0 | Operators.CompareString(text2, "0ac83370", false) == 0 | Operators.CompareString(text2, "1b170512", false) == 0 | Operators.CompareString(text2, "00cc00bb", false) == 0)
+                CAM_GetDevPID(j, pidBuffer);
+                string pid = Encoding.GetEncoding("gb2312").GetString(pidBuffer);
+                if (Operators.CompareString(pid, "0c456366", false) == 0 | Operators.CompareString(pid, "01456366", false) == 0 | Operators.CompareString(pid, "0ac83370", false) == 0 | Operators.CompareString(pid, "1b170512", false) == 0 | Operators.CompareString(pid, "00cc00bb", false) == 0)
                 {
-                    num4 = j;
+                    mainCamera = j;
                     break;
                 }
             }
             this.isComboboxchange1 = false;
-            this.ComboBox主摄像头.SelectedIndex = num4;
+            this.ComboBox主摄像头.SelectedIndex = mainCamera;
             this.myMainCam.id = this.ComboBox主摄像头.SelectedIndex;
             this.myMainCam.supportMode = GetCamFormat(this.myMainCam.id);
-            int length;
+            int format;
             switch (this.myMainCam.supportMode)
             {
                 case 1:
                     {
                         this.myMainCam.videoMode = 1;
-                        length = 1;
+                        format = 1;
                         break;
                     }
                 case 2:
                     {
                         this.myMainCam.videoMode = 0;
-                        length = 2;
+                        format = 2;
                         break;
                     }
                 case 3:
                     {
                         this.myMainCam.videoMode = 1;
-                        length = 1;
+                        format = 1;
                         break;
                     }
                 case 4:
                     {
                         this.myMainCam.videoMode = 0;
-                        length = 4;
+                        format = 4;
                         break;
                     }
                 case 5:
                     {
                         this.myMainCam.videoMode = 1;
-                        length = 1;
+                        format = 1;
                         break;
                     }
                 case 6:
                     {
                         this.myMainCam.videoMode = 0;
-                        length = 2;
+                        format = 2;
                         break;
                     }
                 case 7:
                     {
                         this.myMainCam.videoMode = 1;
-                        length = 1;
+                        format = 1;
                         break;
                     }
                 default:
                     {
                         this.myMainCam.videoMode = 1;
-                        length = 1;
+                        format = 1;
                         break;
                     }
             }
-            this.mImgWidth = GetCamPixWidths(this.myMainCam.id, length);
-            this.mImgHeight = GetCamPixHeights(this.myMainCam.id, length);
+            this.mImgWidth = GetCamPixWidths(this.myMainCam.id, format);
+            this.mImgHeight = GetCamPixHeights(this.myMainCam.id, format);
             if (this.mImgWidth == null)
             {
                 this.isComboboxchange1 = true;
                 return;
             }
-            int num6 = this.mImgWidth[0];
-            int num7 = 0;
-            int num8 = checked(this.mImgWidth.Length - 1);
-            for (int k = num7; k <= num8; k = checked(k + 1))
+            int maxWidth = this.mImgWidth[0];
+            int selected = 0;
+            int lastResolution = checked(this.mImgWidth.Length - 1);
+            for (int k = 0; k <= lastResolution; k = checked(k + 1))
             {
-                if (num6 < this.mImgWidth[k])
+                if (maxWidth < this.mImgWidth[k])
                 {
-                    num6 = this.mImgWidth[k];
-                    num7 = k;
+                    maxWidth = this.mImgWidth[k];
+                    selected = k;
                 }
             }
-            this.myMainCam.maxWidth = this.mImgWidth[num7];
-            this.myMainCam.maxHeight = this.mImgHeight[num7];
+            this.myMainCam.maxWidth = this.mImgWidth[selected];
+            this.myMainCam.maxHeight = this.mImgHeight[selected];
             this.myMainCam.width = this.myMainCam.maxWidth;
             this.myMainCam.height = this.myMainCam.maxHeight;
             this.ComboBox主头分辨率.Items.Clear();
-            int num9 = this.Config.ResolutionStr.LastIndexOf("*");
-            string text3 = this.Config.ResolutionStr.Substring(0, num9);
-            string text4 = checked(this.Config.ResolutionStr.Substring(num9 + 1, this.Config.ResolutionStr.Length - num9 - 1));
-            int num10 = 0;
-            int num11 = checked(this.mImgWidth.Length - 1);
-            for (int l = num10; l <= num11; l = checked(l + 1))
+            int starIndex = this.Config.ResolutionStr.LastIndexOf("*");
+            string widthText = this.Config.ResolutionStr.Substring(0, starIndex);
+            string heightText = checked(this.Config.ResolutionStr.Substring(starIndex + 1, this.Config.ResolutionStr.Length - starIndex - 1));
+            for (int l = 0; l <= lastResolution; l = checked(l + 1))
             {
-                if (this.mImgWidth[l] == Conversions.ToInteger(text3) & this.mImgHeight[l] == Conversions.ToInteger(text4))
+                if (this.mImgWidth[l] == Conversions.ToInteger(widthText) & this.mImgHeight[l] == Conversions.ToInteger(heightText))
                 {
-                    num7 = l;
+                    selected = l;
                     this.myMainCam.width = this.mImgWidth[l];
                     this.myMainCam.height = this.mImgHeight[l];
                     break;
@@ -138,9 +132,7 @@ namespace Scan
             if (this.myMainCam.maxWidth == 3264)
             {
                 this.ComboBox主头分辨率.Items.Add(Conversions.ToString(3672) + "*" + Conversions.ToString(2856));
-                int num12 = 0;
-                int num13 = checked(this.mImgWidth.Length - 1);
-                for (int m = num12; m <= num13; m = checked(m + 1))
+                for (int m = 0; m <= lastResolution; m = checked(m + 1))
                 {
                     this.ComboBox主头分辨率.Items.Add(Conversions.ToString(this.mImgWidth[m]) + "*" + Conversions.ToString(this.mImgHeight[m]));
                 }
@@ -149,9 +141,7 @@ namespace Scan
             else if (this.myMainCam.maxWidth == 1600)
             {
                 this.ComboBox主头分辨率.Items.Add(Conversions.ToString(2000) + "*" + Conversions.ToString(1600));
-                int num14 = 0;
-                int num15 = checked(this.mImgWidth.Length - 1);
-                for (int n = num14; n <= num15; n = checked(n + 1))
+                for (int n = 0; n <= lastResolution; n = checked(n + 1))
                 {
                     this.ComboBox主头分辨率.Items.Add(Conversions.ToString(this.mImgWidth[n]) + "*" + Conversions.ToString(this.mImgHeight[n]));
                 }
@@ -159,16 +149,13 @@ namespace Scan
             }
             else
             {
-                int num16 = 0;
-                int num17 = checked(this.mImgWidth.Length - 1);
-                for (int num18 = num16; num18 <= num17; num18 = checked(num18 + 1))
+                for (int k = 0; k <= lastResolution; k = checked(k + 1))
                 {
-                    this.ComboBox主头分辨率.Items.Add(Conversions.ToString(this.mImgWidth[num18]) + "*" + Conversions.ToString(this.mImgHeight[num18]));
+                    this.ComboBox主头分辨率.Items.Add(Conversions.ToString(this.mImgWidth[k]) + "*" + Conversions.ToString(this.mImgHeight[k]));
                 }
-                this.ComboBox主头分辨率.SelectedIndex = num7;
+                this.ComboBox主头分辨率.SelectedIndex = selected;
             }
-            int num19 = OpenCamera(this.myMainCam.id, this.myMainCam.videoMode, this.myMainCam.width, this.myMainCam.height);
-            if (num19 == 0)
+            if (OpenCamera(this.myMainCam.id, this.myMainCam.videoMode, this.myMainCam.width, this.myMainCam.height) == 0)
             {
                 this.isOpenMainCam = true;
                 FilePropertie.isOpen = true;
@@ -185,35 +172,33 @@ namespace Scan
 
         private void Timer_CheckDev_Tick(object sender, EventArgs e)
         {
-            int num = CAMAPI_CameraCount();
-            if (num > 0)
+            int cameraCount = CAMAPI_CameraCount();
+            if (cameraCount > 0)
             {
                 this.isExistCam = true;
                 if (!this.isOpenMainCam)
                 {
-                    this.allCamCount = num;
+                    this.allCamCount = cameraCount;
                     this.Timer_CheckDev.Enabled = false;
                     this.CheckPix_OpenMainCam();
                     this.Timer_CheckDev.Enabled = true;
                 }
                 if (this.isOpenMainCam)
                 {
-                    if (num != this.allCamCount)
+                    if (cameraCount != this.allCamCount)
                     {
                         this.ComboBox主摄像头.Items.Clear();
                         this.ComboBox副摄像头.Items.Clear();
-                        byte[] array = new byte[2049];
-                        int num2 = 0;
-                        int num3 = checked(num - 1);
-                        for (int i = num2; i <= num3; i = checked(i + 1))
+                        byte[] nameBuffer = new byte[2049];
+                        int lastCamera = checked(cameraCount - 1);
+                        for (int i = 0; i <= lastCamera; i = checked(i + 1))
                         {
-                            checked { CAMAPI_CameraName(i, array, 2048); }
-                            string text = "";
-                            text = Encoding.GetEncoding("gb2312").GetString(array);
-                            this.ComboBox主摄像头.Items.Add(text);
-                            this.ComboBox副摄像头.Items.Add(text);
+                            CAMAPI_CameraName(i, nameBuffer, 2048);
+                            string name = Encoding.GetEncoding("gb2312").GetString(nameBuffer);
+                            this.ComboBox主摄像头.Items.Add(name);
+                            this.ComboBox副摄像头.Items.Add(name);
                         }
-                        checked { this.allCamCount = num; }
+                        this.allCamCount = cameraCount;
                     }
                 }
             }
@@ -234,30 +219,26 @@ namespace Scan
 
         private void Get_Set_Ctr()
         {
-            int num = default;
-            int num2 = default;
-            int num3 = default;
-            int num4 = default;
-            int num5 = default;
+            int value = default;
+            int flags = default;
+            int max = default;
+            int min = default;
+            int step = default;
             if (this.Config.亮度值 > 99)
             {
-                int id = 0;
-                ref int def = ref this.亮度默认值;
-                int val = num;
-                int flag = num2;
-                CAM_ProGetA(id, ref num4, ref num3, ref num5, ref def, ref val, ref flag);
-                this.TrackBar亮度.Minimum = num4;
-                this.TrackBar亮度.Maximum = num3;
+                CAM_ProGetA(0, ref min, ref max, ref step, ref this.亮度默认值, ref value, ref flags);
+                this.TrackBar亮度.Minimum = min;
+                this.TrackBar亮度.Maximum = max;
                 this.Config.亮度值 = this.亮度默认值;
                 this.TrackBar亮度.Value = this.Config.亮度值;
                 this.Label亮度.Text = Conversions.ToString(this.Config.亮度值);
             }
             else
             {
-                CAM_ProGetA(0, ref num4, ref num3, ref num5, ref this.亮度默认值, ref num, ref num2);
-                this.TrackBar亮度.Minimum = num4;
-                this.TrackBar亮度.Maximum = num3;
-                if (this.Config.亮度值 < num4 | this.Config.亮度值 > num3)
+                CAM_ProGetA(0, ref min, ref max, ref step, ref this.亮度默认值, ref value, ref flags);
+                this.TrackBar亮度.Minimum = min;
+                this.TrackBar亮度.Maximum = max;
+                if (this.Config.亮度值 < min | this.Config.亮度值 > max)
                 {
                     this.Config.亮度值 = this.亮度默认值;
                 }
@@ -269,13 +250,9 @@ namespace Scan
             {
                 if (this.Config.曝光值 > 99)
                 {
-                    int id2 = 4;
-                    ref int min = ref this.曝光最小值;
-                    ref int max = ref this.曝光最大值;
-                    ref int def2 = ref this.曝光默认值;
-                    int val2 = 0;
-                    int flag2 = 0;
-                    CAM_CtlGetA(id2, ref min, ref max, ref num5, ref def2, ref val2, ref flag2);
+                    int exposureValue = 0;
+                    int exposureFlags = 0;
+                    CAM_CtlGetA(4, ref this.曝光最小值, ref this.曝光最大值, ref step, ref this.曝光默认值, ref exposureValue, ref exposureFlags);
                     this.TrackBar曝光.Minimum = this.曝光最小值;
                     this.TrackBar曝光.Maximum = this.曝光最大值;
                     checked { this.Config.曝光值 = this.曝光最小值 + 2; }
@@ -289,13 +266,9 @@ namespace Scan
                 }
                 else
                 {
-                    int id3 = 4;
-                    ref int min2 = ref this.曝光最小值;
-                    ref int max2 = ref this.曝光最大值;
-                    ref int def3 = ref this.曝光默认值;
-                    int val3 = 0;
-                    int flag3 = 0;
-                    CAM_CtlGetA(id3, ref min2, ref max2, ref num5, ref def3, ref val3, ref flag3);
+                    int exposureValue = 0;
+                    int exposureFlags = 0;
+                    CAM_CtlGetA(4, ref this.曝光最小值, ref this.曝光最大值, ref step, ref this.曝光默认值, ref exposureValue, ref exposureFlags);
                     this.TrackBar曝光.Minimum = this.曝光最小值;
                     this.TrackBar曝光.Maximum = this.曝光最大值;
                     if (this.Config.曝光值 < this.曝光最小值 | this.Config.曝光值 > this.曝光最大值)
@@ -310,13 +283,9 @@ namespace Scan
             }
             else
             {
-                int id4 = 4;
-                ref int min3 = ref this.曝光最小值;
-                ref int max3 = ref this.曝光最大值;
-                ref int def4 = ref this.曝光默认值;
-                int val4 = 0;
-                int flag4 = 0;
-                CAM_CtlGetA(id4, ref min3, ref max3, ref num5, ref def4, ref val4, ref flag4);
+                int exposureValue = 0;
+                int exposureFlags = 0;
+                CAM_CtlGetA(4, ref this.曝光最小值, ref this.曝光最大值, ref step, ref this.曝光默认值, ref exposureValue, ref exposureFlags);
                 this.TrackBar曝光.Minimum = this.曝光最小值;
                 this.TrackBar曝光.Maximum = this.曝光最大值;
                 this.Config.曝光值 = this.曝光默认值;
@@ -328,9 +297,9 @@ namespace Scan
 
         public void ConfigInit()
         {
-            string text = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MyIMG");
-            this.TextBox文件目录.Text = text;
-            this.ReadRegistry2(text);
+            string defaultFolder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MyIMG");
+            this.TextBox文件目录.Text = defaultFolder;
+            this.ReadRegistry2(defaultFolder);
             this.getConfigParameter();
         }
 
