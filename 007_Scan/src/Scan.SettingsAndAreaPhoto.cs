@@ -15,179 +15,176 @@ namespace Scan
 	{
 		public void setConfigParameter()
 		{
-			// Every key is written to the SET section of MILATECSET.ini in the user's Documents
+			// Every key is written to the SET section of WHOFFICESET.ini in the user's Documents
 			// folder.
-			string lpFileName = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\WHOFFICESET.ini";
-			string lpApplicationName = "SET";
-			string lpKeyName = "ImgIndex";
-			string lpString = Conversions.ToString(Config.图像序号);
-			WritePrivateProfileString(ref lpApplicationName, ref lpKeyName, ref lpString, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "FileIndex";
-			// From here on the variable names swap roles: lpString carries the section and
-			// lpApplicationName carries the value. The argument order to WritePrivateProfileString
-			// (section, key, value, file) is unchanged.
-			lpApplicationName = Conversions.ToString(Config.文件格式Index);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "ColorIndex";
-			lpApplicationName = Conversions.ToString(Config.颜色格式Index);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "WaterString";
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref Config.水印内容, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "FontIndex";
-			lpApplicationName = Conversions.ToString(Config.字体Index);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "WaterColor";
-			lpApplicationName = Conversions.ToString(Config.水印颜色选择Index);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "OffSetX";
-			lpApplicationName = Conversions.ToString(Config.水印偏移X);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "OffSetY";
-			lpApplicationName = Conversions.ToString(Config.水印偏移Y);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "FontSize";
-			lpApplicationName = Conversions.ToString(Config.fontsize);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "Alpa";
-			lpApplicationName = Conversions.ToString(Config.alpa);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "ResolutionStr";
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref Config.ResolutionStr, ref lpFileName);
+			string iniPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\WHOFFICESET.ini";
+			string section = "SET";
+			string key = "ImgIndex";
+			string value = Conversions.ToString(Config.图像序号);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "FileIndex";
+			value = Conversions.ToString(Config.文件格式Index);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "ColorIndex";
+			value = Conversions.ToString(Config.颜色格式Index);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "WaterString";
+			WritePrivateProfileString(ref section, ref key, ref Config.水印内容, ref iniPath);
+			section = "SET";
+			key = "FontIndex";
+			value = Conversions.ToString(Config.字体Index);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "WaterColor";
+			value = Conversions.ToString(Config.水印颜色选择Index);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "OffSetX";
+			value = Conversions.ToString(Config.水印偏移X);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "OffSetY";
+			value = Conversions.ToString(Config.水印偏移Y);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "FontSize";
+			value = Conversions.ToString(Config.fontsize);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "Alpa";
+			value = Conversions.ToString(Config.alpa);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "ResolutionStr";
+			WritePrivateProfileString(ref section, ref key, ref Config.ResolutionStr, ref iniPath);
 			// The rotation count is copied into Config before saving, so RotateDir keeps the
 			// current preview rotation.
 			Config.RotateDir = RoateCount;
-			lpString = "SET";
-			lpKeyName = "RotateDir";
-			lpApplicationName = Conversions.ToString(Config.RotateDir);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "isQrCheck";
-			lpApplicationName = Conversions.ToString(Config.isQrCheck);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "PrintType";
-			lpApplicationName = Conversions.ToString(Config.PrintType);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "isAddMark";
-			lpApplicationName = Conversions.ToString(Config.isAddMark);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "isCheckDir";
-			lpApplicationName = Conversions.ToString(Config.isCheckDir);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "PdfEncrypt";
-			lpApplicationName = Conversions.ToString(Config.PdfEncrypt);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "addSound";
-			lpApplicationName = Conversions.ToString(Config.addSound);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "IsAddTime";
-			lpApplicationName = Conversions.ToString(Config.是否添加时间);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "secCamTop";
-			lpApplicationName = Conversions.ToString(Config.secCamTop);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "secCamLeft";
-			lpApplicationName = Conversions.ToString(Config.secCamLeft);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "brightness";
-			lpApplicationName = Conversions.ToString(Config.亮度值);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "exposure";
-			lpApplicationName = Conversions.ToString(Config.曝光值);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "AutoExposure";
-			lpApplicationName = Conversions.ToString(Config.是否自动曝光);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "NameType";
-			lpApplicationName = Conversions.ToString(Config.命名方式);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
+			section = "SET";
+			key = "RotateDir";
+			value = Conversions.ToString(Config.RotateDir);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "isQrCheck";
+			value = Conversions.ToString(Config.isQrCheck);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "PrintType";
+			value = Conversions.ToString(Config.PrintType);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "isAddMark";
+			value = Conversions.ToString(Config.isAddMark);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "isCheckDir";
+			value = Conversions.ToString(Config.isCheckDir);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "PdfEncrypt";
+			value = Conversions.ToString(Config.PdfEncrypt);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "addSound";
+			value = Conversions.ToString(Config.addSound);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "IsAddTime";
+			value = Conversions.ToString(Config.是否添加时间);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "secCamTop";
+			value = Conversions.ToString(Config.secCamTop);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "secCamLeft";
+			value = Conversions.ToString(Config.secCamLeft);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "brightness";
+			value = Conversions.ToString(Config.亮度值);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "exposure";
+			value = Conversions.ToString(Config.曝光值);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "AutoExposure";
+			value = Conversions.ToString(Config.是否自动曝光);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "NameType";
+			value = Conversions.ToString(Config.命名方式);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
 			// An empty rule is stored as the literal "NULL". The counter suffix defaults to
 			// "0001", which gives GetSuffix a four-digit width to copy.
 			if (Operators.CompareString(Config.命名规则, "", false) == 0)
 			{
 				Config.命名规则 = "NULL";
 			}
-			lpString = "SET";
-			lpKeyName = "NameRule";
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref Config.命名规则, ref lpFileName);
+			section = "SET";
+			key = "NameRule";
+			WritePrivateProfileString(ref section, ref key, ref Config.命名规则, ref iniPath);
 			if (Operators.CompareString(Config.命名后缀, "", false) == 0)
 			{
 				Config.命名后缀 = "0001";
 			}
-			lpString = "SET";
-			lpKeyName = "NameSuffix";
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref Config.命名后缀, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "iscorrect";
-			lpApplicationName = Conversions.ToString(Config.是否纠偏);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "ismorecut";
-			lpApplicationName = Conversions.ToString(Config.是否多图裁剪);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "DelBackCol";
-			lpApplicationName = Conversions.ToString(Config.isDelBackCol);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "ImgQuality";
-			lpApplicationName = Conversions.ToString(Config.图像质量);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "isBlackEdgeToWhite";
-			lpApplicationName = Conversions.ToString(Config.isBlackEdgeToWhite);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
-			lpString = "SET";
-			lpKeyName = "isDefaultDpi";
-			lpApplicationName = Conversions.ToString(Config.isDefaultDpi);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
+			section = "SET";
+			key = "NameSuffix";
+			WritePrivateProfileString(ref section, ref key, ref Config.命名后缀, ref iniPath);
+			section = "SET";
+			key = "iscorrect";
+			value = Conversions.ToString(Config.是否纠偏);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "ismorecut";
+			value = Conversions.ToString(Config.是否多图裁剪);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "DelBackCol";
+			value = Conversions.ToString(Config.isDelBackCol);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "ImgQuality";
+			value = Conversions.ToString(Config.图像质量);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "isBlackEdgeToWhite";
+			value = Conversions.ToString(Config.isBlackEdgeToWhite);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
+			section = "SET";
+			key = "isDefaultDpi";
+			value = Conversions.ToString(Config.isDefaultDpi);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
 			// DpiX, DpiY and IDCarDistance are reset only when their text boxes are empty;
 			// otherwise the Config values are saved as they stand.
 			if (Operators.CompareString(TextBoxDPIX.Text, "", false) == 0)
 			{
 				Config.DpiX = 100;
 			}
-			lpString = "SET";
-			lpKeyName = "DpiX";
-			lpApplicationName = Conversions.ToString(Config.DpiX);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
+			section = "SET";
+			key = "DpiX";
+			value = Conversions.ToString(Config.DpiX);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
 			if (Operators.CompareString(TextBoxDPIY.Text, "", false) == 0)
 			{
 				Config.DpiY = 100;
 			}
-			lpString = "SET";
-			lpKeyName = "DpiY";
-			lpApplicationName = Conversions.ToString(Config.DpiY);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
+			section = "SET";
+			key = "DpiY";
+			value = Conversions.ToString(Config.DpiY);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
 			if (Operators.CompareString(TextBoxDistance.Text, "", false) == 0)
 			{
 				Config.IDCarDistance = 5;
 			}
-			lpString = "SET";
-			lpKeyName = "IDCarDistance";
-			lpApplicationName = Conversions.ToString(Config.IDCarDistance);
-			WritePrivateProfileString(ref lpString, ref lpKeyName, ref lpApplicationName, ref lpFileName);
+			section = "SET";
+			key = "IDCarDistance";
+			value = Conversions.ToString(Config.IDCarDistance);
+			WritePrivateProfileString(ref section, ref key, ref value, ref iniPath);
 		}
 
 		public bool ReadRegistry()
@@ -217,31 +214,23 @@ namespace Scan
 				object value = RuntimeHelpers.GetObjectValue(registryKey.GetValue("savepath"));
 				// This takes the drive root, such as "D:\\" or "/", from the stored path, so a saved
 				// path on a removed drive falls back to savefolder. A stored value without a separator
-				// gives num = -1 and an empty root, which matches no drive.
-				int num = value.ToString().IndexOfAny(new char[] { '\\', '/' });
-				string text = value.ToString().Substring(0, checked(num + 1));
-				bool flag = false;
+				// gives separatorIndex = -1 and an empty root, which matches no drive.
+				int separatorIndex = value.ToString().IndexOfAny(new char[] { '\\', '/' });
+				string driveRoot = value.ToString().Substring(0, checked(separatorIndex + 1));
+				bool driveFound = false;
 				string[] logicalDrives = Directory.GetLogicalDrives();
 				checked
 				{
-					int num2 = 0;
-					int num3 = logicalDrives.Length - 1;
-					int num4 = num2;
-					while (true)
+					int lastDrive = logicalDrives.Length - 1;
+					for (int index = 0; index <= lastDrive; index++)
 					{
-						if (num4 <= num3)
+						if (Operators.CompareString(logicalDrives[index], driveRoot, false) == 0)
 						{
-							if (Operators.CompareString(logicalDrives[num4], text, false) == 0)
-							{
-								flag = true;
-								break;
-							}
-							num4++;
-							continue;
+							driveFound = true;
+							break;
 						}
-						break;
 					}
-					if (!flag)
+					if (!driveFound)
 					{
 						TextBox文件目录.Text = savefolder;
 					}
@@ -317,7 +306,7 @@ namespace Scan
 					{
 						bm_缓存.Dispose();
 					}
-					bm_缓存 = checked(new Bitmap((int)Math.Round((double)图片宽度 / 4.0), (int)Math.Round((double)图片高度 / 4.0)));
+					bm_缓存 = checked(new Bitmap((int)Math.Round(图片宽度 / 4.0), (int)Math.Round(图片高度 / 4.0)));
 				}
 			}
 		}
@@ -325,58 +314,56 @@ namespace Scan
 		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
 		private void AreaTakePhoto()
 		{
-			int num;
-			int num2;
-			int num3;
-			int num4;
-			int num5;
-			int num6;
+			int left;
+			int right;
+			int width;
+			int height;
+			int top;
+			int bottom;
 			checked
 			{
 				// re holds two corners, x1,y1,x2,y2, in image pixels. The corners are ordered so
 				// the rectangle has a positive size. Equal coordinates are widened by 32 pixels.
-				num = re[0];
-				num5 = re[1];
-				num2 = re[2];
-				num6 = re[3];
-				if (num2 < num)
+				left = re[0];
+				top = re[1];
+				right = re[2];
+				bottom = re[3];
+				if (right < left)
 				{
-					int num7 = num;
-					int num8 = num2;
-					num2 = num7;
-					num = num8;
+					int swap = left;
+					left = right;
+					right = swap;
 				}
-				else if (num2 == num)
+				else if (right == left)
 				{
-					num2 = num + 32;
+					right = left + 32;
 				}
-				if (num6 < num5)
+				if (bottom < top)
 				{
-					int num9 = num5;
-					int num10 = num6;
-					num6 = num9;
-					num5 = num10;
+					int swap = top;
+					top = bottom;
+					bottom = swap;
 				}
-				else if (num6 == num5)
+				else if (bottom == top)
 				{
-					num6 = num5 + 32;
+					bottom = top + 32;
 				}
-				num3 = num2 - num;
-				num4 = num6 - num5;
+				width = right - left;
+				height = bottom - top;
 				// Width and height are rounded down to a multiple of 4. Example: 130 becomes 128.
 				// A result of 0 (a span under 4) is replaced by 64.
-				num3 /= 4;
-				num3 *= 4;
-				num4 /= 4;
-				num4 *= 4;
+				width /= 4;
+				width *= 4;
+				height /= 4;
+				height *= 4;
 			}
-			if (num3 == 0)
+			if (width == 0)
 			{
-				num3 = 64;
+				width = 64;
 			}
-			if (num4 == 0)
+			if (height == 0)
 			{
-				num4 = 64;
+				height = 64;
 			}
 			if (ComboBox颜色格式.SelectedIndex == 1)
 			{
@@ -384,22 +371,22 @@ namespace Scan
 				// the stride equals the width. The clone copies the pixels so CAM1_img stays valid
 				// after the buffer is reused.
 				toGray8Bit(mainBuf, 图片宽度, 图片高度);
-				Bitmap bitmap2 = new Bitmap(图片宽度, 图片高度, 图片宽度, PixelFormat.Format8bppIndexed, (IntPtr)getptr(mainBuf));
-				bitmap2.Palette = GetPalette();
-				CAM1_img = (Bitmap)bitmap2.Clone();
-				bitmap2.Dispose();
+				Bitmap grey = new Bitmap(图片宽度, 图片高度, 图片宽度, PixelFormat.Format8bppIndexed, getptr(mainBuf));
+				grey.Palette = GetPalette();
+				CAM1_img = (Bitmap)grey.Clone();
+				grey.Dispose();
 			}
 			else if (ComboBox颜色格式.SelectedIndex == 2)
 			{
 				toGray8Bit(mainBuf, 图片宽度, 图片高度);
 				// The Otsu threshold is computed over the whole frame, not just the selected
 				// region.
-				int val = otsu(mainBuf, 图片宽度, 图片高度, 0, 0, 图片宽度, 图片高度);
-				toBlackWhite8Bit(mainBuf, 图片宽度, 图片高度, val);
-				Bitmap bitmap3 = new Bitmap(图片宽度, 图片高度, 图片宽度, PixelFormat.Format8bppIndexed, (IntPtr)getptr(mainBuf));
-				bitmap3.Palette = GetPalette();
-				CAM1_img = (Bitmap)bitmap3.Clone();
-				bitmap3.Dispose();
+				int threshold = otsu(mainBuf, 图片宽度, 图片高度, 0, 0, 图片宽度, 图片高度);
+				toBlackWhite8Bit(mainBuf, 图片宽度, 图片高度, threshold);
+				Bitmap blackWhite = new Bitmap(图片宽度, 图片高度, 图片宽度, PixelFormat.Format8bppIndexed, getptr(mainBuf));
+				blackWhite.Palette = GetPalette();
+				CAM1_img = (Bitmap)blackWhite.Clone();
+				blackWhite.Dispose();
 			}
 			else if (Config.isDelBackCol)
 			{
@@ -408,7 +395,7 @@ namespace Scan
 					DelBackColor2(mainBuf, 图片宽度, 图片高度);
 					// The 24bpp bitmap wraps mainBuf directly with a stride of width*3, so this
 					// assumes the width makes each row 4-byte aligned.
-					CAM1_img = new Bitmap(图片宽度, 图片高度, 图片宽度 * 3, PixelFormat.Format24bppRgb, (IntPtr)getptr(mainBuf));
+					CAM1_img = new Bitmap(图片宽度, 图片高度, 图片宽度 * 3, PixelFormat.Format24bppRgb, getptr(mainBuf));
 					if (GetBmp != null)
 					{
 						GetBmp.Dispose();
@@ -420,67 +407,66 @@ namespace Scan
 				// CAM1_img aliases GetBmp here, so disposing CAM1_img later also disposes GetBmp.
 				CAM1_img = GetBmp;
 			}
-			Bitmap bitmap4 = new Bitmap(num3, num4, PixelFormat.Format24bppRgb);
-			Graphics graphics = Graphics.FromImage(bitmap4);
-			Rectangle rect = new Rectangle(num, num5, num3, num4);
+			Bitmap area = new Bitmap(width, height, PixelFormat.Format24bppRgb);
+			Graphics graphics = Graphics.FromImage(area);
+			Rectangle rect = new Rectangle(left, top, width, height);
 			graphics.DrawImage(CAM1_img, 0, 0, rect, GraphicsUnit.Pixel);
 			graphics.Dispose();
 			if (Config.isCheckDir == 1)
 			{
-				CheckDirection(bitmap4);
+				CheckDirection(area);
 			}
 			if (myMainCam.isWaterMark)
 			{
-				bitmap4 = ConfigWaterMark(bitmap4);
+				area = ConfigWaterMark(area);
 			}
 			if (CheckBox图像合并.Checked)
 			{
-				合并拍照(bitmap4);
+				合并拍照(area);
 				CAM1_img.Dispose();
-				bitmap4.Dispose();
+				area.Dispose();
 			}
 			else
 			{
-				string text = GetSuffix();
-				string text2 = "";
-				string empty = string.Empty;
+				string suffix = GetSuffix();
+				string path = "";
+				string name = string.Empty;
 				switch (Config.命名方式)
 				{
 				case 1:
-					empty = ((Operators.CompareString(Config.命名规则, "", false) == 0) ? text : (Config.命名规则 + "_" + text));
+					name = ((Operators.CompareString(Config.命名规则, "", false) == 0) ? suffix : (Config.命名规则 + "_" + suffix));
 					break;
 				case 2:
-					empty = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+					name = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 					break;
 				case 3:
-					empty = BarCodeStr;
-					if (Operators.CompareString(empty, "", false) != 0)
+					name = BarCodeStr;
+					if (Operators.CompareString(name, "", false) != 0)
 					{
 						// If the same barcode repeats, a running count is appended, as in "ABC_1"
 						// and "ABC_2". The first occurrence of a barcode has no suffix.
-						if (Operators.CompareString(empty, BarString, false) == 0)
+						if (Operators.CompareString(name, BarString, false) == 0)
 						{
 							checked
 							{
 								BarCount++;
 							}
-							text = Conversions.ToString(BarCount);
-							empty = empty + "_" + text;
+							name = name + "_" + Conversions.ToString(BarCount);
 						}
 						else
 						{
-							BarString = empty;
+							BarString = name;
 							BarCount = 0;
 						}
 					}
 					else
 					{
-						empty = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+						name = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 					}
 					// Barcode text that FindChar rejects is replaced by a timestamp.
-					if (FindChar(empty))
+					if (FindChar(name))
 					{
-						empty = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+						name = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 					}
 					break;
 				case 4:
@@ -490,34 +476,34 @@ namespace Scan
 					{
 						MyProject.Forms.InputFileName.ShowDialog();
 					}
-					empty = MyProject.Forms.InputFileName.FileNameStr;
-					if (Operators.CompareString(empty, "", false) == 0)
+					name = MyProject.Forms.InputFileName.FileNameStr;
+					if (Operators.CompareString(name, "", false) == 0)
 					{
-						empty = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+						name = Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 					}
 					break;
 				case 5:
 				{
-					string text4 = Strings.Format(DateAndTime.Now, "yyyyMMdd");
-					string text5 = TextBox文件目录.Text + "\\" + text4;
-					if (!File.Exists(text5))
+					string day = Strings.Format(DateAndTime.Now, "yyyyMMdd");
+					string dayFolder = TextBox文件目录.Text + "\\" + day;
+					if (!File.Exists(dayFolder))
 					{
-						Directory.CreateDirectory(text5);
+						Directory.CreateDirectory(dayFolder);
 					}
 					// Mode 5 files go into a dated subfolder, so the name carries "yyyyMMdd\\".
 					// The listing below strips that prefix for display but keeps the full path in
 					// Name.
-					empty = text4 + "\\" + Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
+					name = day + "\\" + Strings.Format(DateAndTime.Now, "yyyyMMddHHmmss");
 					break;
 				}
 				}
-				if (bitmap4 != null)
+				if (area != null)
 				{
 					// Resolution is the device default or the DPI typed by the user. Empty boxes
 					// keep the previous Config values.
 					if (Config.isDefaultDpi == 1)
 					{
-						bitmap4.SetResolution(h_dpi, v_dpi);
+						area.SetResolution(h_dpi, v_dpi);
 					}
 					else
 					{
@@ -529,83 +515,73 @@ namespace Scan
 						{
 							Config.DpiY = Conversions.ToInteger(TextBoxDPIY.Text);
 						}
-						bitmap4.SetResolution(Config.DpiX, Config.DpiY);
+						area.SetResolution(Config.DpiX, Config.DpiY);
 					}
 				}
-				multiPDFpPro(empty, bitmap4);
+				multiPDFpPro(name, area);
 				// When images are merged into a multi-page PDF and source images are not kept, no
 				// single file is saved and the counter is not advanced.
 				if (!CheckBox保留素材.Checked && multiPDFCombine)
 				{
-					bitmap4.Dispose();
+					area.Dispose();
 					CAM1_img.Dispose();
 					return;
 				}
 				// The saves hand the path to GDI+, which under Mono takes no backslash for a separator.
-				string text10 = "";
 				switch (ComboBox文件类型.SelectedIndex)
 				{
 				case 1:
 				{
-					text10 = ".jpg";
-					empty += text10;
-					string e2 = (text2 = TextBox文件目录.Text + "\\" + empty);
+					name += ".jpg";
+					path = TextBox文件目录.Text + "\\" + name;
 					EncoderParameters encoderParameters = new EncoderParameters();
-					int num9 = 0;
 					// JPEG quality comes from Config.图像质量, which the Quality encoder takes as 0 to
 					// 100.
-					encoderParameters.Param[num9] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
-					ImageCodecInfo[] imageEncoders = ImageCodecInfo.GetImageEncoders();
-					ImageCodecInfo imageCodecInfo = null;
-					ImageCodecInfo[] array = imageEncoders;
-					foreach (ImageCodecInfo imageCodecInfo2 in array)
+					encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
+					ImageCodecInfo jpegCodec = null;
+					foreach (ImageCodecInfo codec in ImageCodecInfo.GetImageEncoders())
 					{
-						if (Operators.CompareString(imageCodecInfo2.MimeType, "image/jpeg", false) == 0)
+						if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
 						{
-							imageCodecInfo = imageCodecInfo2;
+							jpegCodec = codec;
 						}
 					}
-					if (Operators.CompareString(e2, "", false) != 0 || imageCodecInfo != null)
+					if (Operators.CompareString(path, "", false) != 0 || jpegCodec != null)
 					{
-						bitmap4.Save(e2.Replace('\\', Path.DirectorySeparatorChar), imageCodecInfo, encoderParameters);
+						area.Save(path.Replace('\\', Path.DirectorySeparatorChar), jpegCodec, encoderParameters);
 					}
 					break;
 				}
 				case 0:
-					text10 = ".bmp";
-					empty += text10;
-					text2 = TextBox文件目录.Text + "\\" + empty;
-					bitmap4.Save(text2.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Bmp);
+					name += ".bmp";
+					path = TextBox文件目录.Text + "\\" + name;
+					area.Save(path.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Bmp);
 					break;
 				case 2:
-					text10 = ".tif";
-					empty += text10;
-					text2 = TextBox文件目录.Text + "\\" + empty;
-					bitmap4.Save(text2.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Tiff);
+					name += ".tif";
+					path = TextBox文件目录.Text + "\\" + name;
+					area.Save(path.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Tiff);
 					break;
 				case 3:
-					text10 = ".pdf";
-					empty += text10;
-					text2 = TextBox文件目录.Text + "\\" + empty;
-					导出PDF函数(text2, bitmap4);
-					PdfEncrypt(text2);
+					name += ".pdf";
+					path = TextBox文件目录.Text + "\\" + name;
+					导出PDF函数(path, area);
+					PdfEncrypt(path);
 					break;
 				case 4:
-					text10 = ".png";
-					empty += text10;
-					text2 = TextBox文件目录.Text + "\\" + empty;
-					bitmap4.Save(text2.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Png);
+					name += ".png";
+					path = TextBox文件目录.Text + "\\" + name;
+					area.Save(path.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Png);
 					break;
 				case 5:
-					text10 = ".gif";
-					empty += text10;
-					text2 = TextBox文件目录.Text + "\\" + empty;
-					bitmap4.Save(text2.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Gif);
+					name += ".gif";
+					path = TextBox文件目录.Text + "\\" + name;
+					area.Save(path.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Gif);
 					break;
 				}
 				if (CheckBoxQR.Checked)
 				{
-					MyProject.Forms.qr.TextBox1.Text = GetQRString(bitmap4);
+					MyProject.Forms.qr.TextBox1.Text = GetQRString(area);
 					MyProject.Forms.qr.Show();
 					MyProject.Forms.qr.Focus();
 				}
@@ -613,30 +589,29 @@ namespace Scan
 				// the list.
 				try
 				{
-					Bitmap image = GenThumbnail(bitmap4);
-					ImageList1.Images.Add(image);
-					int num10 = empty.IndexOf("\\");
-					if (num10 > 0)
+					ImageList1.Images.Add(GenThumbnail(area));
+					int slashIndex = name.IndexOf("\\");
+					if (slashIndex > 0)
 					{
 						checked
 						{
-							empty = empty.Substring(num10 + 1, empty.Length - num10 - 1);
+							name = name.Substring(slashIndex + 1, name.Length - slashIndex - 1);
 						}
 					}
-					ListView1.Items.Add(empty, ListView1.Items.Count);
-					ListView1.Items[checked(ListView1.Items.Count - 1)].Name = text2;
+					ListView1.Items.Add(name, ListView1.Items.Count);
+					ListView1.Items[checked(ListView1.Items.Count - 1)].Name = path;
 					ListView1.Items[checked(ListView1.Items.Count - 1)].EnsureVisible();
 				}
-				catch (Exception projectError2)
+				catch (Exception projectError)
 				{
-					ProjectData.SetProjectError(projectError2);
+					ProjectData.SetProjectError(projectError);
 					ProjectData.ClearProjectError();
 				}
-				bitmap4.Dispose();
+				area.Dispose();
 				if (isCopy)
 				{
-					printpath = text2;
-					CopyToPrint(text2);
+					printpath = path;
+					CopyToPrint(path);
 					isCopy = false;
 				}
 				if (isOpenMainCam)
@@ -660,116 +635,116 @@ namespace Scan
 				// Padding is by threshold branches for widths 1 to 7 only. A value of 0 or below
 				// gets no zeros, and a value already as wide as the box is left as plain digits.
 				// Example: box "001" with 7 gives "007"; box "001" with 0 gives "0".
-				int integer = Conversions.ToInteger(Config.命名后缀);
-				string text = Conversions.ToString(integer);
+				int counter = Conversions.ToInteger(Config.命名后缀);
+				string suffix = Conversions.ToString(counter);
 				// Only counter naming (命名方式 1) pads; every other mode returns the bare number.
 				if (Config.命名方式 == 1)
 				{
 					if (TextBox后缀.Text.Length == 1)
 					{
-						text = Conversions.ToString(integer);
+						suffix = Conversions.ToString(counter);
 					}
-					if (TextBox后缀.Text.Length == 2 && integer > 0 & integer < 10)
+					if (TextBox后缀.Text.Length == 2 && counter > 0 & counter < 10)
 					{
-						text = "0" + Conversions.ToString(integer);
+						suffix = "0" + Conversions.ToString(counter);
 					}
 					if (TextBox后缀.Text.Length == 3)
 					{
-						if (integer > 0 & integer < 10)
+						if (counter > 0 & counter < 10)
 						{
-							text = "00" + Conversions.ToString(integer);
+							suffix = "00" + Conversions.ToString(counter);
 						}
-						if (integer >= 10 & integer < 100)
+						if (counter >= 10 & counter < 100)
 						{
-							text = "0" + Conversions.ToString(integer);
+							suffix = "0" + Conversions.ToString(counter);
 						}
 					}
 					if (TextBox后缀.Text.Length == 4)
 					{
-						if (integer > 0 & integer < 10)
+						if (counter > 0 & counter < 10)
 						{
-							text = "000" + Conversions.ToString(integer);
+							suffix = "000" + Conversions.ToString(counter);
 						}
-						if (integer >= 10 & integer < 100)
+						if (counter >= 10 & counter < 100)
 						{
-							text = "00" + Conversions.ToString(integer);
+							suffix = "00" + Conversions.ToString(counter);
 						}
-						if (integer >= 100 & integer < 1000)
+						if (counter >= 100 & counter < 1000)
 						{
-							text = "0" + Conversions.ToString(integer);
+							suffix = "0" + Conversions.ToString(counter);
 						}
 					}
 					if (TextBox后缀.Text.Length == 5)
 					{
-						if (integer > 0 & integer < 10)
+						if (counter > 0 & counter < 10)
 						{
-							text = "0000" + Conversions.ToString(integer);
+							suffix = "0000" + Conversions.ToString(counter);
 						}
-						if (integer >= 10 & integer < 100)
+						if (counter >= 10 & counter < 100)
 						{
-							text = "000" + Conversions.ToString(integer);
+							suffix = "000" + Conversions.ToString(counter);
 						}
-						if (integer >= 100 & integer < 1000)
+						if (counter >= 100 & counter < 1000)
 						{
-							text = "00" + Conversions.ToString(integer);
+							suffix = "00" + Conversions.ToString(counter);
 						}
-						if (integer >= 1000 & integer < 10000)
+						if (counter >= 1000 & counter < 10000)
 						{
-							text = "0" + Conversions.ToString(integer);
+							suffix = "0" + Conversions.ToString(counter);
 						}
 					}
 					if (TextBox后缀.Text.Length == 6)
 					{
-						if (integer > 0 & integer < 10)
+						if (counter > 0 & counter < 10)
 						{
-							text = "00000" + Conversions.ToString(integer);
+							suffix = "00000" + Conversions.ToString(counter);
 						}
-						if (integer >= 10 & integer < 100)
+						if (counter >= 10 & counter < 100)
 						{
-							text = "0000" + Conversions.ToString(integer);
+							suffix = "0000" + Conversions.ToString(counter);
 						}
-						if (integer >= 100 & integer < 1000)
+						if (counter >= 100 & counter < 1000)
 						{
-							text = "000" + Conversions.ToString(integer);
+							suffix = "000" + Conversions.ToString(counter);
 						}
-						if (integer >= 1000 & integer < 10000)
+						if (counter >= 1000 & counter < 10000)
 						{
-							text = "00" + Conversions.ToString(integer);
+							suffix = "00" + Conversions.ToString(counter);
 						}
-						if (integer >= 10000 & integer < 100000)
+						if (counter >= 10000 & counter < 100000)
 						{
-							text = "0" + Conversions.ToString(integer);
+							suffix = "0" + Conversions.ToString(counter);
 						}
 					}
 					if (TextBox后缀.Text.Length == 7)
 					{
-						if (integer > 0 & integer < 10)
+						if (counter > 0 & counter < 10)
 						{
-							text = "000000" + Conversions.ToString(integer);
+							suffix = "000000" + Conversions.ToString(counter);
 						}
-						if (integer >= 10 & integer < 100)
+						if (counter >= 10 & counter < 100)
 						{
-							text = "00000" + Conversions.ToString(integer);
+							suffix = "00000" + Conversions.ToString(counter);
 						}
-						if (integer >= 100 & integer < 1000)
+						if (counter >= 100 & counter < 1000)
 						{
-							text = "0000" + Conversions.ToString(integer);
+							suffix = "0000" + Conversions.ToString(counter);
 						}
-						if (integer >= 1000 & integer < 10000)
+						if (counter >= 1000 & counter < 10000)
 						{
-							text = "000" + Conversions.ToString(integer);
+							suffix = "000" + Conversions.ToString(counter);
 						}
-						if (integer >= 10000 & integer < 100000)
+						if (counter >= 10000 & counter < 100000)
 						{
-							text = "00" + Conversions.ToString(integer);
+							suffix = "00" + Conversions.ToString(counter);
 						}
-						if (integer >= 100000 & integer < 1000000)
+						if (counter >= 100000 & counter < 1000000)
 						{
-							text = "0" + Conversions.ToString(integer);
+							suffix = "0" + Conversions.ToString(counter);
 						}
 					}
 				}
-				return text;
+				return suffix;
 			}
 		}
 
@@ -779,11 +754,11 @@ namespace Scan
 			{
 				// This throws when 命名后缀 is not numeric. setConfigParameter only replaces an empty
 				// value with "0001".
-				int num = Conversions.ToInteger(Config.命名后缀);
+				int counter = Conversions.ToInteger(Config.命名后缀);
 				checked
 				{
-					num++;
-					Config.命名后缀 = Conversions.ToString(num);
+					counter++;
+					Config.命名后缀 = Conversions.ToString(counter);
 					string suffix = GetSuffix();
 					// 命名后缀 holds the padded form, so the next Conversions.ToInteger reads it back.
 					// Example: "0009" becomes 10, then "0010".
