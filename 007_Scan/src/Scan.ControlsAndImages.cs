@@ -469,8 +469,7 @@ namespace Scan
 				for (int i = 0; i <= lastIndex; i++)
 				{
 					CAM_GetDevPID(i, pidBuffer);
-					string pid = "";
-					pid = Encoding.GetEncoding("gb2312").GetString(pidBuffer);
+					string pid = Encoding.GetEncoding("gb2312").GetString(pidBuffer);
 					if (Operators.CompareString(pid, "0c456366", false) == 0 | Operators.CompareString(pid, "0c456365", false) == 0 | Operators.CompareString(pid, "01456366", false) == 0 | Operators.CompareString(pid, "0c456340", false) == 0 | Operators.CompareString(pid, "0ac83370", false) == 0 | Operators.CompareString(pid, "0ac83420", false) == 0 | Operators.CompareString(pid, "1b170512", false) == 0 | Operators.CompareString(pid, "1b170209", false) == 0 | Operators.CompareString(pid, "1b176684", false) == 0 | Operators.CompareString(pid, "1b176685", false) == 0 | Operators.CompareString(pid, "1b176685", false) == 0 | Operators.CompareString(pid, "00cc00bb", false) == 0 | Operators.CompareString(pid, "0edc3080", false) == 0 | Operators.CompareString(pid, "090c5640", false) == 0 | Operators.CompareString(pid, "05a39230", false) == 0 | Operators.CompareString(pid, "08170909", false) == 0 | Operators.CompareString(pid, "1bcf2289", false) == 0)
 					{
 						return true;
@@ -687,7 +686,6 @@ namespace Scan
 		
 		private void GetData_fast(Image inputImage, byte[] ibuf)
 		{
-			byte[] target = ibuf;
 			Bitmap bitmap = new Bitmap(inputImage);
 			int width = bitmap.Width;
 			checked
@@ -704,15 +702,14 @@ namespace Scan
 				int i = 0;
 				while (i <= lastIndex)
 				{
-					target[pixel * 3] = source[i];
-					target[pixel * 3 + 1] = source[i + 1];
-					target[pixel * 3 + 2] = source[i + 2];
+					ibuf[pixel * 3] = source[i];
+					ibuf[pixel * 3 + 1] = source[i + 1];
+					ibuf[pixel * 3 + 2] = source[i + 2];
 					pixel++;
 					i += 4;
 				}
 				bitmap.UnlockBits(bitmapData);
 				bitmap.Dispose();
-				ibuf = target;
 			}
 		}
 
@@ -723,74 +720,74 @@ namespace Scan
 				int direction;
 				if (inputImage.Width * inputImage.Height >= 5038848)
 				{
-					Bitmap bitmap = new Bitmap((int)Math.Round(inputImage.Width / 2d), (int)Math.Round(inputImage.Height / 2d));
-					Graphics graphics = Graphics.FromImage(bitmap);
-					graphics.DrawImage(inputImage, 0, 0, bitmap.Width, bitmap.Height);
+					Bitmap half = new Bitmap((int)Math.Round(inputImage.Width / 2d), (int)Math.Round(inputImage.Height / 2d));
+					Graphics graphics = Graphics.FromImage(half);
+					graphics.DrawImage(inputImage, 0, 0, half.Width, half.Height);
 					graphics.Dispose();
 					byte[] bmpData = new byte[1];
 					MemoryStream memoryStream = new MemoryStream();
-					bitmap.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Bmp);
+					half.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Bmp);
 					bmpData = memoryStream.ToArray();
 					memoryStream.Close();
 					memoryStream.Dispose();
 					direction = this.GetDirectionFromBMP(bmpData);
-					bitmap.Dispose();
+					half.Dispose();
 					bmpData = new byte[1];
 				}
 				else
 				{
-					byte[] bmpData2 = new byte[1];
-					MemoryStream memoryStream2 = new MemoryStream();
-					inputImage.Save(memoryStream2, System.Drawing.Imaging.ImageFormat.Bmp);
-					bmpData2 = memoryStream2.ToArray();
-					memoryStream2.Close();
-					memoryStream2.Dispose();
-					direction = this.GetDirectionFromBMP(bmpData2);
-					bmpData2 = new byte[1];
+					byte[] bmpData = new byte[1];
+					MemoryStream memoryStream = new MemoryStream();
+					inputImage.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Bmp);
+					bmpData = memoryStream.ToArray();
+					memoryStream.Close();
+					memoryStream.Dispose();
+					direction = this.GetDirectionFromBMP(bmpData);
+					bmpData = new byte[1];
 				}
 				if (direction != 0)
 				{
 					if (direction == 1)
 					{
-						Graphics graphics2;
-						Bitmap bitmap3;
-						using (Bitmap bitmap2 = new Bitmap(inputImage.Height, inputImage.Width))
+						Graphics graphics;
+						Bitmap rotated;
+						using (Bitmap canvas = new Bitmap(inputImage.Height, inputImage.Width))
 						{
-							graphics2 = Graphics.FromImage(bitmap2);
+							graphics = Graphics.FromImage(canvas);
 							inputImage.RotateFlip(RotateFlipType.Rotate270FlipNone);
-							graphics2.DrawImage(inputImage, 0, 0, inputImage.Width, inputImage.Height);
-							graphics2.Dispose();
-							bitmap3 = (Bitmap)bitmap2.Clone();
+							graphics.DrawImage(inputImage, 0, 0, inputImage.Width, inputImage.Height);
+							graphics.Dispose();
+							rotated = (Bitmap)canvas.Clone();
 						}
-						inputImage = bitmap3;
+						inputImage = rotated;
 					}
 					else if (direction == 2)
 					{
-						Graphics graphics3;
-						Bitmap bitmap5;
-						using (Bitmap bitmap4 = new Bitmap(inputImage.Width, inputImage.Height))
+						Graphics graphics;
+						Bitmap rotated;
+						using (Bitmap canvas = new Bitmap(inputImage.Width, inputImage.Height))
 						{
-							graphics3 = Graphics.FromImage(bitmap4);
+							graphics = Graphics.FromImage(canvas);
 							inputImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
-							graphics3.DrawImage(inputImage, 0, 0, inputImage.Width, inputImage.Height);
-							graphics3.Dispose();
-							bitmap5 = (Bitmap)bitmap4.Clone();
+							graphics.DrawImage(inputImage, 0, 0, inputImage.Width, inputImage.Height);
+							graphics.Dispose();
+							rotated = (Bitmap)canvas.Clone();
 						}
-						inputImage = bitmap5;
+						inputImage = rotated;
 					}
 					else if (direction == 3)
 					{
-						Graphics graphics4;
-						Bitmap bitmap7;
-						using (Bitmap bitmap6 = new Bitmap(inputImage.Height, inputImage.Width))
+						Graphics graphics;
+						Bitmap rotated;
+						using (Bitmap canvas = new Bitmap(inputImage.Height, inputImage.Width))
 						{
-							graphics4 = Graphics.FromImage(bitmap6);
+							graphics = Graphics.FromImage(canvas);
 							inputImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
-							graphics4.DrawImage(inputImage, 0, 0, inputImage.Width, inputImage.Height);
-							graphics4.Dispose();
-							bitmap7 = (Bitmap)bitmap6.Clone();
+							graphics.DrawImage(inputImage, 0, 0, inputImage.Width, inputImage.Height);
+							graphics.Dispose();
+							rotated = (Bitmap)canvas.Clone();
 						}
-						inputImage = bitmap7;
+						inputImage = rotated;
 					}
 				}
 				return inputImage;
@@ -821,9 +818,8 @@ namespace Scan
 		{
 			checked
 			{
-				Bitmap bitmap = bmp;
-				int srcWidth = bitmap.Width;
-				int srcHeight = bitmap.Height;
+				int srcWidth = bmp.Width;
+				int srcHeight = bmp.Height;
 				int thumbWidth = 100;
 				int thumbHeight = 75;
 				int offsetX = 0;
@@ -845,14 +841,14 @@ namespace Scan
 				}
 				offsetY = (int)Math.Round((75 - thumbHeight) / 2d);
 				offsetX = (int)Math.Round((100 - thumbWidth) / 2d);
-				Bitmap bitmap2 = new Bitmap(100, 75);
-				Graphics graphics = Graphics.FromImage(bitmap2);
+				Bitmap thumbnail = new Bitmap(100, 75);
+				Graphics graphics = Graphics.FromImage(thumbnail);
 				graphics.Clear(Color.Transparent);
 				graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
 				graphics.SmoothingMode = SmoothingMode.HighQuality;
-				graphics.DrawImage(bitmap, new System.Drawing.Rectangle(offsetX, offsetY, thumbWidth, thumbHeight), new System.Drawing.Rectangle(0, 0, srcWidth, srcHeight), GraphicsUnit.Pixel);
+				graphics.DrawImage(bmp, new System.Drawing.Rectangle(offsetX, offsetY, thumbWidth, thumbHeight), new System.Drawing.Rectangle(0, 0, srcWidth, srcHeight), GraphicsUnit.Pixel);
 				graphics.Dispose();
-				return bitmap2;
+				return thumbnail;
 			}
 		}
 		
@@ -863,21 +859,20 @@ namespace Scan
 			checked
 			{
 				encoderParameters.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
-				System.Drawing.Imaging.ImageCodecInfo[] imageEncoders = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
-				System.Drawing.Imaging.ImageCodecInfo imageCodecInfo = null;
-				System.Drawing.Imaging.ImageCodecInfo[] encoders = imageEncoders;
+				System.Drawing.Imaging.ImageCodecInfo[] encoders = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
+				System.Drawing.Imaging.ImageCodecInfo jpegCodec = null;
 				for (int i = 0; i < encoders.Length; i++)
 				{
-					System.Drawing.Imaging.ImageCodecInfo imageCodecInfo2 = encoders[i];
-					if (Operators.CompareString(imageCodecInfo2.MimeType, "image/jpeg", false) == 0)
+					System.Drawing.Imaging.ImageCodecInfo codec = encoders[i];
+					if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
 					{
-						imageCodecInfo = imageCodecInfo2;
+						jpegCodec = codec;
 					}
 				}
 
 				if (Config.isDefaultDpi == 1)
 				{
-					xbm.SetResolution((float)h_dpi, (float)v_dpi);
+					xbm.SetResolution(h_dpi, v_dpi);
 				}
 				else
 				{
@@ -889,13 +884,11 @@ namespace Scan
 					{
 						Config.DpiY = Conversions.ToInteger(TextBoxDPIY.Text);
 					}
-					xbm.SetResolution((float)Config.DpiX, (float)Config.DpiY);
+					xbm.SetResolution(Config.DpiX, Config.DpiY);
 				}
-				xbm.Save(tempPath, imageCodecInfo, encoderParameters);
-				byte[] bytes = Encoding.GetEncoding("gb2312").GetBytes(savePdfPath);
-				pdf_start(bytes);
-				byte[] bytes2 = Encoding.GetEncoding("gb2312").GetBytes(tempPath);
-				pdf_addPage(bytes2);
+				xbm.Save(tempPath, jpegCodec, encoderParameters);
+				pdf_start(Encoding.GetEncoding("gb2312").GetBytes(savePdfPath));
+				pdf_addPage(Encoding.GetEncoding("gb2312").GetBytes(tempPath));
 				pdf_end();
 				File.Delete(tempPath);
 			}
