@@ -21,11 +21,10 @@ namespace Scan {
             // pdf_start opens the document that the pdf_addPage calls fill and pdf_end closes.
             // PdfEncrypt is called only after pdf_end.
             pdf_start(pdfNameBytes);
-            int firstIndex = 0;
             try
             {
                 int lastIndex = checked(listPaths.Count - 1);
-                for (int index = firstIndex; index <= lastIndex; index++)
+                for (int index = 0; index <= lastIndex; index++)
                 {
                     if (System.IO.File.Exists(listPaths[index]))
                     {
@@ -60,12 +59,11 @@ namespace Scan {
                                     encoderParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)Config.图像质量);
                                     System.Drawing.Imaging.ImageCodecInfo[] encoders = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
                                     System.Drawing.Imaging.ImageCodecInfo jpegCodec = null;
-                                    System.Drawing.Imaging.ImageCodecInfo[] encoderList = encoders;
                                     // The whole list is scanned, so the last encoder reporting
                                     // image/jpeg wins. jpegCodec stays null if none does.
-                                    for (int codecIndex = 0; codecIndex < encoderList.Length; codecIndex++)
+                                    for (int codecIndex = 0; codecIndex < encoders.Length; codecIndex++)
                                     {
-                                        System.Drawing.Imaging.ImageCodecInfo codec = encoderList[codecIndex];
+                                        System.Drawing.Imaging.ImageCodecInfo codec = encoders[codecIndex];
                                         if (Operators.CompareString(codec.MimeType, "image/jpeg", false) == 0)
                                         {
                                             jpegCodec = codec;
@@ -98,7 +96,7 @@ namespace Scan {
                                 {
                                     if (graphics != null)
                                     {
-                                        ((System.IDisposable)graphics).Dispose();
+                                        graphics.Dispose();
                                     }
                                 }
                                 byte[] tempBytes = System.Text.Encoding.GetEncoding("gb2312").GetBytes(tempPath);
@@ -119,13 +117,10 @@ namespace Scan {
             // not throw for a missing file.
             if (!CheckBox保留素材.Checked)
             {
-                int deleteStart = 0;
+                int endIndex = checked(listPaths.Count - 1);
+                for (int deleteIndex = 0; deleteIndex <= endIndex; deleteIndex++)
                 {
-                    var endIndex = checked(listPaths.Count - 1);
-                    for (int deleteIndex = deleteStart; deleteIndex <= endIndex; deleteIndex++)
-                    {
-                        System.IO.File.Delete(listPaths[deleteIndex]);
-                    }
+                    System.IO.File.Delete(listPaths[deleteIndex]);
                 }
             }
             if (!CheckBox保留素材.Checked)
@@ -274,7 +269,7 @@ namespace Scan {
             int pageIndex = 0;
             try
             {
-                System.Drawing.Imaging.ImageCodecInfo tiffCodec = this.getCodecForstring();
+                System.Drawing.Imaging.ImageCodecInfo tiffCodec = this.getTiffCodec();
                 // A single page is saved with LZW compression only. Without the MultiFrame flag
                 // there is nothing to flush.
                 if (pathList.Count == 1)
@@ -293,9 +288,8 @@ namespace Scan {
                     System.Drawing.Bitmap firstPage = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(pathList[0]);
                     firstPage.Save(location, tiffCodec, encoderParams);
                     firstPage.Dispose();
-                    int nextPage = 1;
                     var endIndex = checked(pathList.Count - 1);
-                    for (pageIndex = nextPage; pageIndex <= endIndex; pageIndex++)
+                    for (pageIndex = 1; pageIndex <= endIndex; pageIndex++)
                     {
                         // Parameters are rebuilt for every appended page. Each page goes into the
                         // file opened by firstPage and is not saved on its own.
@@ -316,14 +310,13 @@ namespace Scan {
         /// <summary>
         /// Returns the last encoder whose MIME type is image/tiff, or null when there is none.
         /// </summary>
-        public System.Drawing.Imaging.ImageCodecInfo getCodecForstring()
+        public System.Drawing.Imaging.ImageCodecInfo getTiffCodec()
         {
             System.Drawing.Imaging.ImageCodecInfo[] encoders = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
             System.Drawing.Imaging.ImageCodecInfo tiffCodec = null;
-            System.Drawing.Imaging.ImageCodecInfo[] encoderList = encoders;
-            for (int index = 0; index < encoderList.Length; index++)
+            for (int index = 0; index < encoders.Length; index++)
             {
-                System.Drawing.Imaging.ImageCodecInfo codec = encoderList[index];
+                System.Drawing.Imaging.ImageCodecInfo codec = encoders[index];
                 if (Operators.CompareString(codec.MimeType, "image/tiff", false) == 0)
                 {
                     tiffCodec = codec;
