@@ -18,13 +18,11 @@ namespace Scan
             byte[] pidBuffer = new byte[8];
             byte[] nameBuffer = new byte[2049];
             int lastCamera = cameraCount - 1;
-            int i = 0;
-            while (i <= lastCamera)
+            for (int i = 0; i <= lastCamera; i = checked(i + 1))
             {
                 CAMAPI_CameraName(i, nameBuffer, 2048);
                 string name = Encoding.GetEncoding("gb2312").GetString(nameBuffer);
                 this.ComboBox主摄像头.Items.Add(name);
-                checked { i++; }
             }
             int mainCamera = 0;
             for (int j = 0; j <= lastCamera; j = checked(j + 1))
