@@ -606,9 +606,6 @@ namespace Scan {
                 }
             }
         }
-        /// <summary>
-        /// As wired, the 左旋 buttons call 左旋 and the 右旋 buttons call 右旋.
-        /// </summary>
         private void ToolStripButton左旋_Click(object sender, System.EventArgs e)
         {
             if (isOpenMainCam)
