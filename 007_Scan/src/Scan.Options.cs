@@ -532,8 +532,8 @@ namespace Scan
                             // Any other colour mode redraws the frame into a new bitmap, so the
                             // image stays valid after the camera buffer is reused.
                             secIMG = new Bitmap(S_bm.Width, S_bm.Height);
-                            Graphics imggg = Graphics.FromImage(secIMG);
-                            imggg.DrawImage(S_bm, 0, 0); imggg.Dispose();
+                            Graphics secGraphics = Graphics.FromImage(secIMG);
+                            secGraphics.DrawImage(S_bm, 0, 0); secGraphics.Dispose();
                         }
                         isJoinTakePhoto = false;
                     }
@@ -543,8 +543,8 @@ namespace Scan
                     if (isGetSecBmp)
                     {
                         secIMG = new Bitmap(S_bm.Width, S_bm.Height);
-                        Graphics imggg2 = Graphics.FromImage(secIMG);
-                        imggg2.DrawImage(S_bm, 0, 0); imggg2.Dispose();
+                        Graphics secGraphics = Graphics.FromImage(secIMG);
+                        secGraphics.DrawImage(S_bm, 0, 0); secGraphics.Dispose();
                         isGetSecBmp = false;
                         getbuf(secBuf, ptr, mySecCam.width, mySecCam.height);
                         new Thread(SecCamTakePhoto).Start();
